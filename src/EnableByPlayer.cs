@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class EnableByPlayer : MonoBehaviour
+{
+
+	public GameObject[] element;
+	
+	void OnTriggerEnter (Collider other) {
+		if(other.tag == "Player")
+		{
+			for(int i = 0; i < element.Length; ++i)
+			{
+				element[i].SetActive(true);
+			}
+		}
+	}
+	
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Scrolling adds no behaviour beyond the base.
+/// </summary>
+public class ScrollInteraction : ObjectInteraction {
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ShowLoginPopup : MonoBehaviour {
+	
+	void OnClick()
+	{
+		Application.ExternalCall("showLegoLogin", string.Empty );
+	}
+}

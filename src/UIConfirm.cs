@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// Handles the confirm dialog for a customised character; Cancel resets the changes and Valid saves
+/// them.
+/// </summary>
+public class UIConfirm : MonoBehaviour
+{
+    public GameObject valid;
+    public GameObject cancel;
+
+    private UICustomMinifig m_customMinifig;
+	private ShowroomTutorial m_showroomTutorial;
+
+    public UIConfirm()
+    {
+
+    }
+
+    private void Awake()
+    {
+        m_customMinifig = FindObjectOfType(typeof(UICustomMinifig)) as UICustomMinifig;
+    }
+
+    private void Cancel()
+    {
+        m_customMinifig.SendMessage("ResetCustom", MessengerMode.DONT_REQUIRE_LISTENER);
+        Messenger.Broadcast("Unselected", MessengerMode.DONT_REQUIRE_LISTENER);
+    }
+
+    private void Valid()
+    {
+        if (m_showroomTutorial)
+        {
+			m_showroomTutorial.SendMessage("Next", SendMessageOptions.DontRequireReceiver);
+        }
+        m_customMinifig.SendMessage("Save", MessengerMode.DONT_REQUIRE_LISTENER);
+        // After saving, the same reset and "Unselected" broadcast as cancelling run, so listeners
+        // always end with nothing selected.
+        Cancel();
+    }
+}

@@ -1,0 +1,155 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+//Creator of icon on the map the each mission
+public class UIMissionController : MonoBehaviour
+{
+    //mison on the map
+	public GameObject prefabIcon;
+	
+	
+    public GameObject prefabUI;
+	
+    private List<MissionSpawn> m_open = new List<MissionSpawn>();
+    private List<MissionSpawn> m_closed = new List<MissionSpawn>();
+	
+	
+    private List<MissionData> m_mission = new List<MissionData>();
+
+    void Awake()
+    {
+		//event of mission system
+        Messenger<MissionData>.AddListener("CreateMission", OnCreateMission);
+        Messenger<string>.AddListener("CreateMissionMenu", OnCreateMissionMenu);
+
+		// Every spawn in the scene starts open, in random order.
+		m_open.AddRange(FindObjectsOfType(typeof(MissionSpawn)) as MissionSpawn[]);
+		
+		// A spawn moves to m_closed once it hosts an icon, so no neighborhood shows two missions.
+		m_open.Shuffle();
+    }
+
+    void Start()
+    {
+       SpawnActiveMissions();
+    }
+	
+	//mission with progress
+    void SpawnActiveMissions()
+    {
+        List<MissionData> mission = SingletonBehaviour<MissionController>.instance.GetActiveMissions();
+        foreach (MissionData md in mission)
+        {
+            CreateMissionIcon(md);           
+        }
+    }
+	
+    void OnDestroy()
+    {
+        Messenger<MissionData>.RemoveListener("CreateMission", OnCreateMission);
+        Messenger<string>.RemoveListener("CreateMissionMenu", OnCreateMissionMenu);
+    }
+
+    void OnCreateMission(MissionData data)
+    {
+        CreateMissionIcon(data);
+    }
+
+    private MissionData GetMission(string idNeighborhood)
+    {
+        foreach(MissionData m in m_mission)
+        {
+            if (m.neighborhoodId == idNeighborhood)
+            {
+                return m;
+            }
+        }
+        return null;
+    }
+
+    private void CreateMissionIcon(MissionData data)
+    {
+        if (data == null)
+        {
+            return;
+        }
+        // A mission that already has a neighborhood, such as one restored from a save, reuses it;
+        // otherwise a random unlocked spawn is picked. The icon is not created when no spawn is
+        // found.
+        MissionSpawn spawner = (!string.IsNullOrEmpty(data.neighborhoodId)) ? GetSpawn(data.neighborhoodId) : GetRandomSpawn(data);               
+
+        if (null == spawner)
+        {
+            return;
+        }
+
+        data.neighborhoodId = spawner.neighborhoodId;
+
+        // With no spawn point set, the icon floats 20 units above the neighborhood.
+        Vector3 spawnerPosition = (bool)spawner.spawnPoint ? spawner.spawnPoint.position : spawner.transform.position + new Vector3(0f, 20f, 0f);
+        GameObject go = Instantiate(prefabIcon, spawnerPosition, Quaternion.identity) as GameObject;
+        go.transform.parent = spawner.transform;
+        // The icon stores the neighborhood id, not the mission id, and GetMission looks it up by
+        // neighborhood.
+        go.GetComponentInChildren<ShowMissionProgressOnClick>().id = data.neighborhoodId;
+
+        m_mission.Add(data);
+        m_open.Remove(spawner);
+        m_closed.Add(spawner);
+    }
+
+    void OnCreateMissionMenu(string id)
+    {
+        GameObject go = Instantiate(prefabUI, Vector3.zero, Quaternion.identity) as GameObject;
+        MissionData d = GetMission(id);
+        // Assumes a mission is registered for that neighborhood.
+        go.GetComponent<UIMission>().SetData(d, SingletonBehaviour<MissionController>.instance.GetDefaultMission(d.id));
+    }
+	
+     //get a random spawn
+    private MissionSpawn GetRandomSpawn(MissionData data)
+    {
+        //list of spawn
+        List<MissionSpawn> test = new List<MissionSpawn>();
+
+		//test neighborhood unlock
+        for (int i = 0; i < m_open.Count; ++i)
+        {
+            if (m_open[i].IsUnlocked)
+            {
+				//contains the building unlock
+                for (int j = 0; j < data.buildings.Length; j++)
+                {
+                    if (data.buildings[j] > 0)
+                    {
+                        // A spawn is added once per building kind required, so spawns gain weight
+                        // as more kinds are needed. A mission needing no buildings gets no spawn.
+                        test.Add(m_open[i]);
+                    }
+                }
+            }
+        }
+		
+		//random
+        if (test.Count > 0)
+        {
+            test.Shuffle();
+            return test[0];
+        }
+        return null;
+    }
+
+    private MissionSpawn GetSpawn(string id)
+    {
+        foreach( MissionSpawn spawner in m_open )
+        {
+            if( spawner.neighborhoodId == id )
+            {
+                return spawner;
+            }
+        }
+        return null;
+    }
+
+ 
+}
