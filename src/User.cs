@@ -101,7 +101,7 @@ public class User : IndestructibleSingletonBehaviour<User> {
 		serializer.Serialize(writer, (object)m_data); 
 		
 		string xml = sw.ToString();
-		LegoAPI.Instance.SetState(xml);
+		LegoAPI.instance.SetState(xml);
 	}
 	
 	public void LoadUserState (string xml) {

@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.Gizmos: editor drawing, which draws nothing here.
+namespace UnityEngine
+{
+	public static class Gizmos
+	{
+		public static Color color;
+		public static Matrix4x4 matrix;
+
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+		public static void DrawWireSphere(Vector3 center, float radius) { }
+		public static void DrawWireCube(Vector3 center, Vector3 size) { }
+		public static void DrawCube(Vector3 center, Vector3 size) { }
+		public static void DrawIcon(Vector3 center, string name) { }
+	}
+}

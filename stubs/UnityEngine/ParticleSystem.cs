@@ -1,0 +1,34 @@
+// Stand-in for UnityEngine.ParticleSystem: nothing is emitted; it is alive for its duration after
+// Play (or from when it is made, when it plays on awake).
+namespace UnityEngine
+{
+	public sealed class ParticleSystem : Component
+	{
+		public float duration = 1f;
+		public bool loop;
+		public bool enableEmission = true;
+		float m_startedAt = -1f;
+
+		public void Play() { Play(true); }
+
+		public void Play(bool withChildren)
+		{
+			m_startedAt = Time.time;
+		}
+
+		public void Stop()
+		{
+			m_startedAt = -1f - duration;
+		}
+
+		public bool IsAlive() { return IsAlive(true); }
+
+		public bool IsAlive(bool withChildren)
+		{
+			if (m_startedAt < -1f) return false;
+			if (loop) return true;
+			float start = m_startedAt < 0f ? 0f : m_startedAt;
+			return Time.time - start < duration;
+		}
+	}
+}

@@ -1,0 +1,44 @@
+// Stand-in for UnityEngine.Plane: the points p with Dot(normal, p) + distance == 0.
+namespace UnityEngine
+{
+	public struct Plane
+	{
+		Vector3 m_Normal;
+		float m_Distance;
+
+		public Plane(Vector3 inNormal, Vector3 inPoint)
+		{
+			m_Normal = inNormal.normalized;
+			m_Distance = -Vector3.Dot(m_Normal, inPoint);
+		}
+
+		public Plane(Vector3 inNormal, float d)
+		{
+			m_Normal = inNormal.normalized;
+			m_Distance = d;
+		}
+
+		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
+		public float distance { get { return m_Distance; } set { m_Distance = value; } }
+
+		public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(m_Normal, point) + m_Distance; }
+
+		// True on the side the normal points to.
+		public bool GetSide(Vector3 point) { return GetDistanceToPoint(point) > 0f; }
+
+		// True when the ray meets the plane in front of its origin; enter is 0 for a parallel ray
+		// and negative when the plane is behind.
+		public bool Raycast(Ray ray, out float enter)
+		{
+			float along = Vector3.Dot(ray.direction, m_Normal);
+			float toPlane = -Vector3.Dot(ray.origin, m_Normal) - m_Distance;
+			if (Mathf.Approximately(along, 0f))
+			{
+				enter = 0f;
+				return false;
+			}
+			enter = toPlane / along;
+			return enter > 0f;
+		}
+	}
+}
