@@ -6,6 +6,8 @@ public class GenericCarAudio : MonoBehaviour {
     {
         Car,
         Truck,
+        NORMAL = Car,
+        BIG = Truck,
     }
     public VehicleType type = VehicleType.Car;
 

@@ -239,7 +239,7 @@ public class MinigameLauncher : IndestructibleSingletonBehaviour<MinigameLaunche
 			SingletonBehaviour<User>.instance.SetLastCompletedLevel(String.Empty);
 			SingletonBehaviour<User>.instance.Save();
 					
-			SingletonBehaviour<SceneManager>.instance.LoadLevel(name, GetBundleName(type), followBuilding: true);
+			SingletonBehaviour<SceneManager>.instance.LoadLevel(name, GetBundleName(type), loadingScreen: true);
 			
 			var minigameData = new Dictionary<string, string>();
 			minigameData["category"] = type.ToString();

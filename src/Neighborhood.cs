@@ -15,6 +15,7 @@ public class Neighborhood : MonoBehaviour
 		Agents		= 1 << 3,
 		Parts		= 1 << 4,
 		Jobs		= 1 << 5,
+		Missions	= Parts,
 		Visual		= Roads | Events | Agents,
 		All			= Lots | Roads | Events | Agents | Parts | Jobs,
 	}

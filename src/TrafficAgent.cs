@@ -198,7 +198,7 @@ public class TrafficAgent : MonoBehaviour {
 		TrackJoint joint = m_runner.track.joint;
 		
 		// Without a joint, or with the chosen exit closed, the track end counts as a stop.
-		return joint && joint.open[(int)m_runner.m_directionWeight + 1] ? float.PositiveInfinity : m_runner.track.length - (front + spacing);
+		return joint && joint.open[(int)m_runner.directionWeight + 1] ? float.PositiveInfinity : m_runner.track.length - (front + spacing);
 	}
 	
 	void OnDrawGizmosSelected () {

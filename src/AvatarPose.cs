@@ -1,0 +1,8 @@
+/// <summary>
+/// The tutorial avatar's poses.
+/// </summary>
+public enum AvatarPose
+{
+	None,
+	Hey,
+}

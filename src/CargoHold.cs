@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The cargo the airplane carries.
+/// </summary>
+public class CargoHold : MonoBehaviour
+{
+	public int cargo = 0;
+}

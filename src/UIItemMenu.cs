@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class UIItemMenu : UILotMenu
+{
+	public static void SetSolo(string[] names)
+	{
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for EasyTouch's MovingJoystick: what a joystick move reports to its listeners.
+using UnityEngine;
+
+public class MovingJoystick
+{
+	public string joystickName;
+	public Vector2 joystickAxis;
+}

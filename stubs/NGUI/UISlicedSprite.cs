@@ -1,0 +1,4 @@
+// Stand-in for NGUI's UISlicedSprite: a nine-sliced UISprite; it behaves as a plain sprite here.
+public class UISlicedSprite : UISprite
+{
+}
