@@ -23,6 +23,21 @@ public static class Host
 	}
 
 	/// <summary>
+	/// The object at a path of names from a root ("City/NA01/Active"), active or not.
+	/// </summary>
+	public static GameObject Find(string path)
+	{
+		string[] parts = path.Split(new char[] { '/' }, 2);
+		foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
+		{
+			if (go.transform.parent != null || go.name != parts[0]) continue;
+			Transform t = parts.Length == 1 ? go.transform : go.transform.Find(parts[1]);
+			if (t != null) return t.gameObject;
+		}
+		return null;
+	}
+
+	/// <summary>
 	/// What the player's progress holds now in the save: the PlayerPrefs entry or the Data file.
 	/// </summary>
 	public static string SavedProgress(UserSaveFormat format)

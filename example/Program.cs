@@ -1,11 +1,13 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// The start: dotnet run --project example -- [--save DIR] [--scene NAME] [--frames N]
-/// [--format Prefs|Xml|Json]. It boots the engine with the save folder, loads the scene, runs
-/// the frames, and prints the player's progress as saved.
+/// The start: dotnet run --project example -- [options] [steps]. Options: --save DIR, --scene
+/// NAME, --format Prefs|Xml|Json, --lite, --standalone. Then each step runs in order, e.g.
+/// --frames N, --click PATH (see Steps). It boots the engine with the save folder, loads the
+/// scene, runs the steps, and prints the player's progress as saved.
 /// </summary>
 public static class Program
 {
@@ -13,28 +15,38 @@ public static class Program
 	{
 		string save = "save";
 		string scene = "City";
-		int frames = 50;
-		for (int i = 0; i + 1 < args.Length; i += 2)
+		bool lite = false, standAlone = false;
+		int i = 0;
+		for (; i < args.Length; i++)
 		{
-			switch (args[i])
-			{
-				case "--save": save = args[i + 1]; break;
-				case "--scene": scene = args[i + 1]; break;
-				case "--frames": frames = int.Parse(args[i + 1]); break;
-				case "--format": Scenes.format = (UserSaveFormat)Enum.Parse(typeof(UserSaveFormat), args[i + 1], true); break;
-				default:
-					Console.Error.WriteLine("unknown argument " + args[i]);
-					return 2;
-			}
+			if (args[i] == "--save") save = args[++i];
+			else if (args[i] == "--scene") scene = args[++i];
+			else if (args[i] == "--format") Scenes.format = (UserSaveFormat)Enum.Parse(typeof(UserSaveFormat), args[++i], true);
+			else if (args[i] == "--lite") lite = true;
+			else if (args[i] == "--standalone") standAlone = true;
+			else break;
 		}
+		GameController.SetEdition(lite, standAlone);
 
 		Host.Boot(Path.GetFullPath(save));
 		Engine.LoadLevel(scene);
 		Console.WriteLine("Scene " + Application.loadedLevelName + ", studs " + User.instance.GetStuds());
-		Engine.Run(frames);
+		Steps.Frames("10");
+		for (; i < args.Length; i++)
+		{
+			string name = args[i].TrimStart('-');
+			MethodInfo step = typeof(Steps).GetMethod(char.ToUpperInvariant(name[0]) + name.Substring(1), BindingFlags.Public | BindingFlags.Static);
+			if (step == null)
+			{
+				Console.Error.WriteLine("unknown step " + args[i]);
+				return 2;
+			}
+			object[] values = step.GetParameters().Length == 0 ? new object[0] : new object[] { args[++i] };
+			Console.WriteLine("> " + args[i - values.Length] + (values.Length > 0 ? " " + values[0] : string.Empty));
+			step.Invoke(null, values);
+		}
 
-		// The player leaves: the progress is kept, as the game keeps it when it saves.
-		User.instance.Save();
+		Console.WriteLine("Scene " + Application.loadedLevelName + ", studs " + User.instance.GetStuds());
 		Console.WriteLine("Saved progress (" + Scenes.format + "):");
 		Console.WriteLine(Host.SavedProgress(Scenes.format));
 		return 0;

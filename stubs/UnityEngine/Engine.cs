@@ -413,13 +413,6 @@ namespace UnityEngine
 				return;
 			}
 			foreach (GameObject go in s_objects.ToArray())
-			{
-				if (go.m_destroyed || !go.m_dontDestroy || go.transform.m_parent == null) continue;
-				Transform p = go.transform.m_parent;
-				p.m_children.Remove(go.transform);
-				go.transform.m_parent = null;
-			}
-			foreach (GameObject go in s_objects.ToArray())
 				if (!go.m_destroyed && go.transform.m_parent == null && !go.m_dontDestroy) DestroyNow(go);
 			s_pendingDestroy.RemoveAll(o => o == null);
 			s_objects.RemoveAll(go => go.m_destroyed);

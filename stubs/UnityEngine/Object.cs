@@ -95,7 +95,9 @@ namespace UnityEngine
 		{
 			GameObject go = target as GameObject;
 			if (ReferenceEquals(go, null) && target is Component) go = ((Component)target).gameObject;
-			if (!ReferenceEquals(go, null)) go.m_dontDestroy = true;
+			if (ReferenceEquals(go, null)) return;
+			if (go.transform.m_parent != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects (" + go.name + ")");
+			else go.m_dontDestroy = true;
 		}
 
 		public static Object FindObjectOfType(Type type)
