@@ -13,6 +13,12 @@ public static class Scenes
 	{
 		Engine.RegisterScene("City", CityScene.Build);
 		Engine.RegisterScene("CityHub_mobile", CityScene.Build);
+		Engine.RegisterScene("loading", BootScene.Loading);
+		Engine.RegisterScene("PreloaderMobile", BootScene.Boot<PreLoaderMobile>);
+		Engine.RegisterScene("CityHubLoader", BootScene.Boot<CityHubLoader>);
+		Engine.RegisterScene("Preloader", BootScene.Boot<Preloader>);
+		Engine.RegisterScene("HubTMP", BootScene.HubTMP);
+		LevelScene.Register();
 	}
 
 	/// <summary>
@@ -24,5 +30,6 @@ public static class Scenes
 		User user = new GameObject("User").AddComponent<User>();
 		user.format = format;
 		new GameObject("SceneManager").AddComponent<SceneManager>();
+		new GameObject("MinigameLauncher").AddComponent<MinigameLauncher>().asset = Resources.Load("GameData/Minigames") as TextAsset;
 	}
 }

@@ -1,5 +1,14 @@
 using UnityEngine;
 
-public class DestroyTargetOnClick : MonoBehaviour
+/// <summary>
+/// A close button: a click destroys the target (the panel), or the button itself when none is set.
+/// </summary>
+public class DestroyTargetOnClick : UI3DButton
 {
+	public GameObject target;
+
+	void OnClick()
+	{
+		if (!canceled) Destroy(target != null ? target : gameObject);
+	}
 }

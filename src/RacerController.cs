@@ -1,0 +1,7 @@
+/// <summary>
+/// The race round.
+/// </summary>
+public class RacerController : RoundController
+{
+	public override JobType type { get { return JobType.Racer; } }
+}

@@ -1,0 +1,212 @@
+using UnityEngine;
+using Xunit;
+
+public class MinigameTests
+{
+	static bool Active(string path) { return Host.Find(path).activeInHierarchy; }
+
+	[Fact]
+	public void LaunchShowsTheJobWhileLoadingALevelOfTheEarnedDifficulty()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		MinigameLauncher.instance.Launch(JobType.Police);
+		Engine.Frame();
+		UILoading loading = Object.FindObjectOfType<UILoading>();
+		Assert.Equal("Police", loading.art.mainTexture.name);
+		Assert.Equal("loading chase", loading.status.text);
+		Engine.Run(3);
+		Assert.Equal("Chase_01_M", Application.loadedLevelName);
+		Assert.Null(Object.FindObjectOfType<UILoading>());
+		Assert.Equal("Chase_01_M", User.instance.GetCurrentLevel());
+	}
+
+	[Fact]
+	public void WinsAddUpToTheNextDifficultyButAReplayDoesNotCount()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		for (int i = 0; i < 3; i++)
+		{
+			Steps.Launch("Police");
+			Steps.Win();
+		}
+		Steps.Click("Popups/ResultsWin/Buttons/Retry");
+		Engine.Run(5);
+		Assert.Equal("Chase_01_M", Application.loadedLevelName);
+		Steps.Win();
+		Assert.Contains("<wins><int>3</int>", Host.SavedProgress(UserSaveFormat.Prefs));
+		Steps.Launch("Police");
+		Assert.Equal("Chase_02_M", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void AWonRoundPaysTheStudsAndTheRewardAndShowsTheWinPopupAfterTheOutro()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		Steps.Launch("Police");
+		Engine.RunSeconds(3f);
+		Object.FindObjectOfType<StudCounter>().Add(7);
+		int secondsLeft = (int)Object.FindObjectOfType<GameTimer>().remaining;
+		Messenger<bool>.Broadcast("CompleteLevel", true);
+		Assert.Equal(107, User.instance.GetStuds());
+		Assert.Equal(7 + secondsLeft, Object.FindObjectOfType<Scoring>().score);
+		Assert.False(Active("Popups/ResultsWin"));
+		Engine.RunSeconds(2.1f);
+		Assert.True(Active("Popups/ResultsWin"));
+		Assert.False(Active("Popups/Pause"));
+		Assert.Contains("<studs>107</studs>", Host.SavedProgress(UserSaveFormat.Prefs));
+		Assert.Contains("<wins><int>1</int>", Host.SavedProgress(UserSaveFormat.Prefs));
+	}
+
+	[Fact]
+	public void TheTimerEndsTheRoundAsALossAtExactlyZeroAndStopsWithIt()
+	{
+		Play.Fresh();
+		Play.Load("Emergency_01");
+		GameTimer timer = Object.FindObjectOfType<GameTimer>();
+		StudCounter counter = Object.FindObjectOfType<StudCounter>();
+		Engine.RunSeconds(2f + LevelScene.RoundLength(JobType.Emergency) - 0.5f);
+		Assert.False(Active("Popups/ResultsLose"));
+		Engine.RunSeconds(1f);
+		Assert.Equal(0f, timer.remaining);
+		Assert.True(Active("Popups/ResultsLose"));
+		Assert.True(Active("Popups/ResultsLose/Timer"));
+		Assert.False(Active("Popups/ResultsLose/Cargo"));
+		float elapsed = timer.elapsed;
+		counter.Add(5);
+		Engine.RunSeconds(1f);
+		Assert.Equal(elapsed, timer.elapsed);
+		Assert.Equal(0, counter.studs);
+		Assert.Contains("<wins><int>0</int>", Host.SavedProgress(UserSaveFormat.Prefs));
+	}
+
+	[Fact]
+	public void LandingWithoutCargoLosesAndTheResultsShowTheCargo()
+	{
+		Play.Fresh();
+		Play.Load("Airplane_4_Events_022_M");
+		GameObject player = new GameObject("Player");
+		player.tag = "Player";
+		player.AddComponent<Rigidbody>().useGravity = false;
+		player.AddComponent<BoxCollider>();
+		Engine.Run(2);
+		Assert.True(Active("Popups/ResultsLose"));
+		Assert.True(Active("Popups/ResultsLose/Cargo"));
+		Assert.False(Active("Popups/ResultsLose/Timer"));
+	}
+
+	[Fact]
+	public void PauseShowsTheJobsControlsAndTheSwitchTogglesThem()
+	{
+		Play.Fresh();
+		Play.Load("Chase_01_M");
+		Steps.Click("Popups/Pause");
+		Assert.True(Active("Popups/PauseMenu"));
+		Assert.False(Active("Popups/Pause"));
+		Assert.True(Active("Popups/PauseMenu/AccelTutorial"));
+		Assert.False(Active("Popups/PauseMenu/TouchTutorial"));
+		Assert.Equal("policeTurnPause", Host.Find("Popups/PauseMenu/AccelTutorial/AccelerometerImage").GetComponent<UISprite>().spriteName);
+		Steps.Click("Popups/PauseMenu/Controls");
+		Assert.True(Active("Popups/PauseMenu/TouchTutorial"));
+		Assert.False(Active("Popups/PauseMenu/AccelTutorial"));
+		Assert.Equal("policeTurnPauseALT", Host.Find("Popups/PauseMenu/TouchTutorial/TouchControllImage").GetComponent<UISprite>().spriteName);
+		Steps.Click("Popups/PauseMenu/Resume");
+		Assert.False(Active("Popups/PauseMenu"));
+		Assert.True(Active("Popups/Pause"));
+
+		Play.Load("Firefighter_01_M");
+		Steps.Click("Popups/Pause");
+		Assert.False(Active("Popups/PauseMenu/Controls"));
+		Assert.False(Active("Popups/PauseMenu/Info"));
+		Assert.Equal("firefightingDrag", Host.Find("Popups/PauseMenu/TouchTutorial/TouchControllImage").GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
+	public void TheStandaloneEditionHidesTheCityButton()
+	{
+		GameController.SetEdition(false, true);
+		try
+		{
+			Play.Fresh();
+			Play.Load("CGR_01");
+			UIPopupController.ShowResults(false);
+			Assert.False(Active("Popups/ResultsLose/Buttons/City"));
+			Assert.Equal(0f, Host.Find("Popups/ResultsLose/Buttons/Retry").transform.localPosition.x);
+			Steps.Click("Popups/Pause");
+			Assert.False(Active("Popups/PauseMenu/Buttons/City"));
+		}
+		finally
+		{
+			GameController.SetEdition(false, false);
+		}
+	}
+
+	[Fact]
+	public void TheCatchButtonShowsAfterTheIntroAndJumps()
+	{
+		Play.Fresh();
+		Play.Load("Thief_Raid_Flag_Easy");
+		Assert.False(Active("HUD/Jump/CatchButton"));
+		Engine.RunSeconds(2f);
+		Assert.True(Active("HUD/Jump/CatchButton"));
+		bool jumped = false;
+		Messenger<bool>.AddListener("JumpTrigger", b => jumped = b);
+		Steps.Click("HUD/Jump/CatchButton");
+		Assert.True(jumped);
+		Messenger<bool>.Broadcast("CompleteLevel", true);
+		Assert.False(Active("HUD/Jump/CatchButton"));
+	}
+
+	[Fact]
+	public void AWonTutorialLevelMovesTheCityTutorialOn()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		User.instance.SetTutorialStage(TutorialStage.Jobs);
+		Play.Load(TutorialController.TUT_MINIGAME);
+		Messenger<bool>.Broadcast("CompleteLevel", true);
+		Assert.Contains("<tutorialStage>Neighborhoods</tutorialStage>", Host.SavedProgress(UserSaveFormat.Prefs));
+	}
+
+	[Fact]
+	public void BootScenesLoadTheirFirstSceneOnPreload()
+	{
+		Play.Fresh();
+		Play.Load("PreloaderMobile", 3);
+		Assert.Equal("loading", Application.loadedLevelName);
+		Engine.Run(3);
+		Assert.Equal("CityHub_mobile", Application.loadedLevelName);
+		Assert.Equal(200, Shader.globalMaximumLOD);
+
+		Play.Load("Preloader", 3);
+		Assert.Equal("CGR_01", Application.loadedLevelName);
+
+		Play.Load("HubTMP");
+		Steps.Grid("1");
+		Engine.Run(2);
+		Assert.Equal("Chase_01_M", Application.loadedLevelName);
+		Steps.Button("Back");
+		Engine.Run(2);
+		Assert.Equal("HubTMP", Application.loadedLevelName);
+		Assert.Single(Object.FindObjectsOfType<HubTMPController>());
+	}
+
+	[Fact]
+	public void ADraggedPressDoesNotCloseThePanel()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		GameObject panel = new GameObject("Panel");
+		DestroyTargetOnClick exit = LevelScene.Child(panel, "Exit").AddComponent<DestroyTargetOnClick>();
+		exit.target = panel;
+		exit.SendMessage("OnPress", true);
+		UICamera.Drag(exit.gameObject, Vector2.one);
+		exit.SendMessage("OnClick");
+		Engine.Frame();
+		Assert.True(panel);
+		Steps.Click("Panel/Exit");
+		Assert.False(panel);
+	}
+}
