@@ -56,6 +56,7 @@ public class MinigameTests
 		Engine.RunSeconds(2.1f);
 		Assert.True(Active("Popups/ResultsWin"));
 		Assert.False(Active("Popups/Pause"));
+		Assert.Equal("107$", Host.Find("HUD/Studs").GetComponent<UILabel>().text);
 		Assert.Contains("<studs>107</studs>", Host.SavedProgress(UserSaveFormat.Prefs));
 		Assert.Contains("<wins><int>1</int>", Host.SavedProgress(UserSaveFormat.Prefs));
 	}
