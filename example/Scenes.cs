@@ -13,6 +13,8 @@ public static class Scenes
 	{
 		Engine.RegisterScene("City", CityScene.Build);
 		Engine.RegisterScene("CityHub_mobile", CityScene.Build);
+		Engine.RegisterScene("Garage", GarageScene.Build);
+		Engine.RegisterScene("Plaza", PlazaScene.Build);
 	}
 
 	/// <summary>
@@ -21,6 +23,7 @@ public static class Scenes
 	public static void Persistent()
 	{
 		new GameObject("LegoAPI").AddComponent<LegoAPI>();
+		new GameObject("VehiclePartController").AddComponent<VehiclePartController>(); // takes the user's vehicles as User loads them
 		User user = new GameObject("User").AddComponent<User>();
 		user.format = format;
 		new GameObject("SceneManager").AddComponent<SceneManager>();

@@ -7,4 +7,9 @@ public class CustomMinifigData
 	public string head { get; set; }
 	public string torso { get; set; }
 	public string legs { get; set; }
+
+	public CustomMinifigData Clone()
+	{
+		return (CustomMinifigData)MemberwiseClone();
+	}
 }

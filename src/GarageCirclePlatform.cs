@@ -66,8 +66,6 @@ public class GarageCirclePlatform : MonoBehaviour
     {
         if (onRotation)
         {
-            // StopCoroutine with a name only stops coroutines started with that string;
-            // ChangeAngle is started with an IEnumerator.
             StopCoroutine("ChangeAngle");
         }
 
@@ -136,7 +134,7 @@ public class GarageCirclePlatform : MonoBehaviour
             onRotation = true;
 
             StopCoroutine("ChangeAngle");
-            StartCoroutine(ChangeAngle(_angle));
+            StartCoroutine("ChangeAngle", _angle);
         }
     }
 

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The player's steps in the garage and the Plaza, and the redeem popup's part until the City has
+/// one.
+/// </summary>
+public static partial class Steps
+{
+	/// <summary>Clicks the garage's category button of that VehicleType.</summary>
+	public static void Category(string type)
+	{
+		ClickWhere<CategoryIcon>(icon => icon.vehicleType.ToString() == type);
+	}
+
+	/// <summary>Clicks the garage's icon of that vehicle.</summary>
+	public static void Vehicle(string name)
+	{
+		ClickWhere<VehicleIcon>(icon => icon.vehicle == name);
+	}
+
+	static void ClickWhere<T>(Predicate<T> match) where T : Component
+	{
+		T target = Array.Find(UnityEngine.Object.FindObjectsOfType<T>(), match);
+		if (target == null) throw new ArgumentException("no such " + typeof(T).Name);
+		ClickOn(target.gameObject);
+	}
+
+	static void ClickOn(GameObject target)
+	{
+		UICamera.Click(target);
+		Engine.Frame();
+	}
+
+	/// <summary>Clicks the garage's buy overlay, telling when the game answers "UI_NoStud".</summary>
+	public static void Buy()
+	{
+		Callback noStud = () => Console.WriteLine("UI_NoStud: not enough studs");
+		Messenger.AddListener("UI_NoStud", noStud);
+		ClickOn(Host.Find("UI/Garage/Locked"));
+		Messenger.RemoveListener("UI_NoStud", noStud);
+	}
+
+	/// <summary>Drags the pointer that many pixels sideways over ten frames (the shown model spins).</summary>
+	public static void Spin(string pixels)
+	{
+		Input.SetMouseButton(0, true);
+		for (int i = 0; i < 10; i++)
+		{
+			Input.mousePosition += new Vector3(float.Parse(pixels) / 10, 0, 0);
+			Engine.Frame();
+		}
+		Input.SetMouseButton(0, false);
+		Engine.Frame();
+	}
+
+	/// <summary>Prints what the garage shows: icons, the vehicle, the buy overlay, badges, zoom, front spot.</summary>
+	public static void Showroom()
+	{
+		List<string> icons = new List<string>();
+		foreach (UIVehicleIcon icon in UnityEngine.Object.FindObjectsOfType<UIVehicleIcon>())
+		{
+			string name = icon.GetComponent<VehicleIcon>().vehicle;
+			if (icon.lockedIcon.color == Color.gray) name += " (grey)";
+			if (icon.UIProgress.activeSelf) name += " " + icon.UIProgress.GetComponentInChildren<UILabel>().text;
+			icons.Add(name);
+		}
+		global::Garage garage = UnityEngine.Object.FindObjectOfType<global::Garage>();
+		GameObject model = garage.objects[(int)garage.currentCategory][garage.currentVehicle][0];
+		GameObject locked = Host.Find("UI/Garage/Locked");
+		List<string> badges = new List<string>();
+		foreach (UICustom badge in UnityEngine.Object.FindObjectsOfType<UICustom>()) badges.Add(badge.type.ToString());
+		Transform front = Array.Find(garage.target, t => t.GetComponent<DragObject>().enabled);
+		Console.WriteLine("Garage " + garage.currentCategory + ": " + string.Join(", ", icons));
+		Console.WriteLine("Shown " + garage.currentVehicle + (model.renderer.sharedMaterial.color == Color.black ? " (dark)" : string.Empty)
+			+ ", buy overlay " + (locked.activeSelf ? locked.GetComponentInChildren<UILabel>().text : "hidden")
+			+ ", locked badges [" + string.Join(", ", badges) + "], zoom " + Camera.main.GetComponent<GarageCamera>().zoom.ToString("0.0")
+			+ ", front " + front.name + " at " + front.position + " turned " + front.localEulerAngles.y.ToString("0"));
+	}
+
+	/// <summary>
+	/// Redeems a code as the City's redeem popup will: calls UnlockPromo listening to both results
+	/// and, on success, broadcasts "ProvideContentForPromo"; then runs a frame.
+	/// </summary>
+	public static void Redeem(string code)
+	{
+		PromoController promo = SingletonBehaviour<PromoController>.instance;
+		if (promo == null)
+		{
+			// The City builder's own, until it holds one.
+			promo = new GameObject("PromoController").AddComponent<PromoController>();
+		}
+		bool success = false;
+		Callback<string> succeeded = c => success = true;
+		Callback<string> failed = c => Console.WriteLine("UnlockPromoFailed " + c);
+		Messenger<string>.AddListener("UnlockPromoSuccess", succeeded);
+		Messenger<string>.AddListener("UnlockPromoFailed", failed);
+		promo.UnlockPromo(code);
+		Messenger<string>.RemoveListener("UnlockPromoSuccess", succeeded);
+		Messenger<string>.RemoveListener("UnlockPromoFailed", failed);
+		if (success)
+		{
+			Console.WriteLine("UnlockPromoSuccess " + code.ToUpper());
+			Messenger<string>.Broadcast("ProvideContentForPromo", code.ToUpper());
+		}
+		Engine.Frame();
+	}
+
+	/// <summary>Puts the pointer on the object at that path, as the camera sees it, then runs a frame.</summary>
+	public static void Point(string path)
+	{
+		Input.mousePosition = Camera.main.WorldToScreenPoint(Host.Find(path).transform.position);
+		Engine.Frame();
+	}
+
+	/// <summary>Prints the Plaza's figures, each as hat/head/torso/legs.</summary>
+	public static void Figures()
+	{
+		foreach (CustomMinifig figure in UnityEngine.Object.FindObjectsOfType<CustomMinifig>())
+		{
+			CustomMinifigData d = figure.data;
+			Console.WriteLine(figure.name + ": " + d.hat + "/" + d.head + "/" + d.torso + "/" + d.legs);
+		}
+	}
+}
