@@ -81,6 +81,7 @@ public static class GarageScene
 		garage.target = targets;
 
 		CreateVehicleFactory();
+		Child(null, "LiteVersionController").AddComponent<LiteVersionController>();
 	}
 
 	static void Arrow(GameObject ui, string name, int step)

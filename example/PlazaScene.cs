@@ -49,6 +49,7 @@ public static class PlazaScene
 		GarageScene.Child(ui, "Back").AddComponent<LoadSceneOnClick>().levelName = "City";
 
 		CreateMinifigFactory();
+		GarageScene.Child(null, "LiteVersionController").AddComponent<LiteVersionController>();
 	}
 
 	static GameObject Button(GameObject parent, string name, GameObject target, string function)
