@@ -17,7 +17,6 @@ public class VehiclePartController : IndestructibleSingletonBehaviour<VehiclePar
 
 		User.onWillSave += HandleUserWillSave;
 		User.onDidLoad += HandleUserDidLoad;
-		User.onPurge += HandleUserPurge;
 
 		m_categories = Load();
 	}
@@ -26,7 +25,6 @@ public class VehiclePartController : IndestructibleSingletonBehaviour<VehiclePar
 	{
 		User.onWillSave -= HandleUserWillSave;
 		User.onDidLoad -= HandleUserDidLoad;
-		User.onPurge -= HandleUserPurge;
 
 		base.OnDestroy();
 	}
@@ -47,8 +45,9 @@ public class VehiclePartController : IndestructibleSingletonBehaviour<VehiclePar
 	}
 
 	/// <summary>
-	/// Takes the saved categories, the data file's for those never saved, and hands the result back
-	/// to the user's data so that later loads of the same data keep the same live objects.
+	/// Takes the saved categories, the data file's for those never saved (all of them after a purge),
+	/// and hands the result back to the user's data so that later loads of the same data keep the
+	/// same live objects.
 	/// </summary>
 	private void HandleUserDidLoad(UserData data)
 	{
@@ -58,11 +57,6 @@ public class VehiclePartController : IndestructibleSingletonBehaviour<VehiclePar
 			if (data.vehicleCategories[i] != null) defaults[i] = data.vehicleCategories[i];
 		}
 		data.vehicleCategories = m_categories = defaults;
-	}
-
-	private void HandleUserPurge(UserData data)
-	{
-		data.vehicleCategories = m_categories = Load();
 	}
 
 	public VehicleCategory[] GetVehicleCategories()
@@ -84,8 +78,9 @@ public class VehiclePartController : IndestructibleSingletonBehaviour<VehiclePar
 		{
 			foreach (VehicleData data in m_categories[i].GetCombinedVehicleList())
 			{
+				if (data.name != name) continue;
 				type = (VehicleType)i;
-				if (data.name == name) return data;
+				return data;
 			}
 		}
 		type = VehicleType.Police;
