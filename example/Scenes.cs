@@ -19,6 +19,8 @@ public static class Scenes
 		Engine.RegisterScene("Preloader", BootScene.Boot<Preloader>);
 		Engine.RegisterScene("HubTMP", BootScene.HubTMP);
 		LevelScene.Register();
+		Engine.RegisterScene("Garage", GarageScene.Build);
+		Engine.RegisterScene("Plaza", PlazaScene.Build);
 	}
 
 	/// <summary>
@@ -27,6 +29,7 @@ public static class Scenes
 	public static void Persistent()
 	{
 		new GameObject("LegoAPI").AddComponent<LegoAPI>();
+		new GameObject("VehiclePartController").AddComponent<VehiclePartController>(); // takes the user's vehicles as User loads them
 		User user = new GameObject("User").AddComponent<User>();
 		user.format = format;
 		new GameObject("SceneManager").AddComponent<SceneManager>();
