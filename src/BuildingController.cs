@@ -37,7 +37,7 @@ public class BuildingController : SingletonBehaviour<BuildingController>
 		
 		// Load has already filled m_order in XML order. This loop appends any enum values the XML
 		// lacks, in numeric order.
-		for(int i =  0 , length = EnumExtensions.GetLength<BuildingType>(); i<length; i++)
+		for(int i =  0 , length = (int)BuildingType.NUM_TYPES; i<length; i++)
 		{
 			if(!m_order.Contains((BuildingType) i))
 			{
