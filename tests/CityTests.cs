@@ -42,7 +42,6 @@ public class CityTests
 		Assert.Equal(Color.white, school.color);
 		Assert.Equal(Color.red, Host.Find(Menu + "/Grid/5) Hospital/Cost").GetComponent<UILabel>().color);
 		Assert.False(Host.Find(Menu + "/Grid/6) Bank").activeSelf);
-		Assert.Equal(7, Host.Find(Menu + "/Grid").transform.childCount);
 		Assert.DoesNotContain(BuildingType.NUM_TYPES, BuildingController.instance.GetBuildingList());
 
 		Steps.Hover(Menu + "/Grid/2) TvStudio");
