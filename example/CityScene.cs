@@ -8,5 +8,6 @@ public static class CityScene
 	public static void Build()
 	{
 		Scenes.Persistent();
+		Online.Build();
 	}
 }

@@ -13,6 +13,7 @@ public static class Scenes
 	{
 		Engine.RegisterScene("City", CityScene.Build);
 		Engine.RegisterScene("CityHub_mobile", CityScene.Build);
+		Engine.RegisterScene("ServiceFail", Online.ServiceFail);
 	}
 
 	/// <summary>
@@ -20,7 +21,7 @@ public static class Scenes
 	/// </summary>
 	public static void Persistent()
 	{
-		new GameObject("LegoAPI").AddComponent<LegoAPI>();
+		new GameObject("LegoAPI", typeof(LegoAPI), typeof(LegoLoggedIn));
 		User user = new GameObject("User").AddComponent<User>();
 		user.format = format;
 		new GameObject("SceneManager").AddComponent<SceneManager>();

@@ -24,8 +24,8 @@ public class GoogleAnalytics : IndestructibleSingletonBehaviour<GoogleAnalytics>
 				
 				// ExternalCall only reaches the hosting web page. The same array is also echoed to
 				// the browser console.
-				Application.ExternalCall ("_gaq.push", SendData);
-				Application.ExternalCall("console.log", SendData);
+				Application.ExternalCall ("_gaq.push", SendData.ToArray());
+				Application.ExternalCall("console.log", SendData.ToArray());
 		}
 
 }

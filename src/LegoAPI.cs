@@ -149,6 +149,9 @@ public class LegoAPI : IndestructibleSingletonBehaviour<LegoAPI> {
 		
 		isStateLoaded = true;
 		dataState = xml;
+		// A User already awake takes it now; one made later takes it in its Awake.
+		User user = FindObjectOfType(typeof(User)) as User;
+		if(user != null) user.LoadUserState(xml);
 		
 	}
 
@@ -309,7 +312,7 @@ public class LegoAPI : IndestructibleSingletonBehaviour<LegoAPI> {
 	public void GetConfigVariableResponse(string str)
 	{
 		string[] dataResponse = str.Split(';');
-		configVariables.Add(dataResponse[0], dataResponse[1]);
+		configVariables[dataResponse[0]] = dataResponse[1];
 	}
 	
 	public string GetConfigVariable(string name)

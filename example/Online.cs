@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// The City's online account, analytics and licence objects, the page's failure scene, and the
+/// key the host hands the page to sign its tokens.
+/// </summary>
+public static class Online
+{
+	/// <summary>The key the page and the game share for tokens: the game's own (a placeholder).</summary>
+	public const string PageKey = "PRIMARY_KEY_PLACEHOLDER";
+
+	public static void Build()
+	{
+		WebPage.sign = token => SingletonBehaviour<LegoAPI>.instance.CalculateChecksum(token, PageKey);
+		new GameObject("AnalyticsManager").AddComponent<AnalyticsManager>();
+		new GameObject("GoogleAnalytics").AddComponent<GoogleAnalytics>();
+		new GameObject("LoginButton").AddComponent<ShowLoginPopup>();
+		new GameObject("Zirconia").AddComponent<InitZirconia>();
+	}
+
+	/// <summary>"ServiceFail": the page's failure screen; no script looks anything up there.</summary>
+	public static void ServiceFail()
+	{
+	}
+}

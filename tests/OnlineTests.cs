@@ -1,0 +1,100 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class OnlineTests
+{
+	static bool Sent(string start) { return WebPage.calls.Exists(c => c.StartsWith(start)); }
+
+	[Fact]
+	public void ProgressSavedSignedInComesBackFromThePageOnTheNextStart()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		User.instance.Save();
+		Assert.False(Sent("legoAPI.SetState"));
+		Steps.Login();
+		Assert.Contains("console.log(signed in as player)", WebPage.calls);
+		User.instance.AddStuds(300);
+		User.instance.Save();
+		PlayerPrefs.DeleteKey(User.DEFAULT_ID);
+		PlayerPrefs.Save();
+
+		Play.Restart();
+		Play.Load("City");
+		Assert.Equal(0, User.instance.GetStuds());
+		Steps.Login();
+		Assert.Equal(300, User.instance.GetStuds());
+	}
+
+	[Fact]
+	public void ConfigVariablesComeFromThePageAlsoAfterACityReload()
+	{
+		Play.Fresh();
+		WebPage.config["manifestURI"] = "bundles/manifest";
+		Play.Load("City");
+		Play.Load("City");
+		Assert.Equal("bundles/manifest", LegoAPI.instance.GetConfigVariable("manifestURI"));
+		Assert.Equal(string.Empty, LegoAPI.instance.GetConfigVariable("cachingLicenseURI"));
+		Assert.DoesNotContain(Debug.messages, m => m.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void AScoreReachesThePageWithASignedToken()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		Steps.Login();
+		LegoAPI.instance.SendScore(JobType.Police, 1200);
+		Engine.RunSeconds(1.2f);
+		Assert.True(Sent("legoAPI.SetHighScore(50-1200, t1, "));
+	}
+
+	[Fact]
+	public void NoScoreIsSentSignedOutNorWithATokenSignedWithAnotherKey()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		LegoAPI.instance.SendScore(JobType.Police, 1200);
+		Engine.RunSeconds(1.2f);
+		Assert.False(Sent("legoAPI.GetToken"));
+
+		Steps.Login();
+		WebPage.sign = token => LegoAPI.instance.CalculateChecksum(token, "ANOTHER_KEY");
+		LegoAPI.instance.SendScore(JobType.Fire, 900);
+		Engine.RunSeconds(1.2f);
+		Assert.True(Sent("legoAPI.GetToken(SetHighScore, 56-900)"));
+		Assert.False(Sent("legoAPI.SetHighScore"));
+	}
+
+	[Fact]
+	public void APageFailureShowsTheServiceFailScene()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		Steps.Fail();
+		Assert.Equal("ServiceFail", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void EventsAreTrackedOnThePageWithAnOptionalLabelAndValue()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		GameObject icon = new GameObject("MissionIcon");
+		icon.AddComponent<ShowMissionProgressOnClick>().id = "NC01";
+		UICamera.Click(icon);
+		AnalyticsManager.instance.LogEvent(new Dictionary<string, string> { { "category", "Police" }, { "action", "Completed" }, { "value", "1200" } });
+		Assert.Contains("_gaq.push(_trackEvent, Neighborhoods, MissionClicked, NC01, 0)", WebPage.calls);
+		Assert.Contains("_gaq.push(_trackEvent, Police, Completed, , 1200)", WebPage.calls);
+	}
+
+	[Fact]
+	public void TheLicenceCheckAnswersNotLicensed()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		Assert.Contains("Log: The Application is NOT Licensed - Return Code: 11", Debug.messages);
+		Assert.DoesNotContain(Debug.messages, m => m.Contains("Application is Licensed"));
+	}
+}
