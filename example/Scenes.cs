@@ -11,9 +11,9 @@ public static class Scenes
 
 	public static void Register()
 	{
+		Engine.RegisterScene("ServiceFail", Online.ServiceFail);
 		Engine.RegisterScene("City", CityScene.Build);
 		Engine.RegisterScene("CityHub_mobile", CityScene.Build);
-		Engine.RegisterScene("ServiceFail", Online.ServiceFail);
 	}
 
 	/// <summary>
