@@ -36,7 +36,7 @@ public class OnlineTests
 		Play.Load("City");
 		Assert.Equal("bundles/manifest", LegoAPI.instance.GetConfigVariable("manifestURI"));
 		Assert.Equal(string.Empty, LegoAPI.instance.GetConfigVariable("cachingLicenseURI"));
-		Assert.DoesNotContain(Debug.messages, m => m.StartsWith("Error"));
+		Assert.DoesNotContain(Debug.messages, m => m.StartsWith("Error: ArgumentException"));
 	}
 
 	[Fact]

@@ -59,6 +59,10 @@ public static class WebPage
 				break;
 			case "legoAPI.SetState":
 				File.WriteAllText(StatePath, parts[0]);
+				System.Console.WriteLine("[page] state kept");
+				break;
+			case "legoAPI.SetHighScore":
+				System.Console.WriteLine("[page] high score " + parts[0] + " with token " + parts[1]);
 				break;
 			case "legoAPI.GetState":
 				if (File.Exists(StatePath)) Reply("SetStateFromData", File.ReadAllText(StatePath));
