@@ -28,6 +28,7 @@ public static class CityScene
 	public static void Build()
 	{
 		Scenes.Persistent();
+		Online.Build();
 		// Neighborhood.GetById caches in a static that Mono cleared once its neighborhoods were
 		// destroyed (ContainsValue(null) called their Equals); .NET does not, so a new City clears it.
 		typeof(Neighborhood).GetField("s_neighborhoods", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

@@ -11,6 +11,7 @@ public static class Scenes
 
 	public static void Register()
 	{
+		Engine.RegisterScene("ServiceFail", Online.ServiceFail);
 		Engine.RegisterScene("City", CityScene.Build);
 		Engine.RegisterScene("CityHub_mobile", CityScene.Build);
 		Engine.RegisterScene("loading", BootScene.Loading);
@@ -28,7 +29,7 @@ public static class Scenes
 	/// </summary>
 	public static void Persistent()
 	{
-		new GameObject("LegoAPI").AddComponent<LegoAPI>();
+		new GameObject("LegoAPI", typeof(LegoAPI), typeof(LegoLoggedIn));
 		new GameObject("VehiclePartController").AddComponent<VehiclePartController>(); // takes the user's vehicles as User loads them
 		User user = new GameObject("User").AddComponent<User>();
 		user.format = format;
