@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The player's steps in the garage and the Plaza, and the redeem popup's part until the City has
-/// one.
+/// The player's steps in the garage and the Plaza.
 /// </summary>
 public static partial class Steps
 {
@@ -77,34 +76,6 @@ public static partial class Steps
 			+ ", buy overlay " + (locked.activeSelf ? locked.GetComponentInChildren<UILabel>().text : "hidden")
 			+ ", locked badges [" + string.Join(", ", badges) + "], zoom " + Camera.main.GetComponent<GarageCamera>().zoom.ToString("0.0")
 			+ ", front " + front.name + " at " + front.position + " turned " + front.localEulerAngles.y.ToString("0"));
-	}
-
-	/// <summary>
-	/// Redeems a code as the City's redeem popup will: calls UnlockPromo listening to both results
-	/// and, on success, broadcasts "ProvideContentForPromo"; then runs a frame.
-	/// </summary>
-	public static void Redeem(string code)
-	{
-		PromoController promo = SingletonBehaviour<PromoController>.instance;
-		if (promo == null)
-		{
-			// The City builder's own, until it holds one.
-			promo = new GameObject("PromoController").AddComponent<PromoController>();
-		}
-		bool success = false;
-		Callback<string> succeeded = c => success = true;
-		Callback<string> failed = c => Console.WriteLine("UnlockPromoFailed " + c);
-		Messenger<string>.AddListener("UnlockPromoSuccess", succeeded);
-		Messenger<string>.AddListener("UnlockPromoFailed", failed);
-		promo.UnlockPromo(code);
-		Messenger<string>.RemoveListener("UnlockPromoSuccess", succeeded);
-		Messenger<string>.RemoveListener("UnlockPromoFailed", failed);
-		if (success)
-		{
-			Console.WriteLine("UnlockPromoSuccess " + code.ToUpper());
-			Messenger<string>.Broadcast("ProvideContentForPromo", code.ToUpper());
-		}
-		Engine.Frame();
 	}
 
 	/// <summary>Puts the pointer on the object at that path, as the camera sees it, then runs a frame.</summary>
