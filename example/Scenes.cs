@@ -34,5 +34,6 @@ public static class Scenes
 		user.format = format;
 		new GameObject("SceneManager").AddComponent<SceneManager>();
 		new GameObject("MinigameLauncher").AddComponent<MinigameLauncher>().asset = Resources.Load("GameData/Minigames") as TextAsset;
+		new GameObject("MissionController").AddComponent<MissionController>().asset = Resources.Load("GameData/Missions") as TextAsset;
 	}
 }

@@ -64,7 +64,7 @@ public class JobDispatcher : MonoBehaviour
     
     public int GetCountForType(JobType type)
     {
-        int index = type.ToIndex();
+        int index = jobType.IndexOf(type);
         if (index < 0 || index >= type.GetLength())
         {
             return 0;
@@ -209,7 +209,6 @@ public class JobDispatcher : MonoBehaviour
         sign.transform.parent = farthestNode.transform;
         sign.transform.position = farthestNode.transform.position;
 
-        User.instance.SetCurrentJob(farthestNode.id);
         m_openList.Remove(farthestNode);
         m_closedList.Add(new DispatchedJob(farthestNode, type, lot));
 		s_dispatchCount[type.ToIndex()]++;

@@ -40,12 +40,16 @@ public class LaunchMinigameOnClick : UI3DButton {
 	}
 	
 	private void LaunchMinigame() {
-		// A cancelled press launches nothing.
+		// A cancelled press launches nothing, and the button takes taps again.
 		if(canceled) {
+			collider.enabled = true;
 			return;
 		}
 		
 		SingletonBehaviour<User>.instance.CurrentJobType = type;
+		// A sign stands on the Job node it was dispatched to; the picker's items on none.
+		Job job = transform.parent.GetComponent<Job>();
+		SingletonBehaviour<User>.instance.SetCurrentJob(job ? job.id : string.Empty);
 		SingletonBehaviour<User>.instance.Save();
 		
 		SingletonBehaviour<MinigameLauncher>.instance.Launch(type, difficulty);

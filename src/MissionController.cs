@@ -72,8 +72,8 @@ public class MissionController : IndestructibleSingletonBehaviour<MissionControl
 
 	void Update()
 	{
-		//if the mission less than max mission
-		if(missions.Count < maxMission)
+		//if the mission less than max mission, in the city (whose neighborhoods tell which jobs are open)
+		if(missions.Count < maxMission && null != SingletonBehaviour<NeighborhoodController>.instance)
 		{
 			MissionData mission = DispatchRandom();
 			
@@ -125,6 +125,7 @@ public class MissionController : IndestructibleSingletonBehaviour<MissionControl
 		
 		// Unlike missions, completed is assigned even when the saved value is null.
 		completed = data.completed;
+		available.RemoveAll(m => GetActiveMission(m.id) != null || GetCompletedMission(m.id) != null);
 	}
 	
 	private void HandleUserPurge( UserData data )

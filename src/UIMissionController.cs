@@ -10,6 +10,9 @@ public class UIMissionController : MonoBehaviour
 	
     public GameObject prefabUI;
 	
+	//popup of a completed mission's reward
+	public GameObject prefabReward;
+	
     private List<MissionSpawn> m_open = new List<MissionSpawn>();
     private List<MissionSpawn> m_closed = new List<MissionSpawn>();
 	
@@ -21,6 +24,8 @@ public class UIMissionController : MonoBehaviour
 		//event of mission system
         Messenger<MissionData>.AddListener("CreateMission", OnCreateMission);
         Messenger<string>.AddListener("CreateMissionMenu", OnCreateMissionMenu);
+        Messenger<string>.AddListener("CompleteMission", OnCompleteMission);
+        User.onDidLoad += HandleUserDidLoad;
 
 		// Every spawn in the scene starts open, in random order.
 		m_open.AddRange(FindObjectsOfType(typeof(MissionSpawn)) as MissionSpawn[]);
@@ -48,6 +53,53 @@ public class UIMissionController : MonoBehaviour
     {
         Messenger<MissionData>.RemoveListener("CreateMission", OnCreateMission);
         Messenger<string>.RemoveListener("CreateMissionMenu", OnCreateMissionMenu);
+        Messenger<string>.RemoveListener("CompleteMission", OnCompleteMission);
+        User.onDidLoad -= HandleUserDidLoad;
+    }
+
+    // A mission completed away from the city (in a minigame) is rewarded when the city loads.
+    void HandleUserDidLoad(UserData data)
+    {
+        foreach (MissionData md in data.completed)
+        {
+            Reward(md);
+        }
+    }
+
+    // The completed mission's icon goes, which opens its spawn to the next mission.
+    void OnCompleteMission(string id)
+    {
+        MissionData data = SingletonBehaviour<MissionController>.instance.GetCompletedMission(id);
+        if (m_mission.Remove(data))
+        {
+            MissionSpawn spawner = m_closed.Find(s => s.neighborhoodId == data.neighborhoodId);
+            Destroy(spawner.GetComponentInChildren<ShowMissionProgressOnClick>().gameObject);
+            m_closed.Remove(spawner);
+            m_open.Add(spawner);
+        }
+        Reward(data);
+    }
+
+    // Paid once: the minifig when it exists and is still locked (as the mission menu shows it), else the studs.
+    private void Reward(MissionData data)
+    {
+        if (data.rewarded)
+        {
+            return;
+        }
+        UIMissionReward reward = (Instantiate(prefabReward, Vector3.zero, Quaternion.identity) as GameObject).GetComponent<UIMissionReward>();
+        if (SingletonBehaviour<MinifigFactory>.instance.Exists(data.minifig) && !SingletonBehaviour<User>.instance.GetMinifigUnlocked(data.minifig))
+        {
+            reward.CreateMinifig(data.minifig);
+            SingletonBehaviour<User>.instance.SetMinifigUnlocked(data.minifig, true);
+        }
+        else
+        {
+            reward.CreateStuds(data.studs);
+            SingletonBehaviour<User>.instance.AddStuds(data.studs);
+        }
+        data.rewarded = true;
+        SingletonBehaviour<User>.instance.Save();
     }
 
     void OnCreateMission(MissionData data)

@@ -1,6 +1,7 @@
 // Stand-in for Unity's coroutine scheduler and Invoke timers, driven by the host's frame loop.
 // A coroutine runs at once to its first yield, then resumes when what it yielded is done; it ends
-// with its owner or when the owner's GameObject is deactivated.
+// with its owner or when the owner's GameObject is deactivated. An Invoke fires on an inactive
+// GameObject too (unlike a coroutine) and ends only with its owner.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -170,7 +171,7 @@ namespace UnityEngine
 				if (Time.time < t.at - 1e-5f || !s_timers.Contains(t)) continue;
 				if (t.repeat > 0f) t.at += t.repeat;
 				else s_timers.Remove(t);
-				if (t.owner.gameObject.activeInHierarchy) Messages.Call(t.owner, t.name, null, false);
+				Messages.Call(t.owner, t.name, null, false);
 			}
 		}
 	}
