@@ -40,6 +40,7 @@ public static class CityScene
 		BuildCamera();
 		BuildMenus();
 		CityParts.Build();
+		CityMissions.Build(city);
 	}
 
 	static GameObject Child(GameObject parent, string name, params Type[] components)
