@@ -82,10 +82,10 @@ public class OnlineTests
 		Play.Fresh();
 		Play.Load("City");
 		GameObject icon = new GameObject("MissionIcon");
-		icon.AddComponent<ShowMissionProgressOnClick>().id = "NC01";
+		icon.AddComponent<ShowMissionProgressOnClick>().id = "NA01";
 		UICamera.Click(icon);
 		AnalyticsManager.instance.LogEvent(new Dictionary<string, string> { { "category", "Police" }, { "action", "Completed" }, { "value", "1200" } });
-		Assert.Contains("_gaq.push(_trackEvent, Neighborhoods, MissionClicked, NC01, 0)", WebPage.calls);
+		Assert.Contains("_gaq.push(_trackEvent, Neighborhoods, MissionClicked, NA01, 0)", WebPage.calls);
 		Assert.Contains("_gaq.push(_trackEvent, Police, Completed, , 1200)", WebPage.calls);
 	}
 
