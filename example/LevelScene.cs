@@ -50,7 +50,7 @@ public static class LevelScene
 		round.AddComponent<StudCounter>();
 		round.AddComponent<MinigameCinematics>();
 		Finish(round, type);
-		Actors(type);
+		LevelActors.Build(type, level);
 		Hud(type);
 		Popups(level);
 		return round;
@@ -74,11 +74,6 @@ public static class LevelScene
 		box.isTrigger = true;
 		box.size = new Vector3(20f, 4f, 20f);
 		return trigger;
-	}
-
-	/// <summary>The player, the other vehicles, the roads and the studs of the job (none yet).</summary>
-	static void Actors(JobType type)
-	{
 	}
 
 	static void Hud(JobType type)

@@ -32,8 +32,14 @@ public static partial class Steps
 	static void Finish(bool win)
 	{
 		Messenger<bool>.Broadcast("CompleteLevel", win, MessengerMode.DONT_REQUIRE_LISTENER);
+		Results();
+	}
+
+	/// <summary>Runs frames until the round's results show (at most a minute), and prints them.</summary>
+	public static void Results()
+	{
 		UIPopupController popups = Object.FindObjectOfType<UIPopupController>();
-		for (int i = 0; i < 600 && !popups.resultsWinMenu.activeSelf && !popups.resultsLoseMenu.activeSelf; i++) Engine.Frame();
+		for (int i = 0; i < 3000 && !popups.resultsWinMenu.activeSelf && !popups.resultsLoseMenu.activeSelf; i++) Engine.Frame();
 		Console.WriteLine((popups.resultsWinMenu.activeSelf ? "Won " : "Lost ") + Application.loadedLevelName
 			+ ": score " + Object.FindObjectOfType<Scoring>().score + ", studs " + Object.FindObjectOfType<StudCounter>().studs
 			+ "; the player has " + User.instance.GetStuds() + " studs");

@@ -71,7 +71,7 @@ public class PhysicsVehicleBoost : PhysicsVehicleComponent {
 		// Keep the vehicle's own multiplier so it can be put back when the boost ends or is
 		// stopped.
 		forceMulti = vehicle.forceMultiplier;
-		while( delayCollect > timeBoost ) {
+		while( delayBoost > timeBoost ) {
 			timeBoost += Time.deltaTime;
 			
 			vehicle.forceMultiplier = forceMultiplier;
@@ -86,7 +86,7 @@ public class PhysicsVehicleBoost : PhysicsVehicleComponent {
 		if(Camera.main) {
 			MotionBlur blur = Camera.main.GetComponent<MotionBlur>();
 			if(null != blur) {
-				enabled = active;
+				blur.enabled = active;
 			}
 		}
 	}

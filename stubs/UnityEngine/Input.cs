@@ -10,6 +10,7 @@ namespace UnityEngine
 		static readonly bool[] s_buttons = new bool[3];
 		static readonly bool[] s_buttonsDown = new bool[3];
 		static readonly bool[] s_buttonsUp = new bool[3];
+		static bool s_axesReset;
 
 		public static Vector3 mousePosition;
 
@@ -28,6 +29,7 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
+			s_axesReset = false;
 			for (int i = 0; i < 3; i++) s_buttonsDown[i] = s_buttonsUp[i] = false;
 		}
 
@@ -43,7 +45,7 @@ namespace UnityEngine
 		public static float GetAxis(string axisName)
 		{
 			float v;
-			return s_axes.TryGetValue(axisName, out v) ? v : 0f;
+			return !s_axesReset && s_axes.TryGetValue(axisName, out v) ? v : 0f;
 		}
 
 		public static float GetAxisRaw(string axisName)
@@ -52,9 +54,10 @@ namespace UnityEngine
 			return v > 0f ? 1f : v < 0f ? -1f : 0f;
 		}
 
+		/// <summary>As in Unity, the axes read 0 until the frame ends; what the host holds comes back.</summary>
 		public static void ResetInputAxes()
 		{
-			s_axes.Clear();
+			s_axesReset = true;
 		}
 
 		public static bool GetMouseButton(int button) { return s_buttons[button]; }

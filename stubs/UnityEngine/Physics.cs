@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.Physics: rays against the live colliders, and each fixed step the
 // Rigidbody motion and the trigger/collision messages of colliders that overlap (one side needs
-// a Rigidbody). There is no solver: bodies pass through each other.
+// a Rigidbody). There is no solver: bodies pass through each other, but a moving body is pushed
+// out of a collider without a Rigidbody (a wall, the ground) and loses its speed into it; wheels
+// hold their body up.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -32,7 +34,7 @@ namespace UnityEngine
 			return RaycastIgnoring(ray, out hitInfo, distance, layerMask, null);
 		}
 
-		/// <summary>The nearest hit, skipping the colliders of one body (a wheel's own car).</summary>
+		/// <summary>The nearest hit, skipping the colliders of one body (a wheel's own car), triggers and those the ray starts in.</summary>
 		internal static bool RaycastIgnoring(Ray ray, out RaycastHit hitInfo, float distance, int layerMask, Rigidbody ignore)
 		{
 			hitInfo = new RaycastHit();
@@ -40,9 +42,9 @@ namespace UnityEngine
 			foreach (Collider c in Object.FindObjectsOfType<Collider>())
 			{
 				if (!c.live || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				if (ignore != null && c.attachedRigidbody == ignore) continue;
+				if (ignore != null && (c.attachedRigidbody == ignore || c.isTrigger)) continue;
 				RaycastHit hit;
-				if (c.Raycast(ray, out hit, distance) && (!found || hit.distance < hitInfo.distance))
+				if (c.Raycast(ray, out hit, distance) && (!found || hit.distance < hitInfo.distance) && (ignore == null || hit.distance > 0f))
 				{
 					hitInfo = hit;
 					found = true;
@@ -60,6 +62,7 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			float dt = Time.fixedDeltaTime;
+			foreach (WheelCollider w in Object.FindObjectsOfType<WheelCollider>()) if (w.live) w.Step(dt);
 			foreach (Rigidbody r in Object.FindObjectsOfType<Rigidbody>()) r.Step(dt);
 
 			List<Collider> all = new List<Collider>();
@@ -95,6 +98,8 @@ namespace UnityEngine
 				}
 				else
 				{
+					Separate(a, b);
+					Separate(b, a);
 					string message = stay ? "OnCollisionStay" : "OnCollisionEnter";
 					Notify(a, message, MakeCollision(a, b));
 					Notify(b, message, MakeCollision(b, a));
@@ -107,6 +112,26 @@ namespace UnityEngine
 				if (a) Notify(a, "OnTriggerExit", b);
 				if (b) Notify(b, "OnTriggerExit", a);
 			}
+		}
+
+		/// <summary>Pushes a moving body's collider out of a fixed one along the shallowest axis.</summary>
+		static void Separate(Collider moving, Collider fixedCollider)
+		{
+			Rigidbody body = moving.attachedRigidbody;
+			if (body == null || body.isKinematic || fixedCollider.attachedRigidbody != null) return;
+			Bounds m = moving.bounds, f = fixedCollider.bounds;
+			int axis = 0;
+			Vector3 depth = Vector3.zero;
+			for (int i = 0; i < 3; i++)
+			{
+				depth[i] = m.extents[i] + f.extents[i] - Mathf.Abs(m.center[i] - f.center[i]);
+				if (depth[i] < depth[axis]) axis = i;
+			}
+			Vector3 normal = Vector3.zero;
+			normal[axis] = m.center[axis] < f.center[axis] ? -1f : 1f;
+			body.transform.position += normal * depth[axis];
+			float into = Vector3.Dot(body.velocity, normal);
+			if (into < 0f) body.velocity -= normal * into;
 		}
 
 		/// <summary>A message goes to the collider's object and, when apart, to its Rigidbody's.</summary>

@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine.WheelCollider: it only checks the ground with a ray down its
-// suspension; the settings are stored for the vehicle code to read.
+// Stand-in for UnityEngine.WheelCollider: it checks the ground with a ray down its suspension
+// and, each fixed step while grounded, holds its body up at mid-travel (a plain critically damped
+// support that carries its share of the weight) and cancels half the sideways slip along its
+// axle, turned by steerAngle. Torques and friction curves are stored only.
 namespace UnityEngine
 {
 	public struct JointSpring
@@ -59,6 +61,20 @@ namespace UnityEngine
 				WheelHit hit;
 				return GetGroundHit(out hit);
 			}
+		}
+
+		internal void Step(float dt)
+		{
+			Rigidbody body = attachedRigidbody;
+			WheelHit hit;
+			if (body == null || body.isKinematic || !GetGroundHit(out hit)) return;
+			float share = body.mass / body.GetComponentsInChildren<WheelCollider>().Length;
+			Vector3 origin = transform.TransformPoint(center);
+			Vector3 v = body.GetPointVelocity(origin);
+			float compression = radius + suspensionDistance * 0.5f - Vector3.Distance(origin, hit.point);
+			float support = Mathf.Max(0f, share * (-Physics.gravity.y + 100f * compression - 20f * Vector3.Dot(v, hit.normal)));
+			Vector3 side = Quaternion.AngleAxis(steerAngle, transform.up) * transform.right;
+			body.AddForceAtPosition(hit.normal * support - side * Vector3.Dot(v, side) * share * 0.5f / dt, origin);
 		}
 
 		/// <summary>The ground under the wheel within its suspension travel and radius.</summary>
