@@ -33,7 +33,7 @@ public static class LevelActors
 
 	static void Chase(GameObject camera, bool mobile)
 	{
-		Road();
+		Transform road = Road().transform;
 		Car("Player", "Player", 0f, mobile).AddComponent<CaptureBehaviour>();
 		StudLine(0, 40f);
 		GameObject thief = Box("Thief", null, new Vector3(0f, 0.45f, 60f), new Vector3(1.8f, 1f, 4f), false);
@@ -42,14 +42,17 @@ public static class LevelActors
 		thief.AddComponent<TrackBot>().path = new Transform[] { Point("Route", RoadLength - 20f) };
 		// Behind the player the road closes; ahead, a cone the thief puts out and a gate it opens.
 		GameObject fence = Box("Fence", "Wall", new Vector3(0f, 1f, -5f), new Vector3(12f, 2f, 1f), false);
+		fence.transform.parent = road;
 		fence.SetActive(false);
 		Box("CloseRoad", null, new Vector3(0f, 1f, 30f), new Vector3(12f, 2f, 2f), true).AddComponent<CloseRoad>().fence = new GameObject[] { fence };
-		GameObject cone = Box("Cone", null, new Vector3(3f, 0.5f, 150f), new Vector3(0.5f, 1f, 0.5f), false);
+		GameObject cone = Box("Cone", null, new Vector3(3f, 0.5f, 110f), new Vector3(0.5f, 1f, 0.5f), false);
 		cone.AddComponent<ResetOnCollision>().type = ResetOnCollision.CollisionTypeOfObject.fence;
+		cone.transform.parent = road;
 		cone.SetActive(false);
-		GameObject gate = Box("Gate", "Wall", new Vector3(-4f, 1f, 200f), new Vector3(4f, 2f, 1f), false);
-		Box("ConeTrigger", null, new Vector3(0f, 1f, 120f), new Vector3(12f, 2f, 2f), true).AddComponent<EnableByEnemy>().element = new GameObject[] { cone };
-		Box("GateTrigger", null, new Vector3(0f, 1f, 180f), new Vector3(12f, 2f, 2f), true).AddComponent<DisableByEnemy>().element = new GameObject[] { gate };
+		GameObject gate = Box("Gate", "Wall", new Vector3(-4f, 1f, 130f), new Vector3(4f, 2f, 1f), false);
+		gate.transform.parent = road;
+		Box("ConeTrigger", null, new Vector3(0f, 1f, 70f), new Vector3(12f, 2f, 2f), true).AddComponent<EnableByEnemy>().element = new GameObject[] { cone };
+		Box("GateTrigger", null, new Vector3(0f, 1f, 80f), new Vector3(12f, 2f, 2f), true).AddComponent<DisableByEnemy>().element = new GameObject[] { gate };
 		camera.AddComponent<CameraFollow>();
 	}
 
@@ -110,9 +113,9 @@ public static class LevelActors
 	{
 		// The camera looks at the burning front, 20 m ahead: the first fire is in the middle of the view.
 		camera.transform.position = new Vector3(0f, 5f, -20f);
-		Box("Building", null, new Vector3(0f, 5f, 1f), new Vector3(20f, 10f, 1f), false);
-		Box("Fire1", "Fire", new Vector3(0f, 5f, 0f), new Vector3(2f, 2f, 0.5f), false);
-		Box("Fire2", "Fire", new Vector3(5f, 7f, 0f), new Vector3(2f, 2f, 0.5f), false);
+		Transform building = Box("Building", null, new Vector3(0f, 5f, 1f), new Vector3(20f, 10f, 1f), false).transform;
+		Box("Fire1", "Fire", new Vector3(0f, 5f, 0f), new Vector3(2f, 2f, 0.5f), false).transform.parent = building;
+		Box("Fire2", "Fire", new Vector3(5f, 7f, 0f), new Vector3(2f, 2f, 0.5f), false).transform.parent = building;
 		GameObject fighter = new GameObject("Firefighter");
 		fighter.transform.position = new Vector3(0f, 0f, -10f);
 		fighter.AddComponent<Animator>();
@@ -130,7 +133,9 @@ public static class LevelActors
 	{
 		GameObject heli = Box("Player", "Player", new Vector3(0f, 10f, 0f), new Vector3(2f, 2f, 4f), false);
 		heli.AddComponent<Rigidbody>().isKinematic = true;
-		heli.AddComponent<CharacterMovement>().run = 0f;
+		CharacterMovement flight = heli.AddComponent<CharacterMovement>();
+		flight.run = 0f;
+		flight.speed = 15f;
 		new GameObject("Joystick").AddComponent<EasyJoystick>().gameObject.AddComponent<ThiefraidJoystickManager>();
 		Box("Boat", null, new Vector3(0f, 10f, 100f), new Vector3(10f, 10f, 10f), true).AddComponent<DropZone>();
 		Box("Tornado", null, new Vector3(0f, 10f, 50f), new Vector3(4f, 20f, 4f), true).AddComponent<StormAction>();
@@ -149,7 +154,7 @@ public static class LevelActors
 	}
 
 	/// <summary>The road: Road-layer segments with their DirectionalRoad, and a wall on each side.</summary>
-	static void Road()
+	static GameObject Road()
 	{
 		GameObject road = new GameObject("Road");
 		for (int i = -1; i * 20f < RoadLength; i++)
@@ -160,11 +165,13 @@ public static class LevelActors
 			segment.layer = LayerMask.NameToLayer("Road");
 			BoxCollider box = segment.AddComponent<BoxCollider>();
 			box.size = new Vector3(12f, 1f, 20f);
-			box.center = new Vector3(0f, -0.5f, 10f);
+			// Just behind its pivot, so that a car put back there finds this segment under it.
+			box.center = new Vector3(0f, -0.5f, 9.95f);
 			segment.AddComponent<DirectionalRoad>();
 		}
 		foreach (float x in new float[] { -6.5f, 6.5f })
 			Box(x < 0 ? "WallLeft" : "WallRight", "Wall", new Vector3(x, 1f, RoadLength / 2f), new Vector3(1f, 2f, RoadLength), false).transform.parent = road.transform;
+		return road;
 	}
 
 	/// <summary>

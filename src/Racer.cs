@@ -18,6 +18,7 @@ public class Racer : MonoBehaviour
 	private RacerBot m_bot;
 	private Transform m_finish;
 	private bool m_ahead;
+	private bool m_finished;
 
 	void Awake()
 	{
@@ -71,7 +72,8 @@ public class Racer : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
-		if (null == other.GetComponent<RaceEnded>()) return;
+		if (null == other.GetComponent<RaceEnded>() || m_finished) return;
+		m_finished = true;
 		Audio(RacerAudio.Audio.CompletingLap);
 		Messenger<bool>.Broadcast("CompleteLevel", null == m_bot || !m_bot.finished, MessengerMode.DONT_REQUIRE_LISTENER);
 	}
