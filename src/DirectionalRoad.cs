@@ -11,13 +11,13 @@ public class DirectionalRoad : MonoBehaviour
 		return transform.forward;
 	}
 
-	/// <summary>The yaw (> 0, to the right) that brings a car turned too far left back in range.</summary>
+	/// <summary>The yaw (above 0, to the right) that brings a car turned too far left back in range.</summary>
 	public float GetAngleFromLeft(Transform target, float range)
 	{
 		return Mathf.Max(0f, -range - Offset(target));
 	}
 
-	/// <summary>The yaw (< 0, to the left) that brings a car turned too far right back in range.</summary>
+	/// <summary>The yaw (below 0, to the left) that brings a car turned too far right back in range.</summary>
 	public float GetAngleFromRight(Transform target, float range)
 	{
 		return Mathf.Min(0f, range - Offset(target));
