@@ -38,6 +38,7 @@ public static class CityScene
 		Neighborhood(city, "NC01", false, new Vector3(20f, 0f, -20f));
 		BuildCamera();
 		BuildMenus();
+		CityTraffic.Build(city);
 	}
 
 	static GameObject Child(GameObject parent, string name, params Type[] components)

@@ -15,6 +15,7 @@ public class Runner : MonoBehaviour
 	private Track m_track;
 	private float m_directionWeight = 0f;
 	private float m_totalDistance = 0f;
+	private bool m_placed = false;
 
 	public event RunnerJumpDelegate onJump;
 
@@ -32,15 +33,72 @@ public class Runner : MonoBehaviour
 
 	public float totalDistance { get { return m_totalDistance; } }
 
-	public void JumpToJoint(Track t)
+	void Start()
 	{
-		Track from = m_track;
-		m_track = t;
-		if(onJump != null) onJump(from, t, true);
+		// A track given before the start (and not jumped to) places the runner afresh.
+		if(m_track && !m_placed)
+		{
+			Track t = m_track;
+			m_track = null;
+			JumpToJoint(t);
+			Move(startDistance);
+		}
 	}
 
+	public void JumpToJoint(Track t)
+	{
+		m_placed = true;
+		Jump(t);
+	}
+
+	/// <summary>
+	/// Advances along the track (back when negative, not past its start); at its end goes on
+	/// through the joint's exit of the direction weight (-1 left, 0 straight, 1 right), and
+	/// leaves the tracks when there is none.
+	/// </summary>
 	public void Move(float distance)
 	{
 		m_totalDistance += distance;
+		if(!m_track)
+		{
+			return;
+		}
+		float d = Mathf.Max(m_track.GetDistance(index, current) + distance, 0f);
+		while(m_track && d > m_track.length)
+		{
+			d -= m_track.length;
+			Jump(m_track.joint ? m_track.joint.GetExit((int)m_directionWeight + 1) : null);
+		}
+		if(m_track)
+		{
+			m_track.GetSegment(d, out index, out current);
+			Place();
+		}
+	}
+
+	private void Jump(Track t)
+	{
+		Track from = m_track;
+		m_track = t;
+		index = 0;
+		current = 0f;
+		if(t)
+		{
+			Place();
+		}
+		if(onJump != null)
+		{
+			onJump(from, t, true);
+		}
+	}
+
+	private void Place()
+	{
+		Vector3 direction = m_track.GetDirection(index);
+		if(direction != Vector3.zero)
+		{
+			transform.rotation = Quaternion.LookRotation(direction);
+		}
+		transform.position = m_track.GetPoint(index, current) + transform.right * offset;
 	}
 }
