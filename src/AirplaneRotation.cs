@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Banks a plane along the curves of its track: rolls its model into each turn, more the sharper
-/// it turns, once SetRotateEnabled(true) is received.
+/// Banks a plane along the curves of its track: once SetRotateEnabled(true) is received, it rolls
+/// its model into the turn at the end of the runner's segment, more the sharper the turn.
 /// </summary>
 public class AirplaneRotation : MonoBehaviour
 {
@@ -11,28 +11,35 @@ public class AirplaneRotation : MonoBehaviour
 	public float bankPerDegree = 0.5f;
 	public float smooth = 2f;
 
+	private Runner m_runner;
 	private bool m_rotate = false;
-	private float m_lastYaw;
 	private float m_angle = 0f;
+
+	void Awake()
+	{
+		m_runner = transform.GetComponentInParents<Runner>();
+	}
 
 	void SetRotateEnabled(bool rotate)
 	{
 		m_rotate = rotate;
-		m_lastYaw = transform.parent.eulerAngles.y;
 	}
 
 	void LateUpdate()
 	{
-		if(!m_rotate || !track || Time.deltaTime <= 0f)
+		if(!m_rotate || !track)
 		{
 			return;
 		}
-		// Degrees per second turned by the runner above, positive to the right.
-		float yaw = transform.parent.eulerAngles.y;
-		float turn = Mathf.DeltaAngle(m_lastYaw, yaw) / Time.deltaTime;
-		m_lastYaw = yaw;
-		float target = Mathf.Clamp(-turn * bankPerDegree, -maxAngle, maxAngle);
-		m_angle = Mathf.Lerp(m_angle, target, smooth * Time.deltaTime);
+		Vector3 now = track.GetDirection(m_runner.index);
+		Vector3 next = track.GetDirection(m_runner.index + 1);
+		if(next == Vector3.zero)
+		{
+			// At the last segment the circuit goes on with the first.
+			next = track.GetDirection(0);
+		}
+		float turn = Vector3.Angle(now, next) * MathUtil.AngleDirection(now, next, Vector3.up);
+		m_angle = Mathf.Lerp(m_angle, Mathf.Clamp(-turn * bankPerDegree, -maxAngle, maxAngle), smooth * Time.deltaTime);
 		transform.localRotation = Quaternion.Euler(0f, 0f, m_angle);
 	}
 }
