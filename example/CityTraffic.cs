@@ -62,6 +62,7 @@ public static class CityTraffic
 		Lane(s2, 2, "East south sidewalk", s1, P(10, -47));
 
 		TrafficIntersection lights = Node(crossing.gameObject, "Intersection", P(0, -40)).AddComponent<TrafficIntersection>();
+		lights.redGreenTime = 3f;
 		lights.directions = new TrafficDirection[] { new TrafficDirection(), new TrafficDirection() };
 		lights.directions[0].joints = new TrackJoint[] { wIn, eIn };
 		lights.directions[1].joints = new TrackJoint[] { nIn };

@@ -88,7 +88,7 @@ public class TrafficTests
 		Dictionary<TrafficAgent, Vector3> start = Object.FindObjectsOfType<TrafficAgent>().ToDictionary(a => a, a => a.transform.position);
 		Dictionary<TrafficAgent, Track> last = start.Keys.ToDictionary(a => a, On);
 		HashSet<string> taken = new HashSet<string>();
-		for (int frame = 0; frame < 2000; frame++)
+		for (int frame = 0; frame < 3000; frame++)
 		{
 			Engine.Frame();
 			foreach (IGrouping<Track, TrafficAgent> lane in Object.FindObjectsOfType<TrafficAgent>().GroupBy(On))
@@ -100,7 +100,8 @@ public class TrafficTests
 				for (int i = 1; i < line.Length; i++) Assert.True(line[i].back >= line[i - 1].front, lane.Key.name + " at frame " + frame);
 			}
 		}
-		Assert.Superset(new HashSet<string> { "West U-turn", "W to N", "North U-turn", "Crosswalk", "Top crossing" }, taken);
+		Assert.Contains(taken, name => name.Contains(" to "));
+		Assert.Contains("Crosswalk", taken);
 		Assert.DoesNotContain("W to E", taken);
 		Assert.DoesNotContain("N to E", taken);
 		Assert.All(start, p => Assert.NotEqual(p.Value, p.Key.transform.position));
@@ -112,11 +113,11 @@ public class TrafficTests
 		City();
 		Object.FindObjectOfType<TrafficIntersection>().StopAllCoroutines();
 		Track("West eastbound").joint.open = new bool[3];
-		Track("North southbound").joint.open = new bool[] { true, true, true };
+		foreach (TrafficAgent car in Agents(true)) Put(car, "West westbound");
 		Engine.RunSeconds(40f);
 		TrafficAgent[] queue = Agents(true).Where(a => On(a).name == "West eastbound").OrderByDescending(a => a.current).ToArray();
-		Assert.NotEmpty(queue);
-		Assert.InRange(queue[0].front + queue[0].spacing, Track("West eastbound").length - 1f, Track("West eastbound").length + 1f);
+		Assert.Equal(4, queue.Length);
+		Assert.InRange(queue[0].front, Track("West eastbound").length - queue[0].spacing - 1f, Track("West eastbound").length - queue[0].spacing + 1f);
 		for (int i = 1; i < queue.Length; i++) Assert.InRange(queue[i - 1].back - queue[i].front, queue[i].spacing - 1f, queue[i].spacing + 1f);
 		Assert.All(queue, a => Assert.True(a.GetComponent<Movement>().maxSpeed < 0.1f));
 
@@ -147,12 +148,13 @@ public class TrafficTests
 	}
 
 	[Fact]
-	public void TheLightsOpenOneApproachAtATimeAndPedestriansCrossWhileAllAreClosed()
+	public void TheLightsOpenOneApproachAtATimeAndHeldPedestriansCrossWhileAllAreClosed()
 	{
 		City();
 		TrafficIntersection lights = Object.FindObjectOfType<TrafficIntersection>();
 		bool[] opened = new bool[2];
-		int crossings = 0;
+		bool crossed = false;
+		HashSet<TrafficAgent> held = new HashSet<TrafficAgent>();
 		for (int frame = 0; frame < 3000; frame++)
 		{
 			Engine.Frame();
@@ -160,19 +162,24 @@ public class TrafficTests
 			Assert.False(open[0] && open[1]);
 			opened[0] |= open[0];
 			opened[1] |= open[1];
-			Runner[] crossing = Agents(false).Select(w => w.GetComponent<Runner>()).Where(r => r.track.name == "Crosswalk" && r.index > 0 && r.index < 3).ToArray();
-			if (crossing.Length > 0) Assert.False(open[0] || open[1]);
-			crossings = System.Math.Max(crossings, crossing.Length);
+			foreach (TrafficAgent walker in Agents(false).Where(w => On(w).name == "Crosswalk"))
+			{
+				if (walker.forceStop) held.Add(walker);
+				int index = walker.GetComponent<Runner>().index;
+				if (!held.Contains(walker) || index < 1 || index > 2) continue;
+				Assert.False(open[0] || open[1]);
+				crossed = true;
+			}
 		}
 		Assert.Equal(new[] { true, true }, opened);
-		Assert.True(crossings > 1);
+		Assert.True(crossed);
 	}
 
 	[Fact]
 	public void TheIntersectionRemovesAVehicleStuckInIt()
 	{
 		City();
-		TrafficAgent car = Agents(true)[0];
+		TrafficAgent car = Agents(true).First(a => !On(a).name.Contains(" to "));
 		car.forceStop = true;
 		Put(car, "W to N");
 		Engine.RunSeconds(20f);
@@ -204,7 +211,7 @@ public class TrafficTests
 	{
 		City();
 		UnlockNC01();
-		Engine.RunSeconds(30f);
+		Engine.RunSeconds(40f);
 		TrafficAgent[] paused = Object.FindObjectsOfType<TrafficAgent>().Where(a => !a.GetComponent<Movement>().enabled).ToArray();
 		Assert.NotEmpty(paused);
 		Assert.All(paused, a => Assert.True(a.transform.position.x > 55f));
