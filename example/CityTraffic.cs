@@ -193,8 +193,9 @@ public static class CityTraffic
 		agents.pedestrian = pedestrian;
 		agents.startingVehicles = 2;
 		agents.startingPedestrians = 3;
-		GarageScene.CreateVehicleFactory();
-		PlazaScene.CreateMinifigFactory();
+		// The factories are shared with the other areas' City objects: made once.
+		if (UnityEngine.Object.FindObjectOfType<VehicleFactory>() == null) GarageScene.CreateVehicleFactory();
+		if (UnityEngine.Object.FindObjectOfType<MinifigFactory>() == null) PlazaScene.CreateMinifigFactory();
 		Spawner("Planes", Vehicle.Type.Fly, plane, 20f);
 		Spawner("Boats", Vehicle.Type.Water, boat, 6f);
 

@@ -26,8 +26,8 @@ public class TrackJoint : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The exit at that index, unless it is not in the live city or leads to a dead end while
-	/// another does not; then the first that is and does not; null when no exit is live.
+	/// The exit at that index if it is in the live city, else the first live one; an exit that
+	/// leads on is taken before a dead end. Null when no exit is live.
 	/// </summary>
 	public Track GetExit(int index)
 	{
