@@ -41,6 +41,7 @@ public static class CityScene
 		BuildMenus();
 		CityParts.Build();
 		CityMissions.Build(city);
+		CityTraffic.Build(city);
 	}
 
 	static GameObject Child(GameObject parent, string name, params Type[] components)
