@@ -201,6 +201,7 @@ public static class CityTraffic
 
 		GameObject activator = Node(null, "AgentActivator", Vector3.zero, typeof(AgentActivator));
 		activator.tag = "AgentTrigger";
+		activator.layer = LayerMask.NameToLayer("Ignore Raycast"); // the view's trigger never stops a tap
 		SphereCollider trigger = activator.AddComponent<SphereCollider>();
 		trigger.isTrigger = true;
 		trigger.radius = 100f;
