@@ -12,6 +12,7 @@ public static class BootScene
 		GameObject boot = new GameObject(typeof(T).Name);
 		boot.AddComponent<T>();
 		boot.AddComponent<SplashPreload>();
+		Scenery.Boot(typeof(T) == typeof(CityHubLoader));
 	}
 
 	/// <summary>

@@ -34,6 +34,7 @@ public static class CityScene
 		typeof(Neighborhood).GetField("s_neighborhoods", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
 		BuildControllers();
+		Scenery.City();
 		GameObject city = new GameObject("City");
 		Neighborhood(city, "NA01", true, new Vector3(-60f, 0f, -20f));
 		Neighborhood(city, "NC01", false, new Vector3(20f, 0f, -20f));

@@ -82,6 +82,7 @@ public static class GarageScene
 
 		CreateVehicleFactory();
 		Child(null, "LiteVersionController").AddComponent<LiteVersionController>();
+		Scenery.Garage();
 	}
 
 	static void Arrow(GameObject ui, string name, int step)

@@ -53,6 +53,7 @@ public static class LevelScene
 		Actors(type);
 		Hud(type);
 		Popups(level);
+		Scenery.Level(type);
 		return round;
 	}
 

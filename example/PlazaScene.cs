@@ -50,6 +50,7 @@ public static class PlazaScene
 
 		CreateMinifigFactory();
 		GarageScene.Child(null, "LiteVersionController").AddComponent<LiteVersionController>();
+		Scenery.Plaza();
 	}
 
 	static GameObject Button(GameObject parent, string name, GameObject target, string function)

@@ -39,7 +39,7 @@ public class CityAudio : MonoBehaviour {
 	void Start ()
 	{
 		// Don't need to stop because always loop
-        AudioManager.instance.Play(gameObject, "Music", "sfx_Music_city_background_loop", 0.4f);
+        AudioManager.instance.Play(gameObject, "Music", "sfx_Music_city_background_loop", 0.4f, true);
 
         // The last two arguments differ per layer (1 to 130 here, 120 to 170 for the far layer),
         // so the two ranges overlap between 120 and 130.

@@ -59,7 +59,7 @@ public class FireFighterAudio : MonoBehaviour {
                 if (!AudioManager.instance.isPlaying(fireAudio.gameObject, "Burning", "Sfx_Fire_burning_loop"))
                 {
                     AudioManager.instance.Stop(fireAudio.gameObject, "Burning");
-                    AudioManager.instance.Play(fireAudio.gameObject, "Burning", "Sfx_Fire_burning_loop", 0.5f);
+                    AudioManager.instance.Play(fireAudio.gameObject, "Burning", "Sfx_Fire_burning_loop", 0.5f, true);
                 }
                 break;
 
@@ -130,11 +130,11 @@ public class FireFighterAudio : MonoBehaviour {
 
     void OnCompleteIntro()
     {
-        AudioManager.instance.Play(gameObject, "Music_in_Game", "Sfx_Music_in_game_loop", 0.4f);
+        AudioManager.instance.Play(gameObject, "Music_in_Game", "Sfx_Music_in_game_loop", 0.4f, true);
         // The intro finish uses background loop 1 and the outro finish loop 2, so the two phases
         // sound different.
-        AudioManager.instance.Play(gameObject, "Environment", "Sfx_Background_sounds_loop_1", 0.5f);
-        AudioManager.instance.Play(gameObject, "Hose", "Sfx_Water_hose_loop", 0.4f);
+        AudioManager.instance.Play(gameObject, "Environment", "Sfx_Background_sounds_loop_1", 0.5f, true);
+        AudioManager.instance.Play(gameObject, "Hose", "Sfx_Water_hose_loop", 0.4f, true);
     }
 
 	void PlayOutro()
@@ -146,8 +146,8 @@ public class FireFighterAudio : MonoBehaviour {
     void OnCompleteOutro()
     {
         StopCinematicsAudio();
-        AudioManager.instance.Play(gameObject, "Music_in_Game", "Sfx_Music_in_game_loop", 0.4f);
-        AudioManager.instance.Play(gameObject, "Environment", "Sfx_Background_sounds_loop_2", 0.5f);
+        AudioManager.instance.Play(gameObject, "Music_in_Game", "Sfx_Music_in_game_loop", 0.4f, true);
+        AudioManager.instance.Play(gameObject, "Environment", "Sfx_Background_sounds_loop_2", 0.5f, true);
     }
 
     void StopCinematicsAudio()

@@ -38,7 +38,7 @@ public class GarageAudio : MonoBehaviour  {
                 break;
 
             case Audio.Music:
-                AudioManager.instance.Play(gameObject, "Music_in_Game", "Sfx_Music_showroom_loop", 0.4f);
+                AudioManager.instance.Play(gameObject, "Music_in_Game", "Sfx_Music_showroom_loop", 0.4f, true);
                 break;
         }
     }

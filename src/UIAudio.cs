@@ -12,4 +12,34 @@ public class UIAudio : MonoBehaviour
 		SucessJingle,
 		FailureJingle,
 	}
+
+	void Awake()
+	{
+		Messenger<Audio>.AddListener("UI_Audio", PlayAudio);
+		AudioManager.instance.AddAudioSource(gameObject, "UI");
+	}
+
+	void OnDestroy()
+	{
+		Messenger<Audio>.RemoveListener("UI_Audio", PlayAudio);
+	}
+
+	void PlayAudio(Audio audio)
+	{
+		switch (audio)
+		{
+			case Audio.GenericSelection:
+				AudioManager.instance.PlayOneShot(gameObject, "UI", "Sfx_generic_selection");
+				break;
+			case Audio.UnlockedElement:
+				AudioManager.instance.PlayOneShot(gameObject, "UI", "Sfx_unlocked_element");
+				break;
+			case Audio.SucessJingle:
+				AudioManager.instance.PlayOneShot(gameObject, "UI", "Sfx_success_jingle");
+				break;
+			case Audio.FailureJingle:
+				AudioManager.instance.PlayOneShot(gameObject, "UI", "Sfx_failure_jingle");
+				break;
+		}
+	}
 }
