@@ -50,7 +50,8 @@ public static class SceneAudio
 		Audio(typeof(CityAudio), "sfx_Music_city_background_loop,Sfx_City_background_sounds_close_loop,Sfx_City_background_sounds_far_loop,"
 			+ "Sfx_mini_Game_indicator_selected,Sfx_empty_lot_selected,Sfx_brick_by_brick_construction,Sfx_decoration_placed,"
 			+ "Sfx_rewind_brick_by_brick,Sfx_building_selected,Sfx_landmark_unlocked_airport,Sfx_landmark_unlocked_stadium,"
-			+ "Sfx_landmark_unlocked_coast_guard,Sfx_landmark_unlocked_thief_raid,Sfx_neighborhood_unlocked");
+			+ "Sfx_landmark_unlocked_coast_guard,Sfx_landmark_unlocked_thief_raid,Sfx_neighborhood_unlocked,Sfx_Other_vehicle's_engine_car_still_loop,"
+			+ "Sfx_Other_vehicle's_engine_car_moving_loop,Sfx_Other_vehicle's_engine_truck_still_loop,Sfx_Other_vehicle's_engine_truck_moving_loop");
 	}
 
 	public static void Garage()

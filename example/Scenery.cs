@@ -99,7 +99,7 @@ public static class Scenery
 		Child(camera, "Video", Vector3.forward * 10f, typeof(VideoPlayer));
 
 		SwapAtlases atlases = new GameObject("Atlases").AddComponent<SwapAtlases>();
-		foreach (FieldInfo field in typeof(SwapAtlases).GetFields())
+		foreach (FieldInfo field in typeof(SwapAtlases).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 		{
 			field.SetValue(atlases, Child(atlases.gameObject, field.Name, Vector3.zero, field.FieldType).GetComponent(field.FieldType));
 			string name = field.Name.Substring(field.Name.IndexOf('_') + 1);

@@ -42,7 +42,7 @@ public static partial class Steps
 	}
 
 	/// <summary>Presses where the pointer is, drags it that many pixels up over ten frames and lets go.</summary>
-	public static void Drag(string pixels)
+	public static void Pull(string pixels)
 	{
 		Input.SetMouseButton(0, true);
 		Engine.Frame();

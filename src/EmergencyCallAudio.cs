@@ -81,7 +81,7 @@ public class EmergencyCallAudio : MonoBehaviour
     private void OnCompleteOutro()
     {
         StopCinematicsAudio();
-        AudioManager.instance.Play(gameObject, "Music_in_Game", "Sfx_Music_in_game_loop", 0.4f);
+        AudioManager.instance.Play(gameObject, "Music_in_Game", "Sfx_Music_in_game_loop", 0.4f, true);
     }
 
     void StopCinematicsAudio()
@@ -108,10 +108,10 @@ public class EmergencyCallAudio : MonoBehaviour
         // Pitch and skid updates run only after the drive intro starts, since the engine loops are
         // not playing before then.
         m_update = true;
-        AudioManager.instance.Play(gameObject, "Music_in_Game", "Sfx_Music_in_game_loop", 0.4f);
-        AudioManager.instance.Play(gameObject, "EngineLow", "Sfx_player's _vehicle_engine_low_rpm_loop", 0.6f);
+        AudioManager.instance.Play(gameObject, "Music_in_Game", "Sfx_Music_in_game_loop", 0.4f, true);
+        AudioManager.instance.Play(gameObject, "EngineLow", "Sfx_player's _vehicle_engine_low_rpm_loop", 0.6f, true);
         AudioManager.instance.Play(gameObject, "EngineHigh", "Sfx_Player's_vehicle_engine", 0.6f, true, 0f);
-        AudioManager.instance.Play(gameObject, "Skidmark", "Sfx_SoftSkid_Loop", 1f);
+        AudioManager.instance.Play(gameObject, "Skidmark", "Sfx_SoftSkid_Loop", 1f, true);
 
         // Force start values, otherwise the pitch rises slowly
         m_audioSourceLow.pitch = 1f - m_rigidbody.velocity.magnitude / 15f;

@@ -100,11 +100,11 @@ public class RacerAudio : MonoBehaviour
                 SingletonBehaviour<AudioManager>.instance.Play(gameObject, "PlayerCrashed", "Sfx_Player_HardSkid");
                 break;
             case Audio.OpponentSkidmark:
-                SingletonBehaviour<AudioManager>.instance.Play(gameObject, "AICrashed", "Sfx_Opponent_HardSkid");
+                SingletonBehaviour<AudioManager>.instance.Play(m_enemy, "AICrashed", "Sfx_Opponent_HardSkid");
                 break;
             case Audio.Skidmark:
                 SingletonBehaviour<AudioManager>.instance.Stop(gameObject, "PlayerCrashed");
-                SingletonBehaviour<AudioManager>.instance.Play(gameObject, "Skidmark", "Sfx_SoftSkid_Loop");
+                SingletonBehaviour<AudioManager>.instance.Play(gameObject, "Skidmark", "Sfx_SoftSkid_Loop", 1.0f, true);
                 break;
         }
     }

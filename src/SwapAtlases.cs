@@ -13,6 +13,11 @@ public class SwapAtlases : MonoBehaviour
 
 	private string _resolution = "SD";
 
+	void Awake()
+	{
+		SetAtlases();
+	}
+
 	private void SetReplacementAtlas(UIAtlas atlas, string textureName)
 	{
 		// Resource path is "GUI/<res>/Atlas_<name> - <res>", e.g. "GUI/HD/Atlas_HUD - HD"; a

@@ -106,11 +106,13 @@ public class UIPopupController : MonoBehaviour {
     private void OnClickPause() 
     { 
         ShowPause();  
+        SingletonBehaviour<AudioManager>.instance.Pause();
     }
     
     private void OnClickResume() 
     { 
         Hide(); 
+        SingletonBehaviour<AudioManager>.instance.Resume();
     }
 
     /// <summary>

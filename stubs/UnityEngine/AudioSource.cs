@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.AudioSource and AudioClip: nothing is heard; a source remembers what
-// it plays, how loud and for how long. A clip that does not loop stops after its length.
+// it plays, how loud (0 to 1, as Unity clamps it) and for how long. A clip that does not loop
+// stops after its length.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -23,7 +24,7 @@ namespace UnityEngine
 	public sealed class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
+		float m_volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
 		public bool playOnAwake = true;
@@ -40,6 +41,12 @@ namespace UnityEngine
 
 		/// <summary>The one-shot clips played on this source, in order.</summary>
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();
+
+		public float volume
+		{
+			get { return m_volume; }
+			set { m_volume = Mathf.Clamp01(value); }
+		}
 
 		public float time
 		{
