@@ -39,7 +39,7 @@ public static class Scenery
 		ladder.GetComponent<EaseBetweenAngle>().maxAngle = 60f;
 
 		Child(root, "Windmill", new Vector3(0f, 0f, 20f), typeof(MC_AutoRotate)).GetComponent<MC_AutoRotate>().rotation = new Vector3(0f, 0f, 90f);
-		GameObject camera = Child(root, "GUI Camera", Vector3.zero, typeof(Camera));
+		GameObject camera = Child(root, "GUI Camera", new Vector3(0f, 0f, -30f), typeof(Camera));
 		camera.layer = LayerMask.NameToLayer("GUI");
 		Child(root, "Stud", Vector3.zero, typeof(UIWorldObject)).GetComponent<UIWorldObject>().uiObject = Child(camera, "StudAnchor", new Vector3(2f, 1f, 10f));
 	}
