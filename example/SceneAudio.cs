@@ -61,7 +61,33 @@ public static class SceneAudio
 
 	public static void Level(JobType type)
 	{
+		Actors(type);
 		Audio(s_levels[type].Key, s_levels[type].Value);
+	}
+
+	/// <summary>
+	/// The actors the level's audio looks up (the player, the thief, the opponent, the rescue boat),
+	/// bare, where the level has none of its own.
+	/// </summary>
+	static void Actors(JobType type)
+	{
+		bool car = type == JobType.Police || type == JobType.Emergency || type == JobType.Racer;
+		if ((car || type == JobType.Airport) && GameObject.FindWithTag("Player") == null)
+		{
+			GameObject player = new GameObject("Player", typeof(Rigidbody), typeof(Runner), typeof(Movement));
+			player.tag = "Player";
+			player.rigidbody.isKinematic = true;
+			if (car)
+			{
+				PhysicsVehicle vehicle = player.AddComponent<PhysicsVehicle>();
+				vehicle.frontWheels = vehicle.rearWheels = new Transform[0];
+				player.AddComponent<PhysicsVehicleSkidmarks>();
+				player.AddComponent<CaptureBehaviour>();
+				player.AddComponent<Racer>();
+			}
+		}
+		Type actor = type == JobType.Police ? typeof(TrackBot) : type == JobType.Racer ? typeof(RacerBot) : type == JobType.CoastGuard ? typeof(DropZone) : null;
+		if (actor != null && UnityEngine.Object.FindObjectOfType(actor) == null) new GameObject(actor.Name, actor);
 	}
 
 	/// <summary>The Plaza's music: an AudioLoop, which starts as it wakes.</summary>

@@ -7,31 +7,6 @@ public class SoundTests
 
 	static string Playing(AudioSource source) { return source.isPlaying ? source.clip.name : "silent"; }
 
-	/// <summary>
-	/// Loads a level with the actors its audio looks up (the player car, the thief, the opponent),
-	/// made bare here where the level has none of its own.
-	/// </summary>
-	static void LoadLevel(string level)
-	{
-		Engine.RegisterScene(level, () =>
-		{
-			LevelScene.Build(level);
-			if (GameObject.FindWithTag("Player") == null)
-			{
-				GameObject player = new GameObject("Player", typeof(Rigidbody), typeof(PhysicsVehicle));
-				player.tag = "Player";
-				player.rigidbody.isKinematic = true;
-				player.GetComponent<PhysicsVehicle>().frontWheels = player.GetComponent<PhysicsVehicle>().rearWheels = new Transform[0];
-				player.AddComponent<PhysicsVehicleSkidmarks>();
-				player.AddComponent<CaptureBehaviour>();
-				player.AddComponent<Racer>();
-			}
-			if (Object.FindObjectOfType<TrackBot>() == null) new GameObject("Thief", typeof(TrackBot));
-			if (Object.FindObjectOfType<RacerBot>() == null) new GameObject("Opponent", typeof(RacerBot));
-		});
-		Play.Load(level);
-	}
-
 	[Fact]
 	public void TheCityPlaysItsLoopsWithTheAmbienceOfTheZoomAndAnswersItsCues()
 	{
@@ -102,7 +77,7 @@ public class SoundTests
 	public void TheChaseWarnsInItsLastSecondsAndItsOutroDropsTheSirenAndTheCar()
 	{
 		Play.Fresh();
-		LoadLevel("Chase_01_M");
+		Play.Load("Chase_01_M");
 		Engine.RunSeconds(3f);
 		Assert.Equal("Sfx_other_vehicle's_engine_loop", Playing(AudioManager.instance.GetAudioSource(Object.FindObjectOfType<TrackBot>().gameObject, "AI")));
 		Assert.Equal("Sfx_sirene_loop_2", Playing(Channel("Audio", "Sirene")));
@@ -122,7 +97,7 @@ public class SoundTests
 	public void TheEmergencyDriveLoopsOutlastTheirClips()
 	{
 		Play.Fresh();
-		LoadLevel("Emergency_01");
+		Play.Load("Emergency_01");
 		Engine.RunSeconds(25f);
 		Assert.Equal("Sfx_player's _vehicle_engine_low_rpm_loop", Playing(Channel("Audio", "EngineLow")));
 		Assert.Equal("Sfx_SoftSkid_Loop", Playing(Channel("Audio", "Skidmark")));
@@ -136,7 +111,7 @@ public class SoundTests
 	public void TheOpponentsCrashSoundsOnItsCarAndTheSoftSkidLoopsAgainAfterACrash()
 	{
 		Play.Fresh();
-		LoadLevel("Track_03_road_Mobile");
+		Play.Load("Track_03_road_Mobile");
 		Engine.RunSeconds(2.5f);
 		Messenger.Broadcast("CompleteCountdown");
 		Messenger<RacerAudio.Audio, string>.Broadcast("Audio", RacerAudio.Audio.OpponentSkidmark, null);
