@@ -1,8 +1,9 @@
 // Stand-in for the community messenger script the game uses (Messenger, Messenger<T>,
 // Messenger<T,U>, MessengerMode): named events with zero, one or two arguments kept in one static
-// table that survives scene loads. Listeners run in the order they were added. Broadcasting with no
-// listener fails unless the mode is DONT_REQUIRE_LISTENER; adding, removing or broadcasting with
-// another signature than the listeners' fails.
+// table that survives scene loads. Listeners run in the order they were added. Adding or removing
+// with another signature than the listeners' fails; a broadcast with another signature reaches
+// nobody (the vehicles' "Audio" in the race, whose "Audio" listener takes the race's own), which
+// fails, as broadcasting with no listener does, unless the mode is DONT_REQUIRE_LISTENER.
 using System;
 using System.Collections.Generic;
 
@@ -63,13 +64,9 @@ internal static class MessengerTable
 	public static T Get<T>(string eventType, MessengerMode mode) where T : class
 	{
 		Delegate current;
-		if (!s_listeners.TryGetValue(eventType, out current))
-		{
-			if (mode == MessengerMode.REQUIRE_LISTENER) throw new BroadcastException("Broadcasting " + eventType + " but nobody listens");
-			return null;
-		}
+		s_listeners.TryGetValue(eventType, out current);
 		T callback = current as T;
-		if (callback == null) throw new BroadcastException("Broadcasting " + eventType + " with another signature than its listeners'");
+		if (callback == null && mode == MessengerMode.REQUIRE_LISTENER) throw new BroadcastException("Broadcasting " + eventType + " but nobody listens with that signature");
 		return callback;
 	}
 }
