@@ -25,7 +25,7 @@ public static partial class Steps
 				AudioSource s = channel.Value;
 				if (target.Key == null || s == null || (s.clip == null && s.oneShots.Count == 0)) continue;
 				string line = target.Key.name + "/" + channel.Key + ": ";
-				if (s.clip != null) line += s.clip.name + (s.isPlaying ? " playing" : " stopped") + (s.loop ? " (loop)" : string.Empty) + ", ";
+				if (s.clip != null) line += s.clip.name + (s.isPlaying ? " playing" : s.time > 0f ? " paused" : " stopped") + (s.loop ? " (loop)" : string.Empty) + ", ";
 				line += "volume " + s.volume.ToString("0.00") + ", pitch " + s.pitch.ToString("0.00");
 				if (s.oneShots.Count > 0) line += "; one-shots " + string.Join(", ", s.oneShots.GroupBy(c => c.name).Select(g => g.Key + (g.Count() > 1 ? " x" + g.Count() : string.Empty)));
 				Console.WriteLine(line);

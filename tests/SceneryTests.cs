@@ -158,6 +158,9 @@ public class SceneryTests
 		Vector3 stud = Camera.main.WorldToViewportPoint(Host.Find("Scenery/Stud").transform.position);
 		Assert.Equal(anchor.x, stud.x, 3);
 		Assert.Equal(anchor.y, stud.y, 3);
+		Vector3 sign = Host.Find("Scenery/Door/Sign").transform.position;
+		Assert.InRange(sign.x, 0f, 0.5f);
+		Assert.InRange(sign.y, 0.5f, 1f);
 
 		Play.Load("Garage");
 		UIGridShift shift = Get<UIGridShift>("UI/Garage/Vehicles");

@@ -28,6 +28,22 @@ public class SoundTests
 			Channel("Audio", "UI").oneShots.ConvertAll(c => c.name));
 	}
 
+	[Theory]
+	[InlineData("Chase_01_M", "Sfx_Police_chase_intro_sequence_audio")]
+	[InlineData("Emergency_01", "Sfx_Emergency_intro_video_audio_mix")]
+	[InlineData("CGR_01", "Sfx_Coast_guard_rescue_intro_sequence_audio")]
+	[InlineData("Airplane_4_Events_022_M", "Sfx_Airplane_intro_montage_audio")]
+	[InlineData("Track_03_road_Mobile", "Sfx_Circuit_race_intro_audio_sequence")]
+	[InlineData("Thief_Raid_Flag_Easy", "Sfx_Thief_raid_intro_montage_audio")]
+	public void EachLevelPlaysItsIntroThenItsMusic(string level, string intro)
+	{
+		Play.Fresh();
+		Play.Load(level);
+		Assert.Equal(intro, Playing(Channel("Audio", "Cinematics")));
+		Engine.RunSeconds(2.5f);
+		Assert.Equal("Sfx_Music_in_game_loop", Playing(Channel("Audio", "Music_in_Game")));
+	}
+
 	[Fact]
 	public void ARoundPlaysItsIntroThenItsLoopsAndAfterTheOutroItsMusicAndTheSuccessJingle()
 	{
