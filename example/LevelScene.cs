@@ -53,6 +53,7 @@ public static class LevelScene
 		LevelActors.Build(type, level);
 		Hud(type);
 		Popups(level);
+		Scenery.Level(type);
 		return round;
 	}
 
