@@ -11,11 +11,21 @@ public static class Play
 {
 	public static string Folder { get; private set; }
 
-	public static void Fresh(UserSaveFormat format = UserSaveFormat.Prefs)
+	/// <summary>
+	/// A new save folder; unless the stage is Intro, the player has played the city tutorial up to
+	/// that stage (by default all of it), saved by the game's own User.
+	/// </summary>
+	public static void Fresh(UserSaveFormat format = UserSaveFormat.Prefs, TutorialStage stage = TutorialStage.Completed)
 	{
 		Folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Scenes.format = format;
 		Debug.echo = false;
+		Host.Boot(Folder);
+		if (stage == TutorialStage.Intro) return;
+		User user = new GameObject("User").AddComponent<User>();
+		user.format = format;
+		user.SetTutorialStage(stage);
+		user.Save();
 		Host.Boot(Folder);
 	}
 

@@ -62,11 +62,11 @@ public class UserTests
 	[Fact]
 	public void AMissingOrEmptySaveKeepsAFreshUser()
 	{
-		Play.Fresh(UserSaveFormat.Xml);
+		Play.Fresh(UserSaveFormat.Xml, TutorialStage.Intro);
 		Play.Load("City");
 		Assert.Equal(0, User.instance.GetStuds());
 
-		Play.Fresh();
+		Play.Fresh(UserSaveFormat.Prefs, TutorialStage.Intro);
 		PlayerPrefs.SetString(User.DEFAULT_ID, string.Empty);
 		Play.Load("City");
 		Assert.Equal(0, User.instance.GetStuds());
