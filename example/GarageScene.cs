@@ -83,6 +83,7 @@ public static class GarageScene
 		CreateVehicleFactory();
 		Child(null, "LiteVersionController").AddComponent<LiteVersionController>();
 		Scenery.Garage();
+		CityTutorial.Garage();
 	}
 
 	static void Arrow(GameObject ui, string name, int step)

@@ -35,7 +35,7 @@ public static class LevelScene
 					foreach (string level in difficulty.Levels)
 						Engine.RegisterScene(level, () => Build(level));
 		foreach (string level in new string[] { TutorialController.TUT_MINIGAME, TutorialController.TUT_MISSION_MINIGAME })
-			Engine.RegisterScene(level, () => Build(level).AddComponent<MinigameTutorial>());
+			Engine.RegisterScene(level, () => CityTutorial.Level(Build(level)));
 	}
 
 	/// <summary>Builds the level and gives back its round object.</summary>

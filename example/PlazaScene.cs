@@ -51,6 +51,7 @@ public static class PlazaScene
 		CreateMinifigFactory();
 		GarageScene.Child(null, "LiteVersionController").AddComponent<LiteVersionController>();
 		Scenery.Plaza();
+		CityTutorial.Plaza();
 	}
 
 	static GameObject Button(GameObject parent, string name, GameObject target, string function)

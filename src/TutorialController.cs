@@ -1075,11 +1075,12 @@ public class TutorialController : SingletonBehaviour<TutorialController>
 	void DispatchTutorialMission(string neighborhoodId)
 	{
 		// Create our tutorial mission
+		RemoveTutorialMission();
 		MissionData mission = new MissionData();
 		mission.id = TUT_MISSION_ID;
 		mission.neighborhoodId = neighborhoodId;
 		mission.minigames[TUT_MISSION_JOB.ToIndex()] = 1; // fire minigame minigame
-		mission.buildings[19] = 1; // 1 tv_studio building
+		mission.buildings[(int)TUT_MISSION_BUILDING] = 1; // 1 tv_studio building
 		mission.minifig = TUT_MISSION_REWARD; // minifig
 
 		MissionController.instance.AddMission(mission);

@@ -20,6 +20,7 @@ public class UIConfirm : MonoBehaviour
     private void Awake()
     {
         m_customMinifig = FindObjectOfType(typeof(UICustomMinifig)) as UICustomMinifig;
+        m_showroomTutorial = FindObjectOfType(typeof(ShowroomTutorial)) as ShowroomTutorial;
     }
 
     private void Cancel()

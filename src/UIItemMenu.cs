@@ -57,7 +57,7 @@ public class UIItemMenu : UILotMenu
 			foreach (KeyValuePair<string, GameObject> pair in s_instance.m_icons)
 			{
 				pair.Value.SetActive(SingletonBehaviour<ItemController>.instance.IsUnlocked(pair.Key));
-				UILabel label = pair.Value.GetComponentInChildren<UILabel>();
+				UILabel label = pair.Value.GetComponentsInChildren<UILabel>(true)[0];
 				label.color = budget < SingletonBehaviour<ItemController>.instance.GetItemPrice(pair.Key) ? Color.red : Color.white;
 			}
 			s_instance.m_grid.Reposition();
