@@ -44,6 +44,18 @@ public static partial class Steps
 		Engine.Frame();
 	}
 
+	/// <summary>Prints the popup shown in a level and its buttons (where the standalone edition hides City).</summary>
+	public static void Popup()
+	{
+		foreach (UIPopupButtonGroup group in Object.FindObjectsOfType<UIPopupButtonGroup>())
+		{
+			List<string> shown = new List<string>();
+			foreach (GameObject button in group.buttons)
+				if (button.activeSelf) shown.Add(button.name);
+			Console.WriteLine("Popup " + group.transform.parent.name + ": " + string.Join(", ", shown));
+		}
+	}
+
 	static string PathOf(Transform t)
 	{
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
