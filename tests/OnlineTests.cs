@@ -22,7 +22,7 @@ public class OnlineTests
 
 		Play.Restart();
 		Play.Load("City");
-		Assert.Equal(0, User.instance.GetStuds());
+		Assert.Equal(TutorialStage.Intro, User.instance.GetTutorialStage());
 		Steps.Login();
 		Assert.Equal(300, User.instance.GetStuds());
 	}

@@ -62,13 +62,14 @@ public class UserTests
 	[Fact]
 	public void AMissingOrEmptySaveKeepsAFreshUser()
 	{
+		// The Garage: the City's tutorial would give a fresh user the School's studs.
 		Play.Fresh(UserSaveFormat.Xml, TutorialStage.Intro);
-		Play.Load("City");
+		Play.Load("Garage");
 		Assert.Equal(0, User.instance.GetStuds());
 
 		Play.Fresh(UserSaveFormat.Prefs, TutorialStage.Intro);
 		PlayerPrefs.SetString(User.DEFAULT_ID, string.Empty);
-		Play.Load("City");
+		Play.Load("Garage");
 		Assert.Equal(0, User.instance.GetStuds());
 		Assert.Equal(TutorialStage.Intro, User.instance.GetTutorialStage());
 	}
