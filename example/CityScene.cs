@@ -43,6 +43,7 @@ public static class CityScene
 		CityParts.Build();
 		CityMissions.Build(city);
 		CityTraffic.Build(city);
+		CityLite.Build();
 	}
 
 	static GameObject Child(GameObject parent, string name, params Type[] components)

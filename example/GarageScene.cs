@@ -65,7 +65,7 @@ public static class GarageScene
 			UIVehicleIcon vehicleIcon = icon.AddComponent<UIVehicleIcon>();
 			vehicleIcon.lockedIcon = Child(icon, "Background").AddComponent<UISprite>();
 			Child(icon, "Selected").AddComponent<UISprite>();
-			Child(Child(icon, "LiteVersion"), "LiteVersion").AddComponent<UISprite>();
+			Child(Child(icon, "LiteVersion"), "LiteVersion").AddComponent<UISprite>().enabled = false;
 			vehicleIcon.UIProgress = Child(icon, "Progress");
 			Child(vehicleIcon.UIProgress, "Label").AddComponent<UILabel>();
 			vehicleIcon.UIProgress.SetActive(false);

@@ -62,6 +62,8 @@ public class LiteVersionController : SingletonBehaviour<LiteVersionController> {
 		// Waits one second so the scene's UI, tutorial stage and neighborhoods exist before they
 		// are changed.
 		yield return new WaitForSeconds(1);
+		// Again now that HandleUserDidLoad has put the saved flags over the defaults.
+		LiteVehicles();
 		LiteCity();
 		LiteGarage();
 		LitePlaza();
@@ -116,9 +118,6 @@ public class LiteVersionController : SingletonBehaviour<LiteVersionController> {
 			LiteVehicle vhc = new LiteVehicle(pair.Key,pair.Value);
 			data.liteVehicles.Add(vhc);
 		}
-		// The map is emptied after each save, so later code sees no vehicles until a load or a
-		// refill from content.
-		m_vehicles.Clear();
 	}
 	
 	

@@ -176,7 +176,7 @@ public class VehiclePartController : IndestructibleSingletonBehaviour<VehiclePar
 		category.count += count;
 		for (VehicleData current = category.GetCurrent(); current != null && category.count >= current.cost; current = category.GetCurrent())
 		{
-			current.unlocked = true;
+			UnlockVehicle(current.name);
 			category.count -= current.cost;
 			SingletonBehaviour<User>.instance.lastVehicleUnlocked = current.name;
 		}
