@@ -44,6 +44,7 @@ public static class CityScene
 		CityMissions.Build(city);
 		CityTraffic.Build(city);
 		CityTutorial.City();
+		CityLite.Build();
 	}
 
 	static GameObject Child(GameObject parent, string name, params Type[] components)
@@ -158,7 +159,7 @@ public static class CityScene
 		GameObject buildingIcon, itemIcon;
 		using (Engine.Prefabs())
 		{
-			buildingIcon = Child(null, "BuildingIcon", typeof(BoxCollider), typeof(UICheckbox));
+			buildingIcon = Child(null, "BuildingIcon", typeof(BoxCollider), typeof(UICheckbox), typeof(UI3DButton)); // UI3DButton takes the menu's "SetColor"
 			buildingIcon.AddComponent<UIBuildingConstructButton>().sprite = Child(buildingIcon, "Sprite").AddComponent<UISprite>();
 			Child(buildingIcon, "Cost", typeof(UILabel));
 			itemIcon = Child(null, "ItemIcon", typeof(BoxCollider), typeof(UIButtonMessage));

@@ -1,13 +1,12 @@
 // What the tutorial adds (CityTutorial.City from CityScene.Build, Garage and Plaza from theirs,
 // Level for the two tutorial levels):
 //   City
-//     Tutorial                          TutorialController (prefabLotMask, prefabBadge); made last
+//     Tutorial                          TutorialController (prefabLotMask, prefabBadge); made after the rest of the City but the lite controller, which reads its stage
 //     UIRoot/Camera/TutorialArrow       UITutorialArrow (Arrow: UISprite), hidden until a step shows it
 //     UIRoot/Camera/Tutorial            tag Tutorial (hidden outside the tutorial): Avatar
 //                                       (UITutorialAvatar), Skip (UIButtonMessage "SkipTutorial" to UIRoot,
 //                                       where the tutorial adds UICityTutorial)
 //     UIRoot/Camera/Anchor - Left/Buttons/Minifig Button   LoadSceneOnClick "Plaza", ShowroomTutorial
-//     UIRoot/Camera/BuildingMenu        its icon template + UI3DButton (SetColor)
 //     UIRoot/Camera/BuildingMenu, ItemMenu: Animation/UIPanel (Foreground)/Foreground/UIButton (Left),
 //                                       UIButton (Right) (BoxCollider, Sprite), the menus' scroll arrows
 //   Garage, Plaza                       Tutorial (TutorialController), UI/TutorialArrow; Plaza: UI/Confirm
@@ -21,8 +20,6 @@ public static class CityTutorial
 	public static void City()
 	{
 		Transform camera = GameObject.FindWithTag("UIRoot").transform.Find("Camera");
-		// The tutorial greys the building icons it leaves out with "SetColor", which UI3DButton takes.
-		camera.Find("BuildingMenu").GetComponent<UIBuildingMenu>().buildingIcon.AddComponent<UI3DButton>();
 		foreach (string menu in new string[] { "BuildingMenu", "ItemMenu" })
 		{
 			GameObject foreground = Path(camera.Find(menu).gameObject, "Animation/UIPanel (Foreground)/Foreground");
