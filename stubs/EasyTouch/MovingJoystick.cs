@@ -3,6 +3,5 @@ using UnityEngine;
 
 public class MovingJoystick
 {
-	public string joystickName;
 	public Vector2 joystickAxis;
 }

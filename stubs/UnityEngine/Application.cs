@@ -21,7 +21,6 @@ namespace UnityEngine
 
 		public static bool isPlaying { get { return true; } }
 		public static string loadedLevelName { get { return s_loadedLevelName; } }
-		public static int loadedLevel { get { return s_loadedLevel; } }
 
 		/// <summary>Loads the level before the next frame.</summary>
 		public static void LoadLevel(string name)
@@ -57,6 +56,5 @@ namespace UnityEngine
 
 		public bool isDone { get { return m_isDone; } }
 		public float progress { get { return m_progress; } }
-		public bool allowSceneActivation = true;
 	}
 }

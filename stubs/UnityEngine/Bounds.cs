@@ -35,11 +35,6 @@ namespace UnityEngine
 		}
 
 		// Grows the size (not the extents) by amount on every axis.
-		public void Expand(float amount)
-		{
-			amount *= 0.5f;
-			m_Extents += new Vector3(amount, amount, amount);
-		}
 
 		public bool Contains(Vector3 point)
 		{

@@ -37,11 +37,6 @@ namespace UnityEngine
 			s_scenes.Add(new KeyValuePair<string, Action>(name, builder));
 		}
 
-		public static bool HasScene(string name)
-		{
-			return s_scenes.Exists(p => p.Key == name);
-		}
-
 		/// <summary>Loads a scene now, as the player does when it starts.</summary>
 		public static void LoadLevel(string name)
 		{

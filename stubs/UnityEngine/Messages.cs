@@ -95,11 +95,6 @@ namespace UnityEngine
 			if (routine != null) Coroutines.Start(b, routine, null);
 		}
 
-		internal static bool Has(MonoBehaviour b, string name)
-		{
-			return Find(b.GetType(), name) != null;
-		}
-
 		internal static IEnumerator InvokeEnumerator(MonoBehaviour b, string name, object value)
 		{
 			MethodInfo m = Find(b.GetType(), name);

@@ -10,8 +10,6 @@ namespace UnityEngine
 		internal bool m_onEnabled;
 		internal bool m_started;
 
-		public bool useGUILayout = true;
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return Coroutines.Start(this, routine, null);
@@ -29,11 +27,6 @@ namespace UnityEngine
 			return Coroutines.Start(this, routine, methodName);
 		}
 
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
-		{
-			return StartCoroutine(routine);
-		}
-
 		public void StopCoroutine(string methodName)
 		{
 			Coroutines.Stop(this, methodName);
@@ -47,11 +40,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time)
 		{
 			Coroutines.Invoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Coroutines.Invoke(this, methodName, time, repeatRate);
 		}
 
 		public void CancelInvoke()

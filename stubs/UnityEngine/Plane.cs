@@ -21,10 +21,7 @@ namespace UnityEngine
 		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
 		public float distance { get { return m_Distance; } set { m_Distance = value; } }
 
-		public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(m_Normal, point) + m_Distance; }
-
 		// True on the side the normal points to.
-		public bool GetSide(Vector3 point) { return GetDistanceToPoint(point) > 0f; }
 
 		// True when the ray meets the plane in front of its origin; enter is 0 for a parallel ray
 		// and negative when the plane is behind.

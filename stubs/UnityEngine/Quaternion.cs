@@ -135,42 +135,6 @@ namespace UnityEngine
 			return Normalize(new Quaternion(ka * a.x + kb * b.x, ka * a.y + kb * b.y, ka * a.z + kb * b.z, ka * a.w + kb * b.w));
 		}
 
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float cos = Dot(a, b);
-			float sign = 1f;
-			if (cos < 0f)
-			{
-				// Take the short way round.
-				cos = -cos;
-				sign = -1f;
-			}
-			float ka, kb;
-			if (cos > 0.9995f)
-			{
-				ka = 1f - t;
-				kb = t;
-			}
-			else
-			{
-				float th = MathF.Acos(cos);
-				float sin = MathF.Sin(th);
-				ka = MathF.Sin((1f - t) * th) / sin;
-				kb = MathF.Sin(t * th) / sin;
-			}
-			kb *= sign;
-			return Normalize(new Quaternion(ka * a.x + kb * b.x, ka * a.y + kb * b.y, ka * a.z + kb * b.z, ka * a.w + kb * b.w));
-		}
-
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0f)
-				return to;
-			return Slerp(from, to, maxDegreesDelta / angle);
-		}
-
 		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
 		{
 			// In double: (f x h, f.h), with h half-way between the unit vectors f and t, turns f onto

@@ -7,8 +7,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool useLightProbes;
-		public bool castShadows = true;
-		public bool receiveShadows = true;
 		public Bounds localBounds = new Bounds(Vector3.zero, Vector3.one);
 		Material[] m_materials = new Material[] { new Material((Shader)null) };
 

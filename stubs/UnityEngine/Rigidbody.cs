@@ -46,11 +46,6 @@ namespace UnityEngine
 			m_torque += transform.TransformDirection(torque);
 		}
 
-		public void AddTorque(Vector3 torque)
-		{
-			m_torque += torque;
-		}
-
 		public Vector3 GetPointVelocity(Vector3 worldPoint)
 		{
 			return velocity + Vector3.Cross(angularVelocity, worldPoint - worldCenterOfMass);

@@ -6,7 +6,5 @@ namespace UnityEngine
 		public static int width = 1024;
 		public static int height = 768;
 		public static float dpi = 96f;
-		public static bool fullScreen;
-		public static int sleepTimeout;
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public float spring;
 		public float damper;
-		public float targetPosition;
 	}
 
 	public struct WheelFrictionCurve
@@ -27,8 +26,6 @@ namespace UnityEngine
 		public Vector3 forwardDir;
 		public Vector3 sidewaysDir;
 		public float force;
-		public float forwardSlip;
-		public float sidewaysSlip;
 		public Collider collider;
 	}
 
@@ -41,8 +38,6 @@ namespace UnityEngine
 		public WheelFrictionCurve forwardFriction;
 		public WheelFrictionCurve sidewaysFriction;
 		public float steerAngle;
-		public float motorTorque;
-		public float brakeTorque;
 		public float mass = 1f;
 
 		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.one * radius * 2f); } }
