@@ -7,7 +7,7 @@
 //       Active                            activeRoot, inactive: Lots/NC01_1, Lots/NC01_2
 //       Locked/UINeighborhood             UINeighborhood; Unlock (UIButtonMessage, OnClick), Cost (UINeighborhoodCost)
 //   Main Camera                           tag MainCamera: Camera, UICamera (lots, item spots), CameraZoom,
-//                                         TopDownBoundingArea, BuildingFader
+//                                         EaseBetweenAngleInput (the ladder), TopDownBoundingArea, BuildingFader
 //     3D GUI Camera                       UICamera, UICameraEnableDisable (3D buttons over the city)
 //   UIRoot                                tag UIRoot
 //     Camera                              UICamera for the menus
@@ -143,7 +143,7 @@ public static class CityScene
 
 	static void BuildCamera()
 	{
-		GameObject go = Child(null, "Main Camera", typeof(Camera), typeof(UICamera), typeof(CameraZoom));
+		GameObject go = Child(null, "Main Camera", typeof(Camera), typeof(UICamera), typeof(EaseBetweenAngleInput), typeof(CameraZoom));
 		go.tag = "MainCamera";
 		go.transform.rotation = Quaternion.Euler(45f, 45f, 0f);
 		go.AddComponent<TopDownBoundingArea>().area = new Bounds(new Vector3(-80f, 0f, -60f), new Vector3(240f, 0f, 200f));
@@ -152,6 +152,7 @@ public static class CityScene
 		fader.transparentShader = Shader.Find("Transparent/Diffuse");
 		fader.transparentGrayscaleShader = Shader.Find("Transparent/Grayscale");
 		Child(go, "3D GUI Camera", typeof(Camera), typeof(UICamera), typeof(UICameraEnableDisable));
+		foreach (UICamera ui in go.GetComponentsInChildren<UICamera>()) ui.eventReceiverMask = ~(1 << LayerMask.NameToLayer("3D GUI Object"));
 	}
 
 	static void BuildMenus()
@@ -171,6 +172,8 @@ public static class CityScene
 		root.tag = "UIRoot";
 		GameObject camera = Child(root, "Camera", typeof(Camera), typeof(UICamera));
 		camera.GetComponent<Camera>().depth = 1f;
+		camera.GetComponent<Camera>().orthographic = true;
+		camera.GetComponent<Camera>().nearClipPlane = -10f;
 		Menu<UIBuildingMenu>(camera, "BuildingMenu", UIConfirmConstruction.ConfirmType.Building).buildingIcon = buildingIcon;
 		Menu<UIItemMenu>(camera, "ItemMenu", UIConfirmConstruction.ConfirmType.Item).itemIcon = itemIcon;
 	}

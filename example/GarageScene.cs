@@ -33,6 +33,10 @@ public static class GarageScene
 
 		// The UI before the Garage, so UIGarage has its categories when the Garage selects one.
 		GameObject ui = Child(null, "UI");
+		ui.AddComponent<Camera>().depth = 1f;
+		ui.camera.orthographic = true;
+		ui.camera.nearClipPlane = -10f;
+		ui.AddComponent<UICamera>();
 		GameObject panel = Child(ui, "Garage");
 		UIGarage garageUI = panel.AddComponent<UIGarage>();
 		garageUI.gridCategories = Child(panel, "Categories").AddComponent<UIGrid>();
@@ -49,7 +53,7 @@ public static class GarageScene
 		}
 		Arrow(ui, "Left", -1);
 		Arrow(ui, "Right", 1);
-		Child(ui, "Back").AddComponent<LoadSceneOnClick>().levelName = "City";
+		Child(ui, "Back").AddComponent<BoxCollider>().gameObject.AddComponent<LoadSceneOnClick>().levelName = "City";
 
 		using (Engine.Prefabs())
 		{

@@ -23,13 +23,7 @@ public static partial class Steps
 	{
 		T target = Array.Find(UnityEngine.Object.FindObjectsOfType<T>(), match);
 		if (target == null) throw new ArgumentException("no such " + typeof(T).Name);
-		ClickOn(target.gameObject);
-	}
-
-	static void ClickOn(GameObject target)
-	{
-		UICamera.Click(target);
-		Engine.Frame();
+		Tap(target.gameObject);
 	}
 
 	/// <summary>Clicks the garage's buy overlay, telling when the game answers "UI_NoStud".</summary>
@@ -37,7 +31,7 @@ public static partial class Steps
 	{
 		Callback noStud = () => Console.WriteLine("UI_NoStud: not enough studs");
 		Messenger.AddListener("UI_NoStud", noStud);
-		ClickOn(Host.Find("UI/Garage/Locked"));
+		Tap(Host.Find("UI/Garage/Locked"));
 		Messenger.RemoveListener("UI_NoStud", noStud);
 	}
 
@@ -78,10 +72,12 @@ public static partial class Steps
 			+ ", front " + front.name + " at " + front.position + " turned " + front.localEulerAngles.y.ToString("0"));
 	}
 
-	/// <summary>Puts the pointer on the object at that path, as the camera sees it, then runs a frame.</summary>
-	public static void Point(string path)
+	/// <summary>"PATH[,DX,DY]": puts the pointer on the object at that path (DX,DY pixels off it), as the camera sees it, then runs a frame.</summary>
+	public static void Point(string value)
 	{
-		Input.mousePosition = Camera.main.WorldToScreenPoint(Host.Find(path).transform.position);
+		string[] v = value.Split(',');
+		Input.mousePosition = Camera.main.WorldToScreenPoint(Host.Find(v[0]).transform.position);
+		if (v.Length == 3) Input.mousePosition += new Vector3(float.Parse(v[1]), float.Parse(v[2]), 0f);
 		Engine.Frame();
 	}
 

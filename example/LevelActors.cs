@@ -126,7 +126,9 @@ public static class LevelActors
 		GameObject ladder = Box("Ladder", null, new Vector3(-6f, 2f, -8f), new Vector3(1f, 1f, 8f), false);
 		ladder.transform.parent = truck.transform;
 		ladder.AddComponent<EaseBetweenAngle>().maxAngle = 60f;
+		ladder.GetComponent<EaseBetweenAngle>().click = ladder.GetComponent<EaseBetweenAngle>().drag = true;
 		ladder.AddComponent<RotateLadder>();
+		camera.AddComponent<EaseBetweenAngleInput>();
 	}
 
 	static void CoastGuard(GameObject camera)

@@ -21,6 +21,9 @@ public static class LevelScene
 		{ JobType.Raid, typeof(ThiefRaidController) },
 	};
 
+	/// <summary>Where the level's UI stands, its camera's: apart from the world, so its buttons' colliders meet nothing there.</summary>
+	static readonly Vector3 UIPosition = new Vector3(0f, 1000f, 0f);
+
 	/// <summary>The round's length in seconds; the airplane's round ends on landing, not in time.</summary>
 	public static float RoundLength(JobType type)
 	{
@@ -89,8 +92,10 @@ public static class LevelScene
 			jump.AddComponent<JumpButtonHandler>();
 			GameObject catchButton = Child(jump, "CatchButton");
 			catchButton.AddComponent<JumpTrigger>();
+			catchButton.AddComponent<BoxCollider>();
 			catchButton.SetActive(false);
 		}
+		hud.transform.position = UIPosition;
 	}
 
 	/// <summary>
@@ -99,7 +104,10 @@ public static class LevelScene
 	/// </summary>
 	static void Popups(string level)
 	{
-		GameObject root = new GameObject("Popups");
+		GameObject root = new GameObject("Popups", typeof(Camera), typeof(UICamera));
+		root.camera.depth = 1f;
+		root.camera.orthographic = true;
+		root.camera.nearClipPlane = -10f;
 		UIPopupController popups = root.AddComponent<UIPopupController>();
 		popups.blur = Child(root, "Blur");
 		popups.blur.SetActive(false);
@@ -114,6 +122,7 @@ public static class LevelScene
 		Button(popups.pauseMenu, "Resume", "OnClickResume").GetComponent<UIButtonMessage>().target = root;
 		popups.controlSettings = images.controlButton = Child(popups.pauseMenu, "Controls");
 		popups.controlSettings.AddComponent<UIControlSwitch>();
+		popups.controlSettings.AddComponent<BoxCollider>();
 
 		popups.resultsWinMenu = Menu(root, "ResultsWin", level);
 		popups.resultsLoseMenu = Menu(root, "ResultsLose", level);
@@ -123,14 +132,15 @@ public static class LevelScene
 			info.timer = Child(results, "Timer");
 			info.cargo = Child(results, "Cargo");
 		}
+		root.transform.position = UIPosition;
 	}
 
 	static GameObject Menu(GameObject root, string name, string level)
 	{
 		GameObject menu = Child(root, name);
 		GameObject buttons = Child(menu, "Buttons");
-		Child(buttons, "City").AddComponent<LoadLevelOnClickMobile>();
-		Child(buttons, "Retry").AddComponent<LoadSceneOnClick>().levelName = level;
+		Child(buttons, "City").AddComponent<BoxCollider>().gameObject.AddComponent<LoadLevelOnClickMobile>();
+		Child(buttons, "Retry").AddComponent<BoxCollider>().gameObject.AddComponent<LoadSceneOnClick>().levelName = level;
 		buttons.AddComponent<UIPopupButtonGroup>().buttons = new GameObject[] { buttons.transform.GetChild(0).gameObject, buttons.transform.GetChild(1).gameObject };
 		menu.SetActive(false);
 		return menu;
@@ -146,6 +156,7 @@ public static class LevelScene
 	static GameObject Button(GameObject parent, string name, string function)
 	{
 		UIButtonMessage message = Child(parent, name).AddComponent<UIButtonMessage>();
+		message.gameObject.AddComponent<BoxCollider>();
 		message.target = parent;
 		message.functionName = function;
 		return message.gameObject;

@@ -15,8 +15,7 @@ public static partial class Steps
 		{
 			if (sign.type.ToString() != job || sign.transform.parent.GetComponent<Job>() == null) continue;
 			Console.WriteLine("Sign " + sign.transform.parent.GetComponent<Job>().id + " (difficulty " + sign.difficulty + ")");
-			UICamera.Click(sign.gameObject);
-			Engine.Frame();
+			Tap(sign.gameObject);
 			return;
 		}
 		throw new ArgumentException("no " + job + " sign");

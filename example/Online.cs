@@ -14,7 +14,7 @@ public static class Online
 		WebPage.sign = token => SingletonBehaviour<LegoAPI>.instance.CalculateChecksum(token, PageKey);
 		new GameObject("AnalyticsManager").AddComponent<AnalyticsManager>();
 		new GameObject("GoogleAnalytics").AddComponent<GoogleAnalytics>();
-		new GameObject("LoginButton").AddComponent<ShowLoginPopup>();
+		new GameObject("LoginButton", typeof(BoxCollider)).AddComponent<ShowLoginPopup>();
 		new GameObject("Zirconia").AddComponent<InitZirconia>();
 	}
 

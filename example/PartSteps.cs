@@ -15,16 +15,17 @@ public static partial class Steps
 		Click("UIRoot/Camera/Anchor - Left/Buttons/Redeem Code Button");
 		UIRedeemCodePopup popup = UnityEngine.Object.FindObjectOfType<UIRedeemCodePopup>();
 		popup.input.text = code;
-		UICamera.Click(Host.Find("UIRoot/Camera/Redeem Popup/Window/OK"));
-		if (popup.success.activeSelf) Console.WriteLine("Popup: success, " + code);
-		if (popup.failure.activeSelf) Console.WriteLine("Popup: failure, " + code);
+		Tap(Host.Find("UIRoot/Camera/Redeem Popup/Window/OK"));
+		if (popup.window.activeSelf && popup.success.activeSelf) Console.WriteLine("Popup: success, " + code);
+		if (popup.window.activeSelf && popup.failure.activeSelf) Console.WriteLine("Popup: failure, " + code);
 		Engine.Frame();
 	}
 
 	/// <summary>
 	/// Clicks a dropped vehicle part as the player does: the camera is brought over it (its Focus),
-	/// the pointer put on it, the button pressed and released; prints the category's parts toward
-	/// its next vehicle as the garage shows them, and the vehicle the part unlocked.
+	/// the pointer put on it, the button pressed and released; prints, when the part was collected,
+	/// the category's parts toward its next vehicle as the garage shows them, and the vehicle the
+	/// part unlocked.
 	/// </summary>
 	public static void Part()
 	{
@@ -33,18 +34,19 @@ public static partial class Steps
 		VehicleType type = part.type;
 		Transform spawn = part.transform.parent;
 		string at = spawn.parent.parent.parent.name + "/" + spawn.name;
-		User.instance.lastVehicleUnlocked = string.Empty;
+		string unlocked = User.instance.lastVehicleUnlocked;
 		Camera.main.SendMessage("Focus", part.transform);
 		Engine.RunSeconds(2f);
-		Input.mousePosition = Camera.main.WorldToScreenPoint(part.transform.position);
-		Input.SetMouseButton(0, true);
-		Engine.Frame();
-		Input.SetMouseButton(0, false);
-		Engine.Frame();
+		Tap(part.gameObject);
+		if (part)
+		{
+			Console.WriteLine("No part collected at " + at);
+			return;
+		}
 		VehicleCategory category = VehiclePartController.instance.GetVehicleCategories()[(int)type];
 		VehicleData next = category.GetCurrent();
 		Console.WriteLine("Collected a part at " + at + ": " + type + " parts "
-			+ category.count + (next != null ? "/" + next.cost : string.Empty) + (part ? " (still there)" : string.Empty)
-			+ (User.instance.lastVehicleUnlocked != string.Empty ? ", unlocked " + User.instance.lastVehicleUnlocked : string.Empty));
+			+ category.count + (next != null ? "/" + next.cost : string.Empty)
+			+ (User.instance.lastVehicleUnlocked != unlocked ? ", unlocked " + User.instance.lastVehicleUnlocked : string.Empty));
 	}
 }

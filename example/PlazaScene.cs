@@ -14,6 +14,7 @@ public static class PlazaScene
 		GameObject camera = GarageScene.Child(null, "Main Camera");
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
+		camera.AddComponent<UICamera>(); // the highlight over the hovered figure takes the tap
 		camera.transform.position = new Vector3(0, 1, -10);
 
 		GameObject figures = GarageScene.Child(null, "Figures");
@@ -28,6 +29,10 @@ public static class PlazaScene
 		}
 
 		GameObject ui = GarageScene.Child(null, "UI");
+		ui.AddComponent<Camera>().depth = 1f;
+		ui.camera.orthographic = true;
+		ui.camera.nearClipPlane = -10f;
+		ui.AddComponent<UICamera>();
 		GameObject interaction = GarageScene.Child(ui, "Interaction");
 		GarageScene.Child(interaction, "Highlight");
 		interaction.AddComponent<UIInteraction>();
@@ -46,7 +51,7 @@ public static class PlazaScene
 		UIConfirm confirmUI = confirm.AddComponent<UIConfirm>();
 		confirmUI.valid = Button(confirm, "Valid", confirm, "Valid");
 		confirmUI.cancel = Button(confirm, "Cancel", confirm, "Cancel");
-		GarageScene.Child(ui, "Back").AddComponent<LoadSceneOnClick>().levelName = "City";
+		GarageScene.Child(ui, "Back").AddComponent<BoxCollider>().gameObject.AddComponent<LoadSceneOnClick>().levelName = "City";
 
 		CreateMinifigFactory();
 		GarageScene.Child(null, "LiteVersionController").AddComponent<LiteVersionController>();

@@ -37,6 +37,8 @@ public static class Scenery
 		ladder.GetComponent<BoxCollider>().size = new Vector3(2f, 2f, 8f);
 		ladder.GetComponent<EaseBetweenAngle>().AxisRotation = Vector3.right;
 		ladder.GetComponent<EaseBetweenAngle>().maxAngle = 60f;
+		ladder.GetComponent<EaseBetweenAngle>().click = ladder.GetComponent<EaseBetweenAngle>().drag = true;
+		ladder.layer = LayerMask.NameToLayer("3D GUI Object"); // the camera's EaseBetweenAngleInput drives it, not NGUI
 
 		Child(root, "Windmill", new Vector3(0f, 0f, 20f), typeof(MC_AutoRotate)).GetComponent<MC_AutoRotate>().rotation = new Vector3(0f, 0f, 90f);
 		GameObject camera = Child(root, "GUI Camera", new Vector3(0f, 0f, -30f), typeof(Camera));

@@ -40,8 +40,7 @@ public static partial class Steps
 		Collider tapped = arrow.target.GetComponentInChildren<Collider>();
 		GameObject target = tapped != null ? tapped.gameObject : arrow.target.gameObject;
 		Console.WriteLine("Clicked " + PathOf(target.transform));
-		UICamera.Click(target);
-		Engine.Frame();
+		Tap(target);
 	}
 
 	/// <summary>Prints the popup shown in a level and its buttons (where the standalone edition hides City).</summary>
@@ -56,7 +55,7 @@ public static partial class Steps
 		}
 	}
 
-	static string PathOf(Transform t)
+	public static string PathOf(Transform t)
 	{
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}

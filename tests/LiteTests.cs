@@ -33,6 +33,12 @@ public class LiteTests : IDisposable
 		Assert.False(Host.Find(sign + "Button").activeInHierarchy);
 		Assert.True(VehiclePartController.instance.IsUnlocked("prefab_fireCar"));
 		Assert.False(VehiclePartController.instance.IsUnlocked("prefab_coastGuardBoat"));
+		User.instance.AddStuds(1000);
+		Steps.Click("City/NA01/Active/Lots/NA01_2");
+		Steps.Click("UIRoot/Camera/BuildingMenu/Grid/3) PoliceStation");
+		Steps.Click("UIRoot/Camera/BuildingMenu/Confirm");
+		Engine.RunSeconds(2f);
+		Assert.Equal(BuildingType.NUM_TYPES, User.instance.GetBuildingType("NA01_2"));
 
 		Play.Load("Garage");
 		Engine.RunSeconds(1f);

@@ -201,11 +201,9 @@ public class MinigameTests
 		Play.Load("City");
 		GameObject panel = new GameObject("Panel");
 		DestroyTargetOnClick exit = LevelScene.Child(panel, "Exit").AddComponent<DestroyTargetOnClick>();
+		exit.gameObject.AddComponent<BoxCollider>();
 		exit.target = panel;
-		exit.SendMessage("OnPress", true);
-		UICamera.Drag(exit.gameObject, Vector2.one);
-		exit.SendMessage("OnClick");
-		Engine.Frame();
+		Steps.Swipe("Panel/Exit,0,6");
 		Assert.True(panel);
 		Steps.Click("Panel/Exit");
 		Assert.False(panel);

@@ -105,9 +105,7 @@ public class MissionTests
 		Play.Load("City");
 		LaunchMinigameOnClick sign = Signs().First(s => s.type == JobType.Police);
 		string node = sign.transform.parent.GetComponent<Job>().id;
-		sign.SendMessage("OnPress", true);
-		UICamera.Drag(sign.gameObject, Vector2.one);
-		sign.SendMessage("OnClick");
+		Steps.Swipe(Steps.PathOf(sign.transform) + ",6,0");
 		Steps.Wait("1");
 		Assert.Equal("City", Application.loadedLevelName);
 		Assert.True(sign.collider.enabled);

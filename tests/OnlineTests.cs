@@ -81,9 +81,9 @@ public class OnlineTests
 	{
 		Play.Fresh();
 		Play.Load("City");
-		GameObject icon = new GameObject("MissionIcon");
+		GameObject icon = new GameObject("MissionIcon", typeof(BoxCollider));
 		icon.AddComponent<ShowMissionProgressOnClick>().id = "NA01";
-		UICamera.Click(icon);
+		Steps.Click("MissionIcon");
 		AnalyticsManager.instance.LogEvent(new Dictionary<string, string> { { "category", "Police" }, { "action", "Completed" }, { "value", "1200" } });
 		Assert.Contains("_gaq.push(_trackEvent, Neighborhoods, MissionClicked, NA01, 0)", WebPage.calls);
 		Assert.Contains("_gaq.push(_trackEvent, Police, Completed, , 1200)", WebPage.calls);

@@ -53,12 +53,30 @@ public class SceneryTests
 		Play.Fresh();
 		Play.Load("City");
 		Transform ladder = Host.Find("Scenery/FireTruck/Ladder").transform;
-		ladder.GetComponent<RotateLadder>().Direction(ladder.position - ladder.parent.right);
+		Engine.RunSeconds(3f);
+		Vector3 left = Camera.main.WorldToScreenPoint(ladder.position - ladder.parent.right * 0.8f) - Camera.main.WorldToScreenPoint(ladder.position);
+		Steps.Point(string.Format(System.Globalization.CultureInfo.InvariantCulture, "Scenery/FireTruck/Ladder,{0},{1}", left.x, left.y));
 		Steps.Click("Scenery/FireTruck/Ladder");
 		Engine.RunSeconds(0.3f);
 		ladder.GetComponent<RotateLadder>().Direction(ladder.position + ladder.parent.right);
 		Engine.RunSeconds(1f);
 		Assert.Equal(300f, ladder.localEulerAngles.x, 2);
+	}
+
+	[Fact]
+	public void TheWheelTurnsTheLadderUnderThePointerAndADragOnItSwingsIt()
+	{
+		Play.Fresh();
+		Play.Load("Firefighter_01_M");
+		EaseBetweenAngle ladder = Get<EaseBetweenAngle>("Truck/Ladder");
+		Steps.Scroll("1");
+		Assert.Equal(0f, ladder.CurrentAngle);
+		Steps.Point("Truck/Ladder");
+		Steps.Scroll("1");
+		Assert.True(ladder.CurrentAngle > 0f);
+		float scrolled = ladder.CurrentAngle;
+		Steps.Swipe("Truck/Ladder,0,-100");
+		Assert.True(ladder.CurrentAngle > scrolled + 5f);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Camera: nothing is rendered; a simple perspective (or orthographic)
-// projection converts between world, viewport and screen points and makes rays.
+// projection converts between world, viewport and screen points and makes rays (an orthographic
+// camera's from its near plane).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,6 +8,7 @@ namespace UnityEngine
 	public sealed class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
+		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
@@ -80,7 +82,7 @@ namespace UnityEngine
 		{
 			if (orthographic)
 			{
-				Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, 0f));
+				Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
 				return new Ray(origin, transform.forward);
 			}
 			Vector3 far = ViewportToWorldPoint(new Vector3(position.x, position.y, 1f));

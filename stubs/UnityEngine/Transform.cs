@@ -110,6 +110,14 @@ namespace UnityEngine
 			return new List<Transform>(m_children).GetEnumerator();
 		}
 
+		/// <summary>Whether this is the parent or below it.</summary>
+		public bool IsChildOf(Transform parent)
+		{
+			for (Transform t = this; t != null; t = t.m_parent)
+				if (t == parent) return true;
+			return false;
+		}
+
 		/// <summary>Finds a child by name or by a path of names ("a/b"); inactive children are found too.</summary>
 		public Transform Find(string name)
 		{
