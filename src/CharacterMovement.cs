@@ -34,7 +34,6 @@ public class CharacterMovement : MonoBehaviour
 	void OnCompleteIntro()
 	{
 		m_running = true;
-		Audio(ThiefRaidAudio.AudioEnum.Running);
 	}
 
 	void OnJoystickMove(MovingJoystick move)
@@ -53,6 +52,8 @@ public class CharacterMovement : MonoBehaviour
 	void Update()
 	{
 		if (!m_running) return;
+		// The footsteps go on from clip to clip while it runs, but not while the sound is paused.
+		if (!SingletonBehaviour<AudioManager>.instance.IsPause) Audio(ThiefRaidAudio.AudioEnum.Running);
 		float height = Mathf.Max(0f, m_height + m_climb * Time.deltaTime);
 		m_climb = height > 0f ? m_climb + Physics.gravity.y * Time.deltaTime : 0f;
 		transform.position += transform.forward * run * Time.deltaTime + Vector3.up * (height - m_height);

@@ -90,6 +90,15 @@ public class SoundTests
 	}
 
 	[Fact]
+	public void TheRaidsFootstepsGoOnFromClipToClipWhileTheRunnerRuns()
+	{
+		Play.Fresh();
+		Play.Load("Thief_Raid_Flag_Easy");
+		Engine.RunSeconds(7f);
+		Assert.Equal("Sfx_minifig_running_6", Playing(Channel("Audio", "Running")));
+	}
+
+	[Fact]
 	public void TheChaseWarnsInItsLastSecondsAndItsOutroDropsTheSirenAndTheCar()
 	{
 		Play.Fresh();
