@@ -12,6 +12,7 @@ public class CharacterMovement : MonoBehaviour
 	public float jumpSpeed = 6f;
 
 	private bool m_running;
+	private bool m_moved;
 	private float m_height;
 	private float m_climb;
 
@@ -40,6 +41,7 @@ public class CharacterMovement : MonoBehaviour
 	{
 		if (!m_running || !enabled) return;
 		transform.position += (transform.right * move.joystickAxis.x + transform.forward * move.joystickAxis.y) * speed * Time.deltaTime;
+		m_moved = true;
 	}
 
 	void OnJump(bool jump)
@@ -47,13 +49,20 @@ public class CharacterMovement : MonoBehaviour
 		if (!m_running || !enabled || jumping) return;
 		m_climb = jumpSpeed;
 		Audio(ThiefRaidAudio.AudioEnum.jumping);
+		Audio(ThiefRaidAudio.AudioEnum.Catching);
 	}
 
 	void Update()
 	{
 		if (!m_running) return;
-		// The footsteps go on from clip to clip while it runs, but not while the sound is paused.
-		if (!SingletonBehaviour<AudioManager>.instance.IsPause) Audio(ThiefRaidAudio.AudioEnum.Running);
+		// While the sound is not paused, the runner's footsteps go on from clip to clip and the
+		// helicopter's engine hovers or, moved this frame, flies; each level's audio hears its own.
+		if (!SingletonBehaviour<AudioManager>.instance.IsPause)
+		{
+			Audio(ThiefRaidAudio.AudioEnum.Running);
+			Messenger<CGRAudio.AudioEnum, string>.Broadcast("Audio", m_moved ? CGRAudio.AudioEnum.HelicopterEngineMoving : CGRAudio.AudioEnum.HelicopterEngineLoop, null, MessengerMode.DONT_REQUIRE_LISTENER);
+		}
+		m_moved = false;
 		float height = Mathf.Max(0f, m_height + m_climb * Time.deltaTime);
 		m_climb = height > 0f ? m_climb + Physics.gravity.y * Time.deltaTime : 0f;
 		transform.position += transform.forward * run * Time.deltaTime + Vector3.up * (height - m_height);

@@ -11,11 +11,15 @@ public class HoseSimple : MonoBehaviour
 	public float putOut = 1f;
 
 	private Dictionary<GameObject, float> m_water = new Dictionary<GameObject, float>();
+	private int m_putOut;
 
 	void Start()
 	{
+		// The first fire spawns with the first cue, the others with the second.
+		int spawned = 0;
 		foreach (GameObject fire in GameObject.FindGameObjectsWithTag("Fire")) {
 			Audio(FireFighterAudio.Audio.FireBurning, fire);
+			Audio(spawned++ == 0 ? FireFighterAudio.Audio.FireSpawn_1 : FireFighterAudio.Audio.FireSpawn_2, gameObject);
 		}
 	}
 
@@ -33,7 +37,9 @@ public class HoseSimple : MonoBehaviour
 		if (water < putOut) return;
 
 		fire.SetActive(false);
-		Audio(FireFighterAudio.Audio.FireExtinguished_1, gameObject);
+		// The first fire put out sounds the first cue, the second the second, the later ones the third.
+		FireFighterAudio.Audio[] extinguished = { FireFighterAudio.Audio.FireExtinguished_1, FireFighterAudio.Audio.FireExtinguished_2, FireFighterAudio.Audio.FireExtinguished_3 };
+		Audio(extinguished[Mathf.Min(m_putOut++, 2)], gameObject);
 		if (GameObject.FindGameObjectsWithTag("Fire").Length == 0) {
 			Messenger<bool>.Broadcast("CompleteLevel", true, MessengerMode.DONT_REQUIRE_LISTENER);
 		}

@@ -61,11 +61,11 @@ public class SoundTests
 		Messenger<bool>.Broadcast("CompleteLevel", true);
 		Assert.Equal("silent", Playing(AudioManager.instance.GetAudioSource(fire, "Burning")));
 		Assert.Equal("Sfx_Firefighting_outro_montage_mix", Playing(Channel("Audio", "Cinematics")));
-		Assert.Empty(Channel("Audio", "UI").oneShots);
+		Assert.Equal(2, Channel("Audio", "UI").oneShots.Count);
 		Engine.RunSeconds(25f);
 		Assert.Equal("Sfx_Music_in_game_loop", Playing(Channel("Audio", "Music_in_Game")));
 		Assert.Equal("Sfx_Background_sounds_loop_2", Playing(Channel("Audio", "Environment")));
-		Assert.Equal("Sfx_success_jingle", Channel("Audio", "UI").oneShots[0].name);
+		Assert.Equal("Sfx_success_jingle", Channel("Audio", "UI").oneShots[2].name);
 	}
 
 	[Fact]
