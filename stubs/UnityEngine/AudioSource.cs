@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.AudioSource and AudioClip: nothing is heard; a source remembers what
 // it plays, how loud (0 to 1, as Unity clamps it) and for how long. A clip that does not loop
-// stops after its length.
+// stops after its length. As in Unity, a source that is disabled or on an inactive object does not
+// play, and stops when it or its object is switched off.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -82,6 +83,7 @@ namespace UnityEngine
 
 		public void Play()
 		{
+			if (!enabled || !gameObject.activeInHierarchy) return;
 			if (m_paused && m_playing)
 			{
 				m_paused = false;

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Behaviour: a component that can be enabled. Turning a MonoBehaviour on
-// or off on an active object calls its OnEnable/OnDisable.
+// or off on an active object calls its OnEnable/OnDisable; turning an AudioSource off stops it.
 namespace UnityEngine
 {
 	public class Behaviour : Component
@@ -15,6 +15,7 @@ namespace UnityEngine
 				m_enabled = value;
 				MonoBehaviour b = this as MonoBehaviour;
 				if (b != null) Engine.EnabledChanged(b);
+				else if (!value && this is AudioSource) ((AudioSource)this).Stop();
 			}
 		}
 	}

@@ -231,6 +231,7 @@ namespace UnityEngine
 				{
 					MonoBehaviour b = c as MonoBehaviour;
 					if (b != null) Deactivate(b);
+					else if (c is AudioSource) ((AudioSource)c).Stop();
 				}
 			}
 		}
