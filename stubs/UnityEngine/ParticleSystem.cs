@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.ParticleSystem: nothing is emitted; it is alive for its duration after
-// Play (or from when it is made, when it plays on awake).
+// Play (or from when it is made or copied, when it plays on awake).
 namespace UnityEngine
 {
 	public sealed class ParticleSystem : Component
@@ -8,6 +8,7 @@ namespace UnityEngine
 		public bool loop;
 		public bool enableEmission = true;
 		float m_startedAt = -1f;
+		[System.NonSerialized] float m_madeAt = Time.time;
 
 		public void Play() { Play(true); }
 
@@ -27,7 +28,7 @@ namespace UnityEngine
 		{
 			if (m_startedAt < -1f) return false;
 			if (loop) return true;
-			float start = m_startedAt < 0f ? 0f : m_startedAt;
+			float start = m_startedAt < 0f ? m_madeAt : m_startedAt;
 			return Time.time - start < duration;
 		}
 	}
