@@ -46,7 +46,7 @@ public static class Scenery
 		Child(root, "Stud", Vector3.zero, typeof(UIWorldObject)).GetComponent<UIWorldObject>().uiObject = Child(camera, "StudAnchor", new Vector3(2f, 1f, 10f));
 	}
 
-	/// <summary>The Garage's: "Next" and "Previous" shift the vehicle icons, whose models a camera draws clipped to their frame.</summary>
+	/// <summary>The Garage's: "Next" and "Previous" shift the vehicle icons, whose models a camera draws clipped to the panel's frame.</summary>
 	public static void Garage()
 	{
 		SceneAudio.Garage();
@@ -56,7 +56,7 @@ public static class Scenery
 		Button(panel, "Previous", vehicles, "ShiftRight");
 		CameraMask mask = new GameObject("IconCamera", typeof(Camera), typeof(CameraMask)).GetComponent<CameraMask>();
 		mask.targetCamera = Camera.main;
-		mask.target = Child(vehicles, "Frame", new Vector3(0f, -2f, 10f), typeof(BoxCollider)).GetComponent<BoxCollider>();
+		mask.target = Child(panel, "Frame", new Vector3(0f, -2f, 10f), typeof(BoxCollider)).GetComponent<BoxCollider>();
 		mask.target.size = new Vector3(8f, 2f, 0f);
 	}
 

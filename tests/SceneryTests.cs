@@ -186,7 +186,7 @@ public class SceneryTests
 		Steps.Click("UI/Garage/Next");
 		Steps.Click("UI/Garage/Next");
 		Assert.Equal(1, shift.index);
-		Assert.NotEqual(shown.x, Get<CameraMask>("IconCamera").rect.x);
+		Assert.Equal(shown.x, Get<CameraMask>("IconCamera").rect.x, 3);
 		Steps.Category("Fire");
 		Assert.Equal(0, shift.index);
 		Assert.Equal(0f, shift.transform.localPosition.x);
