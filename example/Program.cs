@@ -5,8 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// The start: dotnet run --project example -- [options] [steps]. Options: --save DIR, --scene
-/// NAME, --format Prefs|Xml|Json, --lite, --standalone. Then each step runs in order, e.g.
-/// --frames N, --click PATH (see Steps). It boots the engine with the save folder, loads the
+/// NAME, --format Prefs|Xml|Json, --lite, --standalone, --screen WIDTH,HEIGHT,DPI. Then each step
+/// runs in order, e.g. --frames N, --click PATH (see Steps). It boots the engine with the save folder, loads the
 /// scene, runs the steps, and prints the player's progress as saved.
 /// </summary>
 public static class Program
@@ -24,6 +24,7 @@ public static class Program
 			else if (args[i] == "--format") Scenes.format = (UserSaveFormat)Enum.Parse(typeof(UserSaveFormat), args[++i], true);
 			else if (args[i] == "--lite") lite = true;
 			else if (args[i] == "--standalone") standAlone = true;
+			else if (args[i] == "--screen") SetScreen(args[++i]);
 			else break;
 		}
 		GameController.SetEdition(lite, standAlone);
@@ -50,5 +51,14 @@ public static class Program
 		Console.WriteLine("Saved progress (" + Scenes.format + "):");
 		Console.WriteLine(Host.SavedProgress(Scenes.format));
 		return 0;
+	}
+
+	/// <summary>"WIDTH,HEIGHT,DPI": the device's screen, as the scenes find it from the start.</summary>
+	static void SetScreen(string value)
+	{
+		string[] v = value.Split(',');
+		Screen.width = int.Parse(v[0]);
+		Screen.height = int.Parse(v[1]);
+		Screen.dpi = float.Parse(v[2], System.Globalization.CultureInfo.InvariantCulture);
 	}
 }

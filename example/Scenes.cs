@@ -22,6 +22,9 @@ public static class Scenes
 		LevelScene.Register();
 		Engine.RegisterScene("Garage", GarageScene.Build);
 		Engine.RegisterScene("Plaza", PlazaScene.Build);
+		// The boot scenes leave within the start's first frames: what their screen helpers chose is
+		// printed as they hand over.
+		Messenger.AddListener("Preload", Steps.Display);
 	}
 
 	/// <summary>
