@@ -1,9 +1,9 @@
 // Stand-in for the web page hosting the game: Application.ExternalCall lands here. It records
 // every call and prints what the game sends to console.log. It plays the page's side of the
-// online account (legoAPI): it answers config requests, signs the player in when the game shows
+// online account: it answers config requests, signs the player in when the game shows
 // the login, keeps what SetState sends in WebPage.xml in the save folder (its server side) and
 // hands it back on GetState, answers GetToken with a token signed by the host's signer, and fails
-// on demand. Its replies reach the object named "LegoAPI" at the start of the next frame.
+// on demand. Its replies reach the game's account object at the start of the next frame.
 using System;
 using System.Collections.Generic;
 using System.IO;
