@@ -45,6 +45,7 @@ public static class CityScene
 		CityTraffic.Build(city);
 		CityTutorial.City();
 		CityLite.Build();
+		SceneAudio.Toggle(Host.Find("UIRoot/Camera/Anchor - Left/Buttons"));
 	}
 
 	static GameObject Child(GameObject parent, string name, params Type[] components)

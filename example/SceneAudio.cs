@@ -6,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// The sound of each scene: its "Audio" object with the scene's audio controller (and UIAudio for
 /// the "UI_Audio" jingles), and the AudioManager's clips that the controller names: blank clips,
-/// 20 s for a loop, 2 s for the others.
+/// 20 s for a loop, 2 s for the others; the sound toggle of the City and of the levels' pause menu.
 /// </summary>
 public static class SceneAudio
 {
@@ -97,6 +97,21 @@ public static class SceneAudio
 		music.sourceName = "Music";
 		music.clipName = "Sfx_Music_showroom_loop";
 		music.volume = 0.4f;
+	}
+
+	/// <summary>
+	/// The sound toggle: a checkbox whose receiver, the scene's AudioManager, gets Mute(checked); it
+	/// opens checked when the player is muted.
+	/// </summary>
+	public static void Toggle(GameObject parent)
+	{
+		GameObject toggle = new GameObject("Sound", typeof(BoxCollider), typeof(UISprite));
+		toggle.transform.parent = parent.transform;
+		toggle.transform.localPosition = Vector3.zero;
+		UICheckbox checkbox = toggle.AddComponent<UICheckbox>();
+		checkbox.eventReceiver = UnityEngine.Object.FindObjectOfType<AudioManager>().gameObject;
+		checkbox.functionName = "Mute";
+		checkbox.startsChecked = User.instance.mute;
 	}
 
 	/// <summary>Adds the clips to the scene's AudioManager (made first when it has none), then the "Audio" object.</summary>

@@ -69,6 +69,7 @@ public static class Scenery
 	public static void Level(JobType type)
 	{
 		SceneAudio.Level(type);
+		SceneAudio.Toggle(Host.Find("Popups/PauseMenu"));
 		if (type == JobType.Fire)
 		{
 			Animated<CitizenAnimator>("Crowd", 0f).type = CitizenAnimator.CrowdAnimationType.Type2;

@@ -178,6 +178,21 @@ public class SoundTests
 	}
 
 	[Fact]
+	public void TheSoundToggleMutesTheGameTheChoiceHoldsInTheNextSceneAndItsToggleUnmutes()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		Steps.Click("UIRoot/Camera/Anchor - Left/Buttons/Sound");
+		Assert.True(AudioManager.instance.IsMute());
+		Play.Load("Chase_01_M");
+		Assert.True(AudioManager.instance.IsMute());
+		Steps.Click("Popups/Pause");
+		Steps.Click("Popups/PauseMenu/Sound");
+		Assert.False(AudioManager.instance.IsMute());
+		Assert.False(User.instance.mute);
+	}
+
+	[Fact]
 	public void ACarSoundsIdleOrMovingAsATruckOrACar()
 	{
 		Play.Fresh();
