@@ -6,8 +6,8 @@ using UnityEngine;
 /// <summary>
 /// The start: dotnet run --project example -- [options] [steps]. Options: --save DIR, --scene
 /// NAME, --format Prefs|Xml|Json, --lite, --standalone, --screen WIDTH,HEIGHT,DPI. Then each step
-/// runs in order, e.g. --frames N, --click PATH (see Steps). It boots the engine with the save folder, loads the
-/// scene, runs the steps, and prints the player's progress as saved.
+/// runs in order, e.g. --frames N, --click PATH (see Steps). It boots the engine with the save
+/// folder, loads the scene, runs the steps, and prints the player's progress as saved.
 /// </summary>
 public static class Program
 {
