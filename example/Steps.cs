@@ -14,7 +14,7 @@ public static partial class Steps
 		Engine.Run(int.Parse(count));
 	}
 
-	/// <summary>Runs frames for that many seconds of game time.</summary>
+	/// <summary>Runs frames for that many seconds, as the host counts them (a pause does not stop them).</summary>
 	public static void Wait(string seconds)
 	{
 		Engine.RunSeconds(float.Parse(seconds, System.Globalization.CultureInfo.InvariantCulture));

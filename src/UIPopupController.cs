@@ -20,6 +20,7 @@ public class UIPopupController : MonoBehaviour {
     {
         if (s_instance == this)
             s_instance = null;
+        Time.timeScale = 1f;
     }
 
     /// <summary>
@@ -107,12 +108,14 @@ public class UIPopupController : MonoBehaviour {
     { 
         ShowPause();  
         SingletonBehaviour<AudioManager>.instance.Pause();
+        Time.timeScale = 0f;
     }
     
     private void OnClickResume() 
     { 
         Hide(); 
         SingletonBehaviour<AudioManager>.instance.Resume();
+        Time.timeScale = 1f;
     }
 
     /// <summary>

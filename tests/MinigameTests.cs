@@ -125,6 +125,28 @@ public class MinigameTests
 	}
 
 	[Fact]
+	public void PauseHoldsTheRoundStillUntilResumeOrLeavingIt()
+	{
+		Play.Fresh();
+		Play.Load("Chase_01_M");
+		Engine.RunSeconds(3f);
+		Input.SetAxis("Vertical", 1f);
+		Steps.Click("Popups/Pause");
+		GameTimer timer = Object.FindObjectOfType<GameTimer>();
+		Vector3 at = GameObject.FindWithTag("Player").transform.position;
+		float elapsed = timer.elapsed;
+		Engine.RunSeconds(5f);
+		Assert.Equal(at, GameObject.FindWithTag("Player").transform.position);
+		Assert.Equal(elapsed, timer.elapsed);
+		Steps.Click("Popups/PauseMenu/Resume");
+		Engine.RunSeconds(1f);
+		Assert.True(GameObject.FindWithTag("Player").transform.position.z > at.z + 5f);
+		Steps.Click("Popups/Pause");
+		Steps.Click("Popups/PauseMenu/Buttons/Retry");
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
 	public void TheStandaloneEditionHidesTheCityButton()
 	{
 		GameController.SetEdition(false, true);

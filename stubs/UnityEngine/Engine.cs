@@ -86,11 +86,11 @@ namespace UnityEngine
 			for (int i = 0; i < frames; i++) Frame();
 		}
 
-		/// <summary>Runs frames until the given game time has passed.</summary>
+		/// <summary>Runs frames until the given time has passed, unscaled (it ends during a pause too).</summary>
 		public static void RunSeconds(float seconds)
 		{
-			float end = Time.time + seconds;
-			while (Time.time < end - 1e-5f) Frame();
+			float end = Time.s_unscaledTime + seconds;
+			while (Time.s_unscaledTime < end - 1e-5f) Frame();
 		}
 
 		/// <summary>Objects created in this scope are templates (prefabs): never in the scene, never called.</summary>
