@@ -22,8 +22,8 @@ public abstract class RoundController : MinigameController
 	}
 
 	/// <summary>
-	/// Vehicles, runners and the raid character stop where they are (as RaceEnded stops the
-	/// player's car); the outro plays over them.
+	/// Vehicles, runners and the raid character stop where they are, their bodies too (a car
+	/// would coast on); the outro plays over them.
 	/// </summary>
 	protected override void Teardown()
 	{
@@ -32,6 +32,7 @@ public abstract class RoundController : MinigameController
 			foreach (MonoBehaviour b in FindObjectsOfType(mover))
 			{
 				b.enabled = false;
+				if (b.rigidbody) b.rigidbody.isKinematic = true;
 			}
 		}
 	}

@@ -84,6 +84,20 @@ public class MinigameTests
 	}
 
 	[Fact]
+	public void ALostRoundStopsTheCarSoItDoesNotEndAgainAsAWin()
+	{
+		Play.Fresh();
+		Play.Load("Chase_01_M");
+		Input.SetAxis("Vertical", 1f);
+		Engine.RunSeconds(3f);
+		Steps.Lose();
+		Engine.RunSeconds(10f);
+		Assert.True(Active("Popups/ResultsLose"));
+		Assert.False(Active("Popups/ResultsWin"));
+		Assert.Equal(0, User.instance.GetStuds());
+	}
+
+	[Fact]
 	public void LandingWithoutCargoLosesAndTheResultsShowTheCargo()
 	{
 		Play.Fresh();
