@@ -42,6 +42,13 @@ public class InitLaunchMinigame : MonoBehaviour {
 	
 		diffLevel = SingletonBehaviour<MinigameLauncher>.instance.GetDifficultyLevel(type);
 		
+		// The items above this job's difficulty are hidden: another job may have shown them.
+		Transform grid = miniGamePopup.transform.Find("Grid");
+		for(int i = diffLevel + 1; i < grid.childCount; i++)
+		{
+			grid.GetChild(i).gameObject.SetActive(false);
+		}
+		
 		switch(type) {
 			case JobType.Airport:
 			

@@ -137,5 +137,24 @@ public class MissionTests
 		Steps.Click("UIRoot/Camera/MinigamePopup/Grid/item1");
 		Steps.Wait("1");
 		Assert.Equal("Chase_02_M", Application.loadedLevelName);
+
+		// A job of a lower difficulty shows only its own items after a higher one's.
+		for (int i = 0; i < 5; i++)
+		{
+			Steps.Launch("Police");
+			Steps.Win();
+		}
+		for (int i = 0; i < 3; i++)
+		{
+			Steps.Launch("Fire");
+			Steps.Win();
+		}
+		Play.Load("City");
+		Steps.Click("UIRoot/Camera/Jobs/Police");
+		Assert.True(Host.Find("UIRoot/Camera/MinigamePopup/Grid/item2").activeSelf);
+		Steps.Click("UIRoot/Camera/MinigamePopup/Close");
+		Steps.Click("UIRoot/Camera/Jobs/Fire");
+		Assert.True(Host.Find("UIRoot/Camera/MinigamePopup/Grid/item1").activeSelf);
+		Assert.False(Host.Find("UIRoot/Camera/MinigamePopup/Grid/item2").activeSelf);
 	}
 }
