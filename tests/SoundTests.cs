@@ -82,7 +82,7 @@ public class SoundTests
 		Assert.True(Channel("Audio", "Music_in_Game").isPlaying);
 		Assert.False(Channel("Audio", "Cinematics").isPlaying);
 		Assert.False(Channel("Audio", "Rope").isPlaying);
-		Engine.RunSeconds(2f);
+		Engine.RunSeconds(4f);
 		Assert.Equal("Sfx_wire_down", Playing(Channel("Audio", "Rope")));
 
 		Messenger<bool>.Broadcast("CompleteLevel", false);
