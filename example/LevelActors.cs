@@ -83,11 +83,17 @@ public static class LevelActors
 		finish.playerRunner = player;
 		GameObject bot = Car("Opponent", "Enemy", 3f, null);
 		bot.AddComponent<RacerBot>().path = new Transform[] { Point("Lane", 100f, 3f), Point("Lane", RoadLength - 30f, 3f) };
+		// The road's track, which the derailed cars are set back along (the opponent in its lane).
+		Track track = new GameObject("Track").AddComponent<Track>();
+		track.transform.position = Point("Start", 0f).position;
+		Point("End", RoadLength).parent = track.transform;
 		foreach (GameObject car in new GameObject[] { player, bot })
 		{
-			car.AddComponent<Runner>();
+			Runner runner = car.AddComponent<Runner>();
+			runner.track = track;
+			runner.offset = car.transform.position.x;
 			car.AddComponent<Derailer>();
-			Box("Bumper", car.tag, Vector3.zero, new Vector3(2.2f, 1f, 4.4f), true).transform.parent = car.transform;
+			Box("Bumper", car.tag, car.transform.position, new Vector3(2.2f, 1f, 4.4f), true).transform.parent = car.transform;
 			car.transform.Find("Body").gameObject.AddComponent<RotateYDuration>();
 		}
 		StudLine(0, 40f);

@@ -76,6 +76,18 @@ public class Runner : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// A derailed runner that its object carried on its own (a race car) takes its place on the
+	/// track from where the object is, so that the Derailer sets it back from there.
+	/// </summary>
+	void OnDerail()
+	{
+		if(m_track)
+		{
+			m_track.GetSegment(m_track.GetNearestDistance(transform.position), out index, out current);
+		}
+	}
+
 	private void Jump(Track t)
 	{
 		Track from = m_track;

@@ -53,6 +53,25 @@ public class Track : MonoBehaviour
 		current = distance - m_starts[index];
 	}
 
+	/// <summary>
+	/// The distance from the start of the track's point nearest to a position.
+	/// </summary>
+	public float GetNearestDistance(Vector3 position)
+	{
+		float distance = 0f, nearest = float.MaxValue;
+		for(int i = 0; i + 1 < m_points.Length; i++)
+		{
+			float along = Mathf.Clamp(Vector3.Dot(position - m_points[i], GetDirection(i)), 0f, m_starts[i + 1] - m_starts[i]);
+			float away = Vector3.Distance(GetPoint(i, along), position);
+			if(away < nearest)
+			{
+				nearest = away;
+				distance = m_starts[i] + along;
+			}
+		}
+		return distance;
+	}
+
 	public Vector3 GetDirection(int index)
 	{
 		if(index + 1 >= m_points.Length)
