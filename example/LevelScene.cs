@@ -85,7 +85,7 @@ public static class LevelScene
 		GameObject hud = new GameObject("HUD");
 		Child(hud, "Studs").AddComponent<UIStudCounter>();
 		if (type == JobType.Police) Child(hud, "Capture").AddComponent<UILabel>().gameObject.AddComponent<UICapture>();
-		if (type == JobType.Racer) hud.AddComponent<TimerLaps>();
+		if (type == JobType.Racer) hud.AddComponent<TimerLaps>().stop = false;
 		if (type == JobType.Raid)
 		{
 			GameObject jump = Child(hud, "Jump");

@@ -92,6 +92,7 @@ public static partial class Steps
 		if (Object.FindObjectOfType<RenderSettingsConfiguration>())
 			Console.WriteLine("Fog " + (RenderSettings.fog ? "on, " + RenderSettings.fogMode + " " + RenderSettings.fogDensity : "off") + ", ambient " + RenderSettings.ambientLight);
 		foreach (CameraMask o in Object.FindObjectsOfType<CameraMask>()) Console.WriteLine(o.name + ": drawn in x " + o.rect.x.ToString("0.00") + ", y " + o.rect.y.ToString("0.00") + ", width " + o.rect.width.ToString("0.00") + ", height " + o.rect.height.ToString("0.00"));
+		if (GUI.labels.Count > 0) Console.WriteLine("GUI labels: " + string.Join(", ", GUI.labels));
 		foreach (UIGridShift o in Object.FindObjectsOfType<UIGridShift>())
 			Console.WriteLine(o.name + ": shifted " + o.index + ", at x " + o.transform.localPosition.x + (o.CanShiftLeft() ? ", more on the right" : string.Empty) + (o.CanShiftRight() ? ", more on the left" : string.Empty));
 	}

@@ -75,6 +75,7 @@ namespace UnityEngine
 			ForEachLive("Update");
 			Coroutines.Run(Coroutines.Phase.Update);
 			ForEachLive("LateUpdate");
+			GUI.labels.Clear();
 			ForEachLive("OnGUI");
 			Coroutines.Run(Coroutines.Phase.EndOfFrame);
 			FlushDestroys();

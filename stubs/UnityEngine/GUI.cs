@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine.GUI: immediate-mode drawing that draws nothing; a button or grid
-// reports a choice only when the host sets one.
+// Stand-in for UnityEngine.GUI: immediate-mode drawing that draws nothing but keeps the labels'
+// text of the last frame; a button or grid reports a choice only when the host sets one.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public static class GUI
@@ -10,7 +12,10 @@ namespace UnityEngine
 		/// <summary>The item the host picks in the next SelectionGrid, or -1.</summary>
 		public static int selectedGridItem = -1;
 
-		public static void Label(Rect position, string text) { }
+		/// <summary>The text of the labels drawn in the last frame.</summary>
+		public static readonly List<string> labels = new List<string>();
+
+		public static void Label(Rect position, string text) { labels.Add(text); }
 
 		public static bool Button(Rect position, string text)
 		{
