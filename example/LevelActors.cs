@@ -226,6 +226,7 @@ public static class LevelActors
 			drag.assistance = 0.3f;
 		}
 		car.AddComponent<PhysicsVehicleCrash>();
+		using (Engine.Prefabs()) car.AddComponent<PhysicsVehicleCrashParticles>().effect = Scenery.Effect("Sparks", "Sparks");
 		car.AddComponent<PhysicsVehicleBoost>();
 		car.AddComponent<PhysicsVehicleSpeedController>();
 		return car;

@@ -75,15 +75,21 @@ public static class Scenery
 			Animated<CitizenAnimator>("Crowd", 0f).type = CitizenAnimator.CrowdAnimationType.Type2;
 			Animated<CitizenAnimator>("Crowd", 0.5f).type = CitizenAnimator.CrowdAnimationType.MoralSupport;
 			Animated<FirefighterAnimator>("Firefighters", 1f).type = FirefighterAnimator.FirefighterAnimationType.Blocking;
-			GameObject smoke = new GameObject("Smoke", typeof(CFX_AutodestructWhenNoChildren), typeof(CFX_ShurikenThreadFix));
-			Child(smoke, "Puff", Vector3.zero, typeof(CFX_AutoDestructShuriken));
-			Child(smoke, "Cloud", Vector3.zero, typeof(CFX_AutoDestructShuriken)).GetComponent<ParticleSystem>().duration = 3f;
+			Effect("Smoke", "Puff", "Cloud").transform.Find("Cloud").GetComponent<ParticleSystem>().duration = 3f;
 		}
 		if (type == JobType.Racer)
 		{
 			for (int i = 0; i < 3; i++) Animated<SpectatorAnimator>("Spectators", 0.5f * i).type = (SpectatorAnimator.SpectatorAnimationType)i;
 		}
 		if (type == JobType.CoastGuard) Child(null, "Chopper", Vector3.zero, typeof(Animator)).AddComponent<ChopperAnimation>().Layer2Weight = 0.5f;
+	}
+
+	/// <summary>An effect: its particle systems under an object that goes once they are spent.</summary>
+	public static GameObject Effect(string name, params string[] systems)
+	{
+		GameObject effect = new GameObject(name, typeof(CFX_AutodestructWhenNoChildren), typeof(CFX_ShurikenThreadFix));
+		foreach (string system in systems) Child(effect, system, Vector3.zero, typeof(CFX_AutoDestructShuriken));
+		return effect;
 	}
 
 	/// <summary>

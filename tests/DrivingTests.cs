@@ -77,7 +77,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void AWallCrashStopsTheCarThenPutsItBackOnTheRoadFacingAlongIt()
+	public void AWallCrashSparksStopsTheCarThenPutsItBackOnTheRoadFacingAlongIt()
 	{
 		Drive("Emergency_01");
 		Engine.RunSeconds(1.5f);
@@ -86,6 +86,7 @@ public class DrivingTests
 		Assert.True(Object.FindObjectOfType<SkidmarkController>().count > 0);
 		Assert.Equal(0f, Player.GetComponent<PhysicsVehicle>().forceMultiplier);
 		Assert.Equal(0f, Player.rigidbody.velocity.magnitude);
+		Assert.Equal(6f, Host.Find("Sparks(Clone)").transform.position.x, 1);
 		Steps.Axis("Horizontal=0");
 		Engine.RunSeconds(2.2f);
 		Assert.Equal(0f, Player.transform.position.x);
