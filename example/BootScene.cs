@@ -16,11 +16,12 @@ public static class BootScene
 	}
 
 	/// <summary>
-	/// "loading": the loading screen as a root object, which SceneManager keeps across the level
+	/// "loading": the persistent services and the loading screen as a root object, which SceneManager keeps across the level
 	/// load, with the job pictures and its camera's AudioListener.
 	/// </summary>
 	public static void Loading()
 	{
+		Scenes.Persistent();
 		UILoading loading = new GameObject("Loading").AddComponent<UILoading>();
 		GameObject camera = LevelScene.Child(loading.gameObject, "Camera");
 		camera.AddComponent<Camera>();
@@ -33,9 +34,10 @@ public static class BootScene
 		loading.status = LevelScene.Child(loading.gameObject, "Status").AddComponent<UILabel>();
 	}
 
-	/// <summary>"HubTMP": the debug list of the levels, drawn by its camera.</summary>
+	/// <summary>"HubTMP": the persistent services and the debug list of the levels, drawn by its camera.</summary>
 	public static void HubTMP()
 	{
+		Scenes.Persistent();
 		GameObject hub = new GameObject("HubTMP");
 		hub.AddComponent<Camera>();
 		hub.AddComponent<HubTMPController>();

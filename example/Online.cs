@@ -18,8 +18,9 @@ public static class Online
 		new GameObject("Zirconia").AddComponent<InitZirconia>();
 	}
 
-	/// <summary>"ServiceFail": the page's failure screen; no script looks anything up there.</summary>
+	/// <summary>"ServiceFail": the page's failure screen, with the persistent services of every scene.</summary>
 	public static void ServiceFail()
 	{
+		Scenes.Persistent();
 	}
 }
