@@ -35,11 +35,16 @@ public static partial class Steps
 		Results();
 	}
 
-	/// <summary>Runs frames until the round's results show (at most a minute), and prints them.</summary>
+	/// <summary>Runs frames until the round's results show (at most a minute), and prints them, or that none came.</summary>
 	public static void Results()
 	{
 		UIPopupController popups = Object.FindObjectOfType<UIPopupController>();
 		for (int i = 0; i < 3000 && !popups.resultsWinMenu.activeSelf && !popups.resultsLoseMenu.activeSelf; i++) Engine.Frame();
+		if (!popups.resultsWinMenu.activeSelf && !popups.resultsLoseMenu.activeSelf)
+		{
+			Console.WriteLine("No result in " + Application.loadedLevelName + ": the round has not ended");
+			return;
+		}
 		Console.WriteLine((popups.resultsWinMenu.activeSelf ? "Won " : "Lost ") + Application.loadedLevelName
 			+ ": score " + Object.FindObjectOfType<Scoring>().score + ", studs " + Object.FindObjectOfType<StudCounter>().studs
 			+ "; the player has " + User.instance.GetStuds() + " studs");
