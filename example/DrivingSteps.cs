@@ -46,7 +46,7 @@ public static partial class Steps
 		}
 	}
 
-	/// <summary>Prints where the player is, how fast it goes, its studs and, for a car, its boost.</summary>
+	/// <summary>Prints where the player is, how fast it goes, its studs and, for a car, its boost, for the plane, its cargo.</summary>
 	public static void Player()
 	{
 		GameObject player = GameObject.FindWithTag("Player");
@@ -58,6 +58,7 @@ public static partial class Steps
 		if (vehicle != null)
 			line += string.Format(CultureInfo.InvariantCulture, ", engine x{0:0}{1}, {2} skid marks", vehicle.forceMultiplier,
 				Camera.main.GetComponent<MotionBlur>().enabled ? " (blur)" : "", Object.FindObjectOfType<SkidmarkController>().count);
-		Console.WriteLine(line + "; studs " + Object.FindObjectOfType<StudCounter>().studs);
+		CargoHold hold = player.GetComponent<CargoHold>();
+		Console.WriteLine(line + "; studs " + Object.FindObjectOfType<StudCounter>().studs + (hold != null ? ", cargo " + hold.cargo : string.Empty));
 	}
 }

@@ -151,13 +151,28 @@ public static class LevelActors
 		camera.AddComponent<CameraFollow>();
 	}
 
-	/// <summary>The plane flies on its Runner at its Movement's speed (the traffic area's) to the runway at the origin.</summary>
+	/// <summary>
+	/// The plane's route: a Track from its start, 20 m up, down to the runway at the origin. The plane
+	/// flies it on its Runner at its Movement's speed, steered across it, and carries a CargoHold
+	/// that the cargo boxes near the route's edges fill; a stud line on the way.
+	/// </summary>
 	static void Airport(GameObject camera)
 	{
-		GameObject plane = Box("Player", "Player", new Vector3(0f, 20f, -RoadLength), new Vector3(10f, 2f, 10f), false);
+		Track route = new GameObject("Route").AddComponent<Track>();
+		route.transform.position = new Vector3(0f, 20f, -RoadLength);
+		Point("Runway", 0f).parent = route.transform;
+		GameObject plane = Box("Player", "Player", route.transform.position, new Vector3(10f, 2f, 10f), false);
 		plane.AddComponent<Rigidbody>().isKinematic = true;
-		plane.AddComponent<Runner>();
+		plane.AddComponent<Runner>().track = route;
+		plane.AddComponent<Movement>().maxSpeed = 20f;
 		plane.AddComponent<SpeedController>();
+		plane.AddComponent<AirplaneSteering>();
+		plane.AddComponent<CargoHold>();
+		Vector3 end = route.transform.GetChild(0).position;
+		Box("Cargo", null, Vector3.Lerp(route.transform.position, end, 0.3f) + Vector3.right * 7f, new Vector3(2f, 2f, 2f), true).AddComponent<Collectable>();
+		Box("Cargo", null, Vector3.Lerp(route.transform.position, end, 0.6f) + Vector3.left * 7f, new Vector3(2f, 2f, 2f), true).AddComponent<Collectable>();
+		Vector3 studs = Vector3.Lerp(route.transform.position, end, 0.45f);
+		StudLine(0f, studs.z, studs.y);
 		camera.AddComponent<CameraFollow>();
 	}
 

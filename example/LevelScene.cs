@@ -60,14 +60,10 @@ public static class LevelScene
 		return round;
 	}
 
-	/// <summary>Where the round ends when the player gets there: the airplane's runway, the race's line.</summary>
+	/// <summary>Where the round ends when the player gets there: the airplane's runway (at the origin), the race's line.</summary>
 	static void Finish(GameObject round, JobType type)
 	{
-		if (type == JobType.Airport)
-		{
-			round.AddComponent<CargoHold>();
-			Trigger("Runway").AddComponent<CompleteLevelOnTriggerEnter>();
-		}
+		if (type == JobType.Airport) Trigger("Runway").AddComponent<CompleteLevelOnTriggerEnter>();
 		if (type == JobType.Racer) Trigger("FinishLine").AddComponent<RaceEnded>();
 	}
 

@@ -98,15 +98,21 @@ public class MinigameTests
 	}
 
 	[Fact]
-	public void LandingWithoutCargoLosesAndTheResultsShowTheCargo()
+	public void ThePlaneLandsWonWithTheCargoItFlewThroughAndLostWithout()
 	{
 		Play.Fresh();
 		Play.Load("Airplane_4_Events_022_M");
-		GameObject player = new GameObject("Player");
-		player.tag = "Player";
-		player.AddComponent<Rigidbody>().useGravity = false;
-		player.AddComponent<BoxCollider>();
-		Engine.Run(2);
+		Steps.Axis("Horizontal=1");
+		Engine.RunSeconds(8f);
+		Assert.Equal(1, Object.FindObjectOfType<CargoHold>().cargo);
+		Steps.Results();
+		Assert.True(Active("Popups/ResultsWin"));
+		Assert.True(Active("Popups/ResultsWin/Cargo"));
+
+		Steps.Axis("Horizontal=0");
+		Play.Load("Airplane_4_Events_022_M");
+		Steps.Results();
+		Engine.Frame();
 		Assert.True(Active("Popups/ResultsLose"));
 		Assert.True(Active("Popups/ResultsLose/Cargo"));
 		Assert.False(Active("Popups/ResultsLose/Timer"));
