@@ -36,10 +36,14 @@ public static partial class Steps
 			string state = active != null ? "active at " + (active.neighborhoodId ?? "no spawn") : done != null ? (done.rewarded ? "done, rewarded" : "done") : "waiting";
 			Console.WriteLine("Mission " + mission.id + " " + state + ": left " + string.Join(", ", needs) + "; reward " + (mission.minifig != null ? mission.minifig + " or " : "") + mission.studs + " studs");
 		}
-		List<string> signs = new List<string>();
+		List<string> signs = new List<string>(), items = new List<string>();
 		foreach (LaunchMinigameOnClick sign in Object.FindObjectsOfType<LaunchMinigameOnClick>())
+		{
 			if (sign.transform.parent.GetComponent<Job>() != null) signs.Add(sign.type + " at " + sign.transform.parent.GetComponent<Job>().id + " (difficulty " + sign.difficulty + ")");
+			else if (sign.transform.parent.GetComponent<UIGrid>() != null) items.Add(sign.name + " " + sign.type + " (difficulty " + sign.difficulty + ")");
+		}
 		Console.WriteLine("Signs: " + string.Join(", ", signs));
+		if (items.Count > 0) Console.WriteLine("Picker: " + string.Join(", ", items));
 		UIMission menu = Object.FindObjectOfType<UIMission>();
 		if (menu != null)
 		{
