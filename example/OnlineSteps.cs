@@ -15,4 +15,11 @@ public static partial class Steps
 		WebPage.Fail();
 		Engine.Run(2);
 	}
+
+	/// <summary>The page sends "Purge" to the User object (as its SendMessage to the player does): the progress is wiped.</summary>
+	public static void Purge()
+	{
+		GameObject.Find("User").SendMessage("Purge");
+		Engine.Frame();
+	}
 }

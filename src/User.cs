@@ -225,8 +225,8 @@ public class User : IndestructibleSingletonBehaviour<User> {
 			
 			if(onPurge != null) onPurge(m_data);
 			
-			// HandleDidLoad is not called here, so the unlock dictionaries keep their pre-purge
-			// values until the next load.
+			// The unlock dictionaries are built again from the fresh data, as a load does.
+			HandleDidLoad(m_data);
 			if(onDidLoad != null) onDidLoad(m_data);
 		}
 	}

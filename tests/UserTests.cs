@@ -75,17 +75,29 @@ public class UserTests
 	}
 
 	[Fact]
-	public void PurgeResetsTheUserAndRemovesThePrefsKey()
+	public void PurgeResetsTheUserAndRemovesThePrefsKeyAndTheNextSaveKeepsNoUnlock()
 	{
 		Play.Fresh();
 		Play.Load("City");
 		User user = User.instance;
 		user.AddStuds(300);
+		user.SetBuildingType("NA01_1", BuildingType.School);
+		user.SetNeighborhoodUnlocked("NC01", true);
+		user.SetMinifigUnlocked("raceCarDriver", true);
+		user.SetPromoUnlocked("SURPRISE", true);
 		user.Save();
 		Assert.True(PlayerPrefs.HasKey(User.DEFAULT_ID));
 
 		user.Purge();
 		Assert.Equal(0, user.GetStuds());
 		Assert.False(PlayerPrefs.HasKey(User.DEFAULT_ID));
+		user.Save();
+		Play.Restart();
+		Play.Load("Garage");
+		user = User.instance;
+		Assert.Equal(BuildingType.None, user.GetBuildingType("NA01_1"));
+		Assert.False(user.GetNeighborhoodUnlocked("NC01"));
+		Assert.False(user.GetMinifigUnlocked("raceCarDriver"));
+		Assert.False(user.GetPromoUnlocked("SURPRISE"));
 	}
 }
