@@ -149,9 +149,14 @@ public class LegoAPI : IndestructibleSingletonBehaviour<LegoAPI> {
 		
 		isStateLoaded = true;
 		dataState = xml;
-		// A User already awake takes it now; one made later takes it in its Awake.
+		// A User already awake takes it now, and the scene is built again from it; one made later
+		// takes it in its Awake.
 		User user = FindObjectOfType(typeof(User)) as User;
-		if(user != null) user.LoadUserState(xml);
+		if(user != null)
+		{
+			user.LoadUserState(xml);
+			Application.LoadLevel(Application.loadedLevelName);
+		}
 		
 	}
 

@@ -7,7 +7,7 @@ public class OnlineTests
 	static bool Sent(string start) { return WebPage.calls.Exists(c => c.StartsWith(start)); }
 
 	[Fact]
-	public void ProgressSavedSignedInComesBackFromThePageOnTheNextStart()
+	public void ProgressSavedSignedInComesBackFromThePageOnTheNextStartAndTheCityIsBuiltFromIt()
 	{
 		Play.Fresh();
 		Play.Load("City");
@@ -24,7 +24,13 @@ public class OnlineTests
 		Play.Load("City");
 		Assert.Equal(TutorialStage.Intro, User.instance.GetTutorialStage());
 		Steps.Login();
+		Engine.RunSeconds(2f);
+		Assert.Equal(TutorialStage.Completed, TutorialController.instance.stage);
+		User.instance.Save();
+		Play.Restart();
+		Play.Load("Garage");
 		Assert.Equal(300, User.instance.GetStuds());
+		Assert.Equal(TutorialStage.Completed, User.instance.GetTutorialStage());
 	}
 
 	[Fact]
