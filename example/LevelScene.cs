@@ -135,7 +135,11 @@ public static class LevelScene
 	{
 		GameObject menu = Child(root, name);
 		GameObject buttons = Child(menu, "Buttons");
-		Child(buttons, "City").AddComponent<BoxCollider>().gameObject.AddComponent<LoadLevelOnClickMobile>();
+		// In the lite edition the City button loads "City", where its LiteVersionController acts.
+		GameObject city = Child(buttons, "City");
+		city.AddComponent<BoxCollider>();
+		if (GameController.isLite()) city.AddComponent<LoadSceneOnClick>().levelName = LiteVersionController.LITE_CITY_NAME;
+		else city.AddComponent<LoadLevelOnClickMobile>();
 		Child(buttons, "Retry").AddComponent<BoxCollider>().gameObject.AddComponent<LoadSceneOnClick>().levelName = level;
 		buttons.AddComponent<UIPopupButtonGroup>().buttons = new GameObject[] { buttons.transform.GetChild(0).gameObject, buttons.transform.GetChild(1).gameObject };
 		menu.SetActive(false);

@@ -51,6 +51,20 @@ public class LiteTests : IDisposable
 	}
 
 	[Fact]
+	public void BackFromALevelTheLiteCityStillOffersOnlyTheLiteContent()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		Steps.Launch("Police");
+		Steps.Win();
+		Steps.Click("Popups/ResultsWin/Buttons/City");
+		Engine.RunSeconds(3f);
+		Assert.Equal("City", Application.loadedLevelName);
+		Assert.False(Clickable("UIRoot/Camera/BuildingMenu/Grid/3) PoliceStation"));
+		Assert.Null(Host.Find("UIRoot/Camera/Anchor - Left/Buttons/Redeem Code Button"));
+	}
+
+	[Fact]
 	public void ALiteVehicleThePlayerUnlocksStaysUnlockedAcrossSavesAndStarts()
 	{
 		Play.Fresh();
