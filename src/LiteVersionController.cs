@@ -62,8 +62,10 @@ public class LiteVersionController : SingletonBehaviour<LiteVersionController> {
 		// Waits one second so the scene's UI, tutorial stage and neighborhoods exist before they
 		// are changed.
 		yield return new WaitForSeconds(1);
-		// Again now that HandleUserDidLoad has put the saved flags over the defaults.
+		// Again now that HandleUserDidLoad has put the saved flags over the defaults, and saved, as
+		// a save of the first frames wrote the player's lite vehicles locked.
 		LiteVehicles();
+		SingletonBehaviour<User>.instance.Save();
 		LiteCity();
 		LiteGarage();
 		LitePlaza();

@@ -77,6 +77,7 @@ public class LiteTests : IDisposable
 		Play.Load("City");
 		Engine.RunSeconds(1f);
 		Assert.True(VehiclePartController.instance.IsUnlocked("prefab_policeTruck"));
+		Play.Restart();
 		Play.Load("Garage");
 		Assert.False(Icon("prefab_policeTruck").GetComponent<VehicleLocker>());
 	}
