@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 //Creator of icon on the map the each mission
@@ -39,11 +40,11 @@ public class UIMissionController : MonoBehaviour
        SpawnActiveMissions();
     }
 	
-	//mission with progress
+	//mission with progress: those that have a neighborhood first, so that no other takes it
     void SpawnActiveMissions()
     {
         List<MissionData> mission = SingletonBehaviour<MissionController>.instance.GetActiveMissions();
-        foreach (MissionData md in mission)
+        foreach (MissionData md in mission.OrderBy(m => string.IsNullOrEmpty(m.neighborhoodId)))
         {
             CreateMissionIcon(md);           
         }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -66,6 +67,23 @@ public class MissionTests
 		Assert.True(MissionController.instance.GetCompletedMission("M01").rewarded);
 		Assert.Null(Host.Find("MissionReward(Clone)"));
 		Assert.Equal(0, User.instance.GetStuds());
+	}
+
+	[Fact]
+	public void OnTheNextStartAMissionKeepsItsNeighborhoodBeforeAnotherTakesOne()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		List<MissionData> active = MissionController.instance.GetActiveMissions();
+		active.ForEach(m => m.neighborhoodId = null);
+		MissionData last = active[active.Count - 1];
+		last.neighborhoodId = "NA01";
+		User.instance.Save();
+
+		Play.Restart();
+		Play.Load("City");
+		Assert.Single(MissionController.instance.GetActiveMissions(), m => m.neighborhoodId == "NA01");
+		Assert.Equal("NA01", MissionController.instance.GetActiveMission(last.id).neighborhoodId);
 	}
 
 	[Fact]
