@@ -282,10 +282,10 @@ public class MissionController : IndestructibleSingletonBehaviour<MissionControl
 			Messenger<MissionData>.Broadcast("CreateMission", data, MessengerMode.DONT_REQUIRE_LISTENER);
 			
 			// Once the pool is empty, completed missions are recycled back into available, so
-			// missions repeat.
+			// missions repeat, each dealt again from its definition.
 			if (available.Count <= 0)
 			{
-				available.AddRange(completed);
+				available.AddRange(completed.ConvertAll(m => GetDefaultMission(m.id).Clone()));
 				completed.Clear();
 			}
 		}

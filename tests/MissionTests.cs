@@ -87,6 +87,27 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void OnceThePoolIsEmptyACompletedMissionIsDealtAgainFromItsDefinition()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		User.instance.AddStuds(500);
+		Steps.Click("City/NC01/Locked/UINeighborhood/Unlock");
+		MissionController missions = MissionController.instance;
+		MissionData first = missions.GetActiveMissions()[0];
+		missions.CompleteMission(first);
+		Engine.Frame();
+		Assert.NotNull(missions.GetActiveMission("M03"));
+		missions.CompleteMission(missions.GetActiveMissions().Find(m => m.id != "M03"));
+		Engine.Frame();
+
+		MissionData again = missions.GetActiveMission(first.id);
+		Assert.False(again.rewarded);
+		Assert.Equal(missions.GetDefaultMission(first.id).minigames, again.minigames);
+		Assert.Equal(missions.GetDefaultMission(first.id).buildings, again.buildings);
+	}
+
+	[Fact]
 	public void AMissionCompletedInAMinigameIsPaidInStudsBackInTheCity()
 	{
 		Play.Fresh();
