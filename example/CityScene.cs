@@ -17,7 +17,6 @@
 // The lots of a neighborhood get their ids (NA01_1...) in hierarchy order; each building model
 // (prefab per BuildingType, low-poly and rig) has an ItemLot at L1.
 using System;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -29,10 +28,6 @@ public static class CityScene
 	{
 		Scenes.Persistent();
 		Online.Build();
-		// Neighborhood.GetById caches in a static that Mono cleared once its neighborhoods were
-		// destroyed (ContainsValue(null) called their Equals); .NET does not, so a new City clears it.
-		typeof(Neighborhood).GetField("s_neighborhoods", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-
 		BuildControllers();
 		Scenery.City();
 		GameObject city = new GameObject("City");

@@ -287,7 +287,7 @@ public class Neighborhood : MonoBehaviour
 	{
 		// Rebuilds the cache when first used or when any cached neighborhood has been destroyed;
 		// duplicate ids make Add throw.
-		if (null == s_neighborhoods || s_neighborhoods.ContainsValue(null))
+		if (null == s_neighborhoods || new List<Neighborhood>(s_neighborhoods.Values).Exists(n => n == null))
 		{
 			s_neighborhoods = new Dictionary<string, Neighborhood>();
 			foreach (Neighborhood n in FindObjectsOfType(typeof(Neighborhood)))
