@@ -15,7 +15,8 @@
 //       ItemMenu                          UIItemMenu: Grid (one icon per item name), Confirm, Unselect
 //   BuildingController, NeighborhoodController, ItemController, PromoController, AudioManager
 // The lots of a neighborhood get their ids (NA01_1...) in hierarchy order; each building model
-// (prefab per BuildingType, low-poly and rig) has an ItemLot at L1.
+// (prefab per BuildingType, low-poly and rig) has an ItemLot at L1; the police and fire stations'
+// also carry their Job and JobBuilding.
 using System;
 using UnityEngine;
 
@@ -120,7 +121,10 @@ public static class CityScene
 				Child(model, "L1", typeof(BoxCollider), typeof(MeshRenderer), typeof(ItemLot)).transform.localPosition = new Vector3(8f, 0f, 6f);
 				if (type == BuildingType.PoliceStation || type == BuildingType.FireStation)
 				{
-					model.AddComponent<BuildingJob>().job = type == BuildingType.PoliceStation ? JobType.Police : JobType.Fire;
+					JobType job = type == BuildingType.PoliceStation ? JobType.Police : JobType.Fire;
+					model.AddComponent<BuildingJob>().job = job;
+					model.AddComponent<Job>().availableJobs = job;
+					model.AddComponent<JobBuilding>(); // counts the station in its neighborhood's MissionSpawn
 				}
 				buildings.buildingPrefabs[i] = model;
 

@@ -10,10 +10,11 @@
 //                 "Crosswalk" across RoadNorth at z -30 to PW
 //     RandomCar   Runner, Movement, FindRandomRoad;  GarageDoor (click: ClickInteraction),
 //                 its Track up 4 and Panel0, Panel1 (Runners)
-//     Events/Spot CityEventSpawn
+//     Events/Spot CityEventSpawn;  ParkedCar (-60,-50): SpawnRandomVehicle (Land) and its BoxCollider
 //   City/NC01/Active/RoadEast                "East eastbound" from the crossing's E-out (6,-42) to
 //                 (90,-42), "East U-turn", "East westbound" to E-in, a sidewalk loop; Events/Spot
 //   Circuits/Sky/Route/Airway, Circuits/Sea/Route/Waterway  circuits (Road of type Fly, Water: Track and TrackJoint)
+//   Circuits/Sea/ParkedBoat (50,-110)       by the sea circuit: SpawnRandomVehicle (Water) and its BoxCollider
 //   AgentFactory (templates Car, Pedestrian), VehicleFactory, MinifigFactory, TrafficSpawner
 //   Planes and Boats (templates Plane with Model/AirplaneRotation, Boat), AgentActivator (trigger
 //   tagged AgentTrigger), CityEventController (event models Parade, Market)
@@ -73,6 +74,8 @@ public static class CityTraffic
 		GameObject circuits = Node(null, "Circuits", Vector3.zero);
 		Circuit(circuits, "Sky", "Airway", Vehicle.Type.Fly, new Vector3(0, 30, -40), 70f);
 		Circuit(circuits, "Sea", "Waterway", Vehicle.Type.Water, new Vector3(0, 0, -110), 40f);
+		Parked(a, "ParkedCar", P(-60, -50), Vehicle.Type.Land);
+		Parked(circuits.transform.Find("Sea").gameObject, "ParkedBoat", P(50, -110), Vehicle.Type.Water);
 		Others(a);
 		Controllers();
 	}
@@ -139,6 +142,12 @@ public static class CityTraffic
 		Track track = go.AddComponent<Track>();
 		track.joint = go.AddComponent<TrackJoint>();
 		track.joint.connections[1] = track;
+	}
+
+	/// <summary>A parked vehicle's spot: a random unlocked vehicle of that type is put there, its box fitted to it.</summary>
+	static void Parked(GameObject parent, string name, Vector3 position, Vehicle.Type type)
+	{
+		Node(parent, name, position, typeof(BoxCollider)).AddComponent<SpawnRandomVehicle>().type = type;
 	}
 
 	/// <summary>A car put on a random street, and a garage door whose panels slide up its track.</summary>

@@ -21,7 +21,7 @@ public static partial class Steps
 		throw new ArgumentException("no " + job + " sign");
 	}
 
-	/// <summary>Prints each mission of the data: what its active copy still needs, or that it is done, and the open mission menu.</summary>
+	/// <summary>Prints each mission of the data: what its active copy still needs, or that it is done, the signs, the job buildings each neighborhood counts, and the open mission menu.</summary>
 	public static void Missions()
 	{
 		MissionController missions = MissionController.instance;
@@ -43,6 +43,13 @@ public static partial class Steps
 			else if (sign.transform.parent.GetComponent<UIGrid>() != null) items.Add(sign.name + " " + sign.type + " (difficulty " + sign.difficulty + ")");
 		}
 		Console.WriteLine("Signs: " + string.Join(", ", signs));
+		foreach (MissionSpawn spawn in Object.FindObjectsOfType<MissionSpawn>())
+		{
+			List<string> counts = new List<string>();
+			foreach (JobType type in Enum.GetValues(typeof(JobType)))
+				if (type.ToIndex() >= 0 && spawn.GetNumberBuildings(type.ToIndex()) > 0) counts.Add(type + " " + spawn.GetNumberBuildings(type.ToIndex()));
+			if (counts.Count > 0) Console.WriteLine(spawn.neighborhoodId + " job buildings: " + string.Join(", ", counts));
+		}
 		if (items.Count > 0) Console.WriteLine("Picker: " + string.Join(", ", items));
 		UIMission menu = Object.FindObjectOfType<UIMission>();
 		if (menu != null)

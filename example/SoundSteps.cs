@@ -75,6 +75,9 @@ public static partial class Steps
 					values.Add((table == "m_layers" ? "layer " : string.Empty) + e.Key + " " + e.Value);
 			Console.WriteLine(a.name + ": " + (a.enabled ? "animating" : "held") + (values.Count > 0 ? ", " + string.Join(", ", values) : string.Empty));
 		}
+		foreach (SpawnRandomVehicle o in Object.FindObjectsOfType<SpawnRandomVehicle>())
+			Console.WriteLine(o.name + ": " + o.type + " spot, holds " + string.Join(", ", o.GetComponentsInChildren<Vehicle>().Select(v => v.name))
+				+ ", box " + o.GetComponent<BoxCollider>().size + " at " + o.GetComponent<BoxCollider>().center);
 		foreach (CFX_AutodestructWhenNoChildren o in Object.FindObjectsOfType<CFX_AutodestructWhenNoChildren>())
 			Console.WriteLine(o.name + ": " + string.Join(", ", o.GetComponentsInChildren<ParticleSystem>().Select(p => p.name + (p.IsAlive(true) ? " alive" : " spent"))));
 	}

@@ -133,6 +133,7 @@ public class MissionTests
 
 		Build("NA01_2", "3) PoliceStation");
 		Assert.Equal(2, Signs().Count(s => s.type == JobType.Police));
+		Assert.Equal(1, Host.Find("City/NA01").GetComponent<MissionSpawn>().GetNumberBuildings(JobType.Police.ToIndex()));
 		Build("NA01_2", "0) Remove");
 		Assert.Equal(1, Signs().Count(s => s.type == JobType.Police));
 	}

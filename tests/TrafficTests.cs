@@ -257,4 +257,21 @@ public class TrafficTests
 		Host.Find("City/NC01").GetComponent<global::Neighborhood>().Unlock(global::Neighborhood.UnlockType.Visual);
 		Assert.Equal(1, nc01.childCount);
 	}
+
+	[Fact]
+	public void EachParkedSpotHoldsAnUnlockedVehicleOfItsTypeWithItsBoxFittedToIt()
+	{
+		City();
+		foreach (string path in new[] { "City/NA01/Active/ParkedCar", "Circuits/Sea/ParkedBoat" })
+		{
+			SpawnRandomVehicle spot = Host.Find(path).GetComponent<SpawnRandomVehicle>();
+			Vehicle vehicle = spot.GetComponentInChildren<Vehicle>();
+			Assert.Equal(spot.type, vehicle.type);
+			Assert.True(VehiclePartController.instance.IsUnlocked(vehicle.name));
+			Assert.Equal(vehicle.transform.position, spot.transform.position);
+			Bounds body = vehicle.GetComponent<MeshRenderer>().localBounds;
+			Assert.Equal(body.size, spot.GetComponent<BoxCollider>().size);
+			Assert.Equal(body.center, spot.GetComponent<BoxCollider>().center);
+		}
+	}
 }
