@@ -133,9 +133,13 @@ public class MissionTests
 
 		Build("NA01_2", "3) PoliceStation");
 		Assert.Equal(2, Signs().Count(s => s.type == JobType.Police));
+		Play.Restart();
+		Play.Load("City", 10);
 		Assert.Equal(1, Host.Find("City/NA01").GetComponent<MissionSpawn>().GetNumberBuildings(JobType.Police.ToIndex()));
+		Assert.All(Signs(), s => Assert.NotNull(s.transform.parent.GetComponent<Job>()));
 		Build("NA01_2", "0) Remove");
 		Assert.Equal(1, Signs().Count(s => s.type == JobType.Police));
+		Assert.Equal(0, Host.Find("City/NA01").GetComponent<MissionSpawn>().GetNumberBuildings(JobType.Police.ToIndex()));
 	}
 
 	[Fact]
