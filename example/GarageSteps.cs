@@ -39,11 +39,7 @@ public static partial class Steps
 	public static void Spin(string pixels)
 	{
 		Input.SetMouseButton(0, true);
-		for (int i = 0; i < 10; i++)
-		{
-			Input.mousePosition += new Vector3(float.Parse(pixels) / 10, 0, 0);
-			Engine.Frame();
-		}
+		MovePointer(new Vector3(float.Parse(pixels), 0, 0));
 		Input.SetMouseButton(0, false);
 		Engine.Frame();
 	}

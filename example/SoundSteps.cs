@@ -46,11 +46,7 @@ public static partial class Steps
 	{
 		Input.SetMouseButton(0, true);
 		Engine.Frame();
-		for (int i = 0; i < 10; i++)
-		{
-			Input.mousePosition += new Vector3(0f, float.Parse(pixels) / 10f, 0f);
-			Engine.Frame();
-		}
+		MovePointer(new Vector3(0f, float.Parse(pixels), 0f));
 		Input.SetMouseButton(0, false);
 		Engine.Frame();
 	}

@@ -45,15 +45,20 @@ public static partial class Steps
 			Console.WriteLine("No tap reaches " + v[0]);
 			return;
 		}
-		Vector3 step = new Vector3(float.Parse(v[1], CultureInfo.InvariantCulture), float.Parse(v[2], CultureInfo.InvariantCulture), 0f) / 10f;
 		Engine.Frame();
-		for (int i = 0; i < 10; i++)
-		{
-			Input.mousePosition += step;
-			Engine.Frame();
-		}
+		MovePointer(new Vector3(float.Parse(v[1], CultureInfo.InvariantCulture), float.Parse(v[2], CultureInfo.InvariantCulture), 0f));
 		UICamera.Release();
 		Engine.Frame();
+	}
+
+	/// <summary>Moves the pointer that many pixels over ten frames.</summary>
+	static void MovePointer(Vector3 pixels)
+	{
+		for (int i = 0; i < 10; i++)
+		{
+			Input.mousePosition += pixels / 10f;
+			Engine.Frame();
+		}
 	}
 
 	/// <summary>Taps the object as the player does (pressed, released a frame later), then runs a frame; prints where no tap reaches it.</summary>

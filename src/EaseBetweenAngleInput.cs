@@ -17,9 +17,12 @@ public class EaseBetweenAngleInput : MonoBehaviour
 	void Update()
 	{
 		Ray ray = camera.ScreenPointToRay(Input.mousePosition);
-		RaycastHit hit;
-		EaseBetweenAngle under = Physics.Raycast(ray, out hit) ? hit.collider.GetComponent<EaseBetweenAngle>() : null;
-		if (under != null && Input.GetAxis("Mouse ScrollWheel") != 0f) under.OnScrollWheel();
+		bool wheel = Input.GetAxis("Mouse ScrollWheel") != 0f;
+		RaycastHit hit = new RaycastHit();
+		EaseBetweenAngle under = null;
+		// Only a turn of the wheel or a press looks for the scenery under the pointer.
+		if ((wheel || Input.GetMouseButtonDown(0)) && Physics.Raycast(ray, out hit)) under = hit.collider.GetComponent<EaseBetweenAngle>();
+		if (under != null && wheel) under.OnScrollWheel();
 		if (under != null && Input.GetMouseButtonDown(0))
 		{
 			m_pressed = under;

@@ -38,10 +38,7 @@ public class UICamera : MonoBehaviour
 	public static void Release()
 	{
 		Input.SetMouseButton(0, false);
-		GameObject pressed = s_pressed;
-		s_pressed = null;
-		Notify(pressed, "OnPress", false);
-		if (pressed != null && s_travel < ClickThreshold) Notify(pressed, "OnClick", null);
+		Released(true);
 	}
 
 	public static void Hover(GameObject target, bool over)
@@ -63,6 +60,15 @@ public class UICamera : MonoBehaviour
 		s_last = Input.mousePosition;
 		s_travel = 0f;
 		Notify(target, "OnPress", true);
+	}
+
+	/// <summary>The pressed object hears the release, and the click where the pointer is still on it and was not dragged.</summary>
+	static void Released(bool over)
+	{
+		GameObject pressed = s_pressed;
+		s_pressed = null;
+		Notify(pressed, "OnPress", false);
+		if (pressed != null && over && s_travel < ClickThreshold) Notify(pressed, "OnClick", null);
 	}
 
 	static UICamera[] Active()
@@ -136,13 +142,6 @@ public class UICamera : MonoBehaviour
 			s_travel += delta.magnitude;
 			Notify(s_pressed, "OnDrag", new Vector2(delta.x, delta.y));
 		}
-		if (Input.GetMouseButtonUp(0) && s_pressed != null)
-		{
-			GameObject pressed = s_pressed;
-			bool click = s_travel < ClickThreshold && Hit(cameras) == pressed;
-			s_pressed = null;
-			Notify(pressed, "OnPress", false);
-			if (click) Notify(pressed, "OnClick", null);
-		}
+		if (Input.GetMouseButtonUp(0) && s_pressed != null) Released(Hit(cameras) == s_pressed);
 	}
 }
