@@ -22,12 +22,12 @@ public abstract class RoundController : MinigameController
 	}
 
 	/// <summary>
-	/// Vehicles, runners and the raid character stop where they are, their bodies too (a car
-	/// would coast on); the outro plays over them.
+	/// Vehicles, runners, the raid character, the chase target and the hose stop where they are,
+	/// their bodies too (a car would coast on); the outro plays over them.
 	/// </summary>
 	protected override void Teardown()
 	{
-		foreach (System.Type mover in new System.Type[] { typeof(PhysicsVehicle), typeof(Movement), typeof(CharacterMovement) })
+		foreach (System.Type mover in new System.Type[] { typeof(PhysicsVehicle), typeof(Movement), typeof(CharacterMovement), typeof(TrackBot), typeof(HoseSimple) })
 		{
 			foreach (MonoBehaviour b in FindObjectsOfType(mover))
 			{

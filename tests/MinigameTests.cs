@@ -84,17 +84,30 @@ public class MinigameTests
 	}
 
 	[Fact]
-	public void ALostRoundStopsTheCarSoItDoesNotEndAgainAsAWin()
+	public void ALostRoundStopsTheCarTheThiefAndTheHoseSoItDoesNotEndAgainAsAWin()
 	{
 		Play.Fresh();
 		Play.Load("Chase_01_M");
 		Input.SetAxis("Vertical", 1f);
 		Engine.RunSeconds(3f);
 		Steps.Lose();
+		Vector3 thief = Object.FindObjectOfType<TrackBot>().transform.position;
 		Engine.RunSeconds(10f);
+		Assert.Equal(thief, Object.FindObjectOfType<TrackBot>().transform.position);
 		Assert.True(Active("Popups/ResultsLose"));
 		Assert.False(Active("Popups/ResultsWin"));
 		Assert.Equal(0, User.instance.GetStuds());
+
+		Input.SetAxis("Vertical", 0f);
+		Play.Load("Firefighter_01_M");
+		Steps.Drag("0,60,678,450");
+		Steps.Lose();
+		Steps.Drag("0,60");
+		Engine.RunSeconds(3f);
+		Assert.True(Host.Find("Building/Fire1").activeSelf);
+		Assert.False(Active("Popups/ResultsWin"));
+		Assert.Equal(0, User.instance.GetStuds());
+		Assert.Contains("<wins><int>0</int><int>0</int>", Host.SavedProgress(UserSaveFormat.Prefs));
 	}
 
 	[Fact]
