@@ -1,10 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Drives the EaseBetweenAngle scenery under the pointer, seen from this camera: the scroll wheel
-/// turns it; a drag begun on it swings it after the pointer, where its drag is set; a press on it
-/// released where it was pressed clicks it, where its click is set, first telling it from the
-/// press's hit point which way to swing.
+/// Drives the EaseBetweenAngle scenery under the pointer, seen from this camera: each frame it
+/// reads the scroll wheel, which turns it; a drag begun on it swings it after the pointer, where
+/// its drag is set; a press on it released where it was pressed clicks it, where its click is
+/// set, first telling it from the press's hit point which way to swing.
 /// </summary>
 [RequireComponent(typeof(Camera))]
 public class EaseBetweenAngleInput : MonoBehaviour
@@ -17,12 +17,11 @@ public class EaseBetweenAngleInput : MonoBehaviour
 	void Update()
 	{
 		Ray ray = camera.ScreenPointToRay(Input.mousePosition);
-		bool wheel = Input.GetAxis("Mouse ScrollWheel") != 0f;
 		RaycastHit hit = new RaycastHit();
 		EaseBetweenAngle under = null;
-		// Only a turn of the wheel or a press looks for the scenery under the pointer.
-		if ((wheel || Input.GetMouseButtonDown(0)) && Physics.Raycast(ray, out hit)) under = hit.collider.GetComponent<EaseBetweenAngle>();
-		if (under != null && wheel) under.OnScrollWheel();
+		if (Physics.Raycast(ray, out hit)) under = hit.collider.GetComponent<EaseBetweenAngle>();
+		// Every frame: the wheel at 0 leaves its time alone and lets the angle settle toward it.
+		if (under != null) under.OnScrollWheel();
 		if (under != null && Input.GetMouseButtonDown(0))
 		{
 			m_pressed = under;

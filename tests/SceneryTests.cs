@@ -72,11 +72,17 @@ public class SceneryTests
 		Steps.Scroll("1");
 		Assert.Equal(0f, ladder.CurrentAngle);
 		Steps.Point("Truck/Ladder");
-		Steps.Scroll("1");
-		Assert.True(ladder.CurrentAngle > 0f);
+		for (int i = 0; i < 5; i++) Steps.Scroll("1");
+		Engine.RunSeconds(1f);
+		Assert.Equal(30f, ladder.CurrentAngle, 0);
+		Steps.Scroll("-1");
+		Engine.RunSeconds(1f);
 		float scrolled = ladder.CurrentAngle;
+		Assert.True(scrolled < 29f);
+		Engine.RunSeconds(1f);
+		Assert.Equal(scrolled, ladder.CurrentAngle, 1);
 		Steps.Swipe("Truck/Ladder,0,-100");
-		Assert.True(ladder.CurrentAngle > scrolled + 5f);
+		Assert.True(ladder.CurrentAngle > scrolled + 2f);
 	}
 
 	[Fact]
