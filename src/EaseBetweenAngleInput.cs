@@ -17,9 +17,8 @@ public class EaseBetweenAngleInput : MonoBehaviour
 	void Update()
 	{
 		Ray ray = camera.ScreenPointToRay(Input.mousePosition);
-		RaycastHit hit = new RaycastHit();
-		EaseBetweenAngle under = null;
-		if (Physics.Raycast(ray, out hit)) under = hit.collider.GetComponent<EaseBetweenAngle>();
+		RaycastHit hit;
+		EaseBetweenAngle under = Physics.Raycast(ray, out hit) ? hit.collider.GetComponent<EaseBetweenAngle>() : null;
 		// Every frame: the wheel at 0 leaves its time alone and lets the angle settle toward it.
 		if (under != null) under.OnScrollWheel();
 		if (under != null && Input.GetMouseButtonDown(0))
