@@ -107,10 +107,8 @@ public class User : IndestructibleSingletonBehaviour<User> {
 	public void LoadUserState (string xml) {
 		m_data = Serializer.DeserializeStringToObject<UserData>(xml);
 		
-		// HandleDidLoad only runs when someone listens, so with no subscribers the dictionaries
-		// keep their old contents.
+		HandleDidLoad(m_data);
 		if(onDidLoad != null) {
-			HandleDidLoad(m_data);
 			onDidLoad(m_data);
 		}
 		
@@ -123,12 +121,11 @@ public class User : IndestructibleSingletonBehaviour<User> {
 	/// Writes to the format chosen, then also to the online service when logged in.
 	/// </summary>
 	public void Save() {
-		// onWillSave listeners run before the dictionaries are flattened, and both steps are
-		// skipped when nobody subscribes, so the saved lists can be stale in that case.
+		// onWillSave listeners run before the dictionaries are flattened.
 		if(onWillSave != null) {
 			onWillSave(m_data);
-			HandleWillSave(m_data);
 		}
+		HandleWillSave(m_data);
 		
 		switch(format) {
 			case UserSaveFormat.Prefs:
@@ -205,8 +202,8 @@ public class User : IndestructibleSingletonBehaviour<User> {
 		
 		m_id = saveId;
 		
+		HandleDidLoad(m_data);
 		if(onDidLoad != null) {
-			HandleDidLoad(m_data);
 			onDidLoad(m_data);
 		}
 	}

@@ -46,6 +46,21 @@ public class UserTests
 	}
 
 	[Fact]
+	public void AUserWithNoListenerSavesAndLoadsItsUnlocks()
+	{
+		Play.Fresh();
+		User user = new GameObject("User").AddComponent<User>();
+		user.SetBuildingType("NA01_1", BuildingType.School);
+		user.SetPromoUnlocked("BONUS", true);
+		user.Save();
+
+		Play.Restart();
+		user = new GameObject("User").AddComponent<User>();
+		Assert.Equal(BuildingType.School, user.GetBuildingType("NA01_1"));
+		Assert.True(user.GetPromoUnlocked("BONUS"));
+	}
+
+	[Fact]
 	public void NegativeStudsAreRefusedWithAnError()
 	{
 		Play.Fresh();
