@@ -266,6 +266,8 @@ public class LegoAPI : IndestructibleSingletonBehaviour<LegoAPI> {
 	
 	//UTILS	
 	private string SplitTokenData(string str){
+		// Each response gets its own entry, so a callback still waiting keeps its data and token.
+		callbacks = new Dictionary<string, string>();
 		string[] groupsData = str.Split(';');
 		foreach(string groupData in groupsData)
 		{

@@ -16,7 +16,7 @@ public class SHA512 {
         
         //On range tout dans le tableau
         plainTextBytes.CopyTo(plainTextwithSaltBytes, 0);
-        saltBytes.CopyTo(plainTextwithSaltBytes, plainTextBytes.Length-1);
+        saltBytes.CopyTo(plainTextwithSaltBytes, plainTextBytes.Length);
         
         //On génère un objet de type HashAlgorythm
         //On spécifie le type d'algo de cryptage utiliser (SHA-512)

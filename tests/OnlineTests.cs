@@ -51,9 +51,13 @@ public class OnlineTests
 		Play.Fresh();
 		Play.Load("City");
 		Steps.Login();
+		LegoAPI.instance.Deposit(100);
 		LegoAPI.instance.SendScore(JobType.Police, 1200);
 		Engine.RunSeconds(1.2f);
-		Assert.True(Sent("legoAPI.SetHighScore(50-1200, t1, "));
+		Assert.True(Sent("legoAPI.AddCurrency(100, t1, "));
+		// The checksum is SHA-512 of the text followed by the key.
+		byte[] hash = System.Security.Cryptography.SHA512.HashData(System.Text.Encoding.Unicode.GetBytes("501200t2" + Online.PageKey));
+		Assert.Contains("legoAPI.SetHighScore(50-1200, t2, " + System.Text.Encoding.Unicode.GetString(hash) + ")", WebPage.calls);
 	}
 
 	[Fact]
