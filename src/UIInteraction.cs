@@ -32,7 +32,8 @@ public class UIInteraction : MonoBehaviour {
     }
 
     void OnClick() {
-		// Sends the collider under the cursor; with nothing hovered collider is null.
-		Messenger<GameObject>.Broadcast("Interaction", collider.gameObject, MessengerMode.DONT_REQUIRE_LISTENER);
+		// Sends the collider under the cursor; with nothing hovered there is nothing to send.
+		if (collider != null)
+			Messenger<GameObject>.Broadcast("Interaction", collider.gameObject, MessengerMode.DONT_REQUIRE_LISTENER);
 	}
 }

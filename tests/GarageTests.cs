@@ -167,6 +167,11 @@ public class GarageTests
 	{
 		Play.Fresh();
 		Play.Load("Plaza");
+		Steps.Point("Figures/Figure0");
+		Steps.Click("UI/Interaction");
+		Steps.Point("UI/Back");
+		Steps.Click("UI/Interaction");
+		Assert.DoesNotContain(Debug.messages, m => m.StartsWith("Error:"));
 		Steps.Point("Figures/Figure1");
 		Steps.Click("UI/Interaction");
 		Steps.Click("UI/Custom/hat");
