@@ -212,7 +212,7 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 
 		if (m_audio.ContainsKey(target) && m_audio[target].ContainsKey(name))
 		{
-			if (m_audio[target][name].clip != null && m_audio[target][name].clip.name.ToLower() == clipName)
+			if (m_audio[target][name].isPlaying && m_audio[target][name].clip != null && m_audio[target][name].clip.name.ToLower() == clipName)
 				return true;
 		}
 		return false;

@@ -58,8 +58,10 @@ public class SoundTests
 		Assert.Equal("Sfx_Background_sounds_loop_1", Playing(Channel("Audio", "Environment")));
 		Assert.Equal("Sfx_Water_hose_loop", Playing(Channel("Audio", "Hose")));
 
+		Assert.True(AudioManager.instance.isPlaying(fire, "Burning", "Sfx_Fire_burning_loop"));
 		Messenger<bool>.Broadcast("CompleteLevel", true);
 		Assert.Equal("silent", Playing(AudioManager.instance.GetAudioSource(fire, "Burning")));
+		Assert.False(AudioManager.instance.isPlaying(fire, "Burning", "Sfx_Fire_burning_loop"));
 		Assert.Equal("Sfx_Firefighting_outro_montage_mix", Playing(Channel("Audio", "Cinematics")));
 		Assert.Equal(2, Channel("Audio", "UI").oneShots.Count);
 		Engine.RunSeconds(25f);
