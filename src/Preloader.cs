@@ -29,6 +29,6 @@ public class Preloader : MonoBehaviour {
 	
 	public string FirstSceneName()
 	{
-		return "coast";
+		return "CGR_01";
 	}
 }

@@ -25,7 +25,7 @@ public class UIConfirm : MonoBehaviour
 
     private void Cancel()
     {
-        m_customMinifig.SendMessage("ResetCustom", MessengerMode.DONT_REQUIRE_LISTENER);
+        m_customMinifig.SendMessage("ResetCustom", SendMessageOptions.DontRequireReceiver);
         Messenger.Broadcast("Unselected", MessengerMode.DONT_REQUIRE_LISTENER);
     }
 
@@ -35,7 +35,7 @@ public class UIConfirm : MonoBehaviour
         {
 			m_showroomTutorial.SendMessage("Next", SendMessageOptions.DontRequireReceiver);
         }
-        m_customMinifig.SendMessage("Save", MessengerMode.DONT_REQUIRE_LISTENER);
+        m_customMinifig.SendMessage("Save", SendMessageOptions.DontRequireReceiver);
         // After saving, the same reset and "Unselected" broadcast as cancelling run, so listeners
         // always end with nothing selected.
         Cancel();
