@@ -49,9 +49,7 @@ public class Garage : MonoBehaviour
 					{
 						var renderers = go.GetComponentsInChildren<MeshRenderer>();
 						var bounds = new Bounds(go.transform.position,Vector3.zero);
-						// The loop stops one short of the end, so the last renderer is left out of
-						// the bounds.
-						for (int k = 0; k < renderers.Length-1; k++) {
+						for (int k = 0; k < renderers.Length; k++) {
 							bounds.Encapsulate(renderers[k].bounds);
 						}
 								
@@ -184,9 +182,13 @@ public class Garage : MonoBehaviour
 
 		var index = (int)m_currentCategory;
 
-		// Needs m_currentVehicle to be a key in the current category, or the indexer throws.
-		for (int i = 0; i < m_objects[index][m_currentVehicle].Count; i++) {
-			m_objects[index][m_currentVehicle][i].SetActive(false);
+		// Hides the current set when m_currentVehicle is a key of the current category (it may be
+		// unset, from another category or a name without a set).
+		if(!string.IsNullOrEmpty(m_currentVehicle) && m_objects[index].ContainsKey(m_currentVehicle))
+		{
+			for (int i = 0; i < m_objects[index][m_currentVehicle].Count; i++) {
+				m_objects[index][m_currentVehicle][i].SetActive(false);
+			}
 		}
 
 		//Change to new model and set Settings
@@ -223,8 +225,7 @@ public class Garage : MonoBehaviour
 			}
 		}
 
-		// Set even when the name is missing from the dictionary, so the next call indexes with a
-		// name that is not a key.
+		// Set even when the name is missing from the dictionary; the next call then hides nothing.
 		m_currentVehicle = vehicle;
 	}
 	

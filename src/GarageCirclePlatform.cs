@@ -78,6 +78,8 @@ public class GarageCirclePlatform : MonoBehaviour
         angle =0;
         initRotation = Quaternion.identity;
         onRotation = false;
+        // Spreads the platforms round the ring again, at the distance last asked for.
+        InitPositionsSpot(distance);
 
         // Locks every platform, then frees only platform 0, and reports vehicle 0.
         LockedRotation();
@@ -163,6 +165,7 @@ public class GarageCirclePlatform : MonoBehaviour
     public void InitPositionsSpot(float _distance)
     {
         var initialAngle = initAngle;
+        distance = _distance;
         
 
         for (int i = 0; i < targets.Length; i++)

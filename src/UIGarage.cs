@@ -36,6 +36,10 @@ public class UIGarage : MonoBehaviour {
 	private void Start () {
         currentCategory = SingletonBehaviour<User>.instance.garage.category;
         currentVehicle = SingletonBehaviour<User>.instance.garage.vehicle;
+        // With no saved vehicle the category's default is selected, as the Garage shows it.
+        if (string.IsNullOrEmpty(currentVehicle)) {
+            currentVehicle = SingletonBehaviour<VehiclePartController>.instance.GetDefaultVehicleForCategory(currentCategory);
+        }
         m_vehicleCategories = SingletonBehaviour<VehiclePartController>.instance.GetVehicleCategories();
         // Badges are found scene-wide, then ordered by type so badge index x lines up with variant
         // index x, where index 0 is the base paint.
@@ -69,8 +73,7 @@ public class UIGarage : MonoBehaviour {
 
     private void OnSelectIcon(string name) {
         gameObject.GetComponentInChildren<UIGridShift>().Reset();
-        // A null or empty saved vehicle falls back to the category default, but only for the
-        // highlight; currentVehicle keeps the empty value.
+        // A null or empty name falls back to the category default for the highlight.
         if (string.IsNullOrEmpty(name)) {
             name = SingletonBehaviour<VehiclePartController>.instance.GetDefaultVehicleForCategory(currentCategory);
         }

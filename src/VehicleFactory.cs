@@ -243,9 +243,8 @@ public class VehicleFactory : SingletonBehaviour<VehicleFactory> {
                         vehiclesReferences.Add(m_vehicles[data.name]);
                     }
                     for (int k = 0; k < data.customs.Count; k++) {
-                        // A variant name without a prefab throws here; only base names are
-                        // checked.
-                        if (data.customs[k].unlocked && null != m_vehicles[data.customs[k].name].GetComponent<ItemProp>()) {
+                        // A variant name without a prefab is passed over, as the vehicle names are.
+                        if (data.customs[k].unlocked && m_vehicles.ContainsKey(data.customs[k].name) && null != m_vehicles[data.customs[k].name].GetComponent<ItemProp>()) {
                             vehiclesReferences.Add(m_vehicles[data.customs[k].name]);
                         }
                     }
@@ -262,7 +261,7 @@ public class VehicleFactory : SingletonBehaviour<VehicleFactory> {
                         vehiclesReferences.Add(m_vehicles[data.name]);
                     }
                     for (int jj = 0; jj < data.customs.Count; jj++) {
-                        if (data.customs[jj].unlocked && null != m_vehicles[data.customs[jj].name].GetComponent<ItemProp>()) {
+                        if (data.customs[jj].unlocked && m_vehicles.ContainsKey(data.customs[jj].name) && null != m_vehicles[data.customs[jj].name].GetComponent<ItemProp>()) {
                             vehiclesReferences.Add(m_vehicles[data.customs[jj].name]);
                         }
                     }

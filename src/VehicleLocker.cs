@@ -6,7 +6,7 @@ public class VehicleLocker : MonoBehaviour {
 
     // Meshes
     private MeshRenderer[] renderers;
-    private Material[] unlockedMaterials;
+    private Material[][] unlockedMaterials;
     private Material[] lockedMaterials;
 
     // Skinned meshes
@@ -19,14 +19,14 @@ public class VehicleLocker : MonoBehaviour {
 
         renderers = this.gameObject.GetComponentsInChildren<MeshRenderer>();
 
-        unlockedMaterials = new Material[renderers.Length];
+        unlockedMaterials = new Material[renderers.Length][];
         lockedMaterials = new Material[renderers.Length];
         for (int i = 0; i < renderers.Length; ++i) {
 
-            unlockedMaterials[i] = renderers[i].sharedMaterial;
+            unlockedMaterials[i] = renderers[i].sharedMaterials;
 
             if (renderers[i].name.ToLower().Contains("shadow")) {
-                lockedMaterials[i] = renderers[i].sharedMaterial;
+                lockedMaterials[i] = new Material(renderers[i].sharedMaterial);
             }
             else {
                 lockedMaterials[i] = new Material(Shader.Find("Diffuse"));
@@ -69,12 +69,22 @@ public class VehicleLocker : MonoBehaviour {
     public void SetUnlocked() {
         // Set meshes
         for (int i = 0; i < renderers.Length; ++i) {
-            renderers[i].sharedMaterial = unlockedMaterials[i];
+            renderers[i].sharedMaterials = unlockedMaterials[i];
         }
 
         // Set skinned meshes
         for (int i = 0; i < skinnedRenderers.Length; ++i) {
             skinnedRenderers[i].sharedMaterial = unlockedSkinnedMaterials[i];
+        }
+    }
+
+    // The locked materials were made in Awake, so they go with this component.
+    private void OnDestroy() {
+        for (int i = 0; i < lockedMaterials.Length; ++i) {
+            Destroy(lockedMaterials[i]);
+        }
+        for (int i = 0; i < lockedSkinnedMaterials.Length; ++i) {
+            Destroy(lockedSkinnedMaterials[i]);
         }
     }
 }

@@ -60,6 +60,65 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void AVehicleOfAnotherCategoryShowsNoneWithTheSpotsSpreadAndTheNextSelectionShowsIt()
+	{
+		Play.Fresh();
+		Play.Load("City");
+		User.instance.garage.category = VehicleType.Police;
+		User.instance.garage.vehicle = "prefab_fireTruck";
+		Play.Load("Garage");
+		Garage garage = Showroom();
+		Assert.Equal(-10f, Front(garage).position.x, 3);
+		Steps.Vehicle("prefab_policeTruck");
+		Assert.Equal("prefab_policeTruck", garage.currentVehicle);
+		Assert.True(Shown(garage).activeSelf);
+	}
+
+	/// <summary>Loads the garage with its vehicle models changed first, as other art would make them.</summary>
+	static void LoadGarageWith(Action<Dictionary<string, GameObject>> change)
+	{
+		Engine.RegisterScene("Garage", () =>
+		{
+			GarageScene.Build();
+			VehicleFactory factory = UnityEngine.Object.FindObjectOfType<VehicleFactory>();
+			Dictionary<string, GameObject> models = new Dictionary<string, GameObject>();
+			foreach (GameObject model in factory.prefabs) models.Add(model.name, model);
+			change(models);
+			factory.prefabs = new List<GameObject>(models.Values).ToArray();
+		});
+		Play.Load("Garage");
+	}
+
+	[Fact]
+	public void AModelOfOneRendererIsMeasuredWholeAndOneOfTwoMaterialsGetsBothBackWhenUnlocked()
+	{
+		Play.Fresh();
+		LoadGarageWith(models =>
+		{
+			UnityEngine.Object.DestroyImmediate(models["prefab_fireTruck"].transform.Find("shadow").gameObject);
+			models["prefab_policeTruck"].renderer.sharedMaterials = new Material[] { new Material((Shader)null), new Material((Shader)null) };
+			models.Remove("prefab_policeCar_custom1");
+		});
+		Steps.Category("Fire");
+		Steps.Vehicle("prefab_fireTruck");
+		Assert.True(Host.Find("Platform/Long").activeSelf);
+		Assert.Equal(1f, Camera.main.GetComponent<GarageCamera>().targetZoom);
+
+		Steps.Category("Police");
+		Steps.Vehicle("prefab_policeTruck");
+		Garage garage = Showroom();
+		Assert.Equal(Color.black, Shown(garage).renderer.sharedMaterials[1].color);
+		Vehicles.CollectVehiclePart(VehicleType.Police, 1, false);
+		Steps.Vehicle("prefab_policeCar");
+		Steps.Vehicle("prefab_policeTruck");
+		Assert.Equal(Color.white, Shown(garage).renderer.sharedMaterials[0].color);
+		Assert.Equal(Color.white, Shown(garage).renderer.sharedMaterials[1].color);
+
+		Vehicles.UnlockVehicle("prefab_policeCar", 1);
+		Assert.Empty(VehicleFactory.instance.GetVehicleDecorationReferences());
+	}
+
+	[Fact]
 	public void BuyingAVariantTakesItsStudsAndSavesIt()
 	{
 		Play.Fresh();
