@@ -11,8 +11,11 @@ public class JoystickConfig : MonoBehaviour {
 	
 	void Start () {
 		_joystick = GetComponent (typeof(EasyJoystick)) as EasyJoystick;
-		// This handler is subscribed but never unsubscribed.
 		EasyJoystick.On_JoystickMove += OnJoystickMove;
+	}
+	
+	void OnDestroy () {
+		EasyJoystick.On_JoystickMove -= OnJoystickMove;
 	}
 	
 	void OnJoystickMove (MovingJoystick move) {

@@ -184,7 +184,7 @@ public class PhysicsVehicle : MonoBehaviour {
 			if (collider.GetGroundHit(out hit)) {
 				// On contact the graphic sits at hit height plus radius along the collider's up
 				// axis. In the air it hangs at full suspension extension.
-				w.graphic.localPosition = collider.transform.up * (wheelRadius + collider.transform.InverseTransformPoint(hit.point).y);
+				w.graphic.localPosition = Vector3.up * (wheelRadius + collider.transform.InverseTransformPoint(hit.point).y);
 			}
 			else {
 				w.graphic.position = collider.transform.position + -collider.transform.up * suspensionRange;

@@ -29,7 +29,7 @@ public class PhysicsVehicleBoost : PhysicsVehicleComponent {
 			if(!studLine) {
 				studLine = true;
 				StopCoroutine("BoostCollect");
-				StartCoroutine(BoostCollect());
+				StartCoroutine("BoostCollect");
 			}
 
 		}

@@ -18,10 +18,14 @@ public class PhysicsVehicleCrash : PhysicsVehicleComponent {
 	
 	// Methods
 	private void OnDisable () {
-		// Clearing these flags stops a pending reset or stall check from carrying over when the
-		// component is enabled again.
+		// Clearing these flags stops a pending reset, stall check or crash from carrying over when
+		// the component is enabled again; a crash cut short gives the engine its force back.
 		StopCoroutine("OnCollision");
+		if (crashed) {
+			vehicle.forceMultiplier = 1f;
+		}
 		m_reset = false;
+		crashed = false;
 		mayCrashed = false;
 	}
 	
@@ -189,7 +193,7 @@ public class PhysicsVehicleCrash : PhysicsVehicleComponent {
 			}
 		}
 		
-		// Stays 0 until the reset path restores 1.
+		// Stays 0 until the reset path, or OnDisable, restores 1.
 		vehicle.forceMultiplier = 0;
 		while(delay > time){
 			time += Time.deltaTime;

@@ -18,6 +18,14 @@ public class PhysicsVehicleVirtualJoystickInput : PhysicsVehicleComponent {
 		m_roadController = GetComponent<PhysicsVehicleRoadController>();
 	}
 	
+	private void Update () {
+		// A press lasts one frame, which may run no physics step, so its origin is stored here too.
+		if (Input.GetMouseButtonDown(0)) {
+			origin = Input.mousePosition;
+			origin.x = Mathf.Clamp(origin.x, Screen.width * threshold, Screen.width - Screen.width * threshold);
+		}
+	}
+	
 	private void FixedUpdate () {
 		// clamp
 		assistance = Mathf.Clamp01(assistance);

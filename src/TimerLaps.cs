@@ -24,8 +24,8 @@ public class TimerLaps : MonoBehaviour
 		currentTime += Time.time - (startTimer + currentTime);
 		if (stop==false) 
 		{
-			sec = currentTime;
-			min = (int)currentTime/60;
+			sec = currentTime % 60;
+			min = (int)currentTime/60 % 60;
 			hour = (int)currentTime/3600;
 		}
 	}
@@ -39,6 +39,8 @@ public class TimerLaps : MonoBehaviour
 	public void Resume()
 	{
 		stop = false;
+		// The paused time is taken out of the count from here on.
+		startTimer += currentTime - pauseTime;
 		currentTime -= currentTime - pauseTime;
 	}
 

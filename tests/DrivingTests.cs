@@ -45,6 +45,17 @@ public class DrivingTests
 		Engine.RunSeconds(2f);
 		Steps.Drag("-150,15");
 		Assert.InRange(Player.transform.eulerAngles.y, 300f, 355f);
+
+		// Physics at half the frame rate: one of two drags is pressed in a frame with no physics step.
+		Drive("Chase_01_M");
+		Engine.RunSeconds(2f);
+		Time.fixedDeltaTime = 0.04f;
+		foreach (string drag in new string[] { "-150,5,300,384", "-300,5,900,384" })
+		{
+			float heading = Player.transform.eulerAngles.y;
+			Steps.Drag(drag);
+			Assert.True(Mathf.DeltaAngle(heading, Player.transform.eulerAngles.y) < 0f);
+		}
 	}
 
 	[Fact]
@@ -97,6 +108,23 @@ public class DrivingTests
 	}
 
 	[Fact]
+	public void ACarSwitchedOffInACrashDrivesOnWhenSwitchedOnAgain()
+	{
+		Drive("Emergency_01");
+		Engine.RunSeconds(1.5f);
+		Steps.Axis("Horizontal=1");
+		Engine.RunSeconds(1f);
+		GameObject car = Player;
+		Assert.Equal(0f, car.GetComponent<PhysicsVehicle>().forceMultiplier);
+		car.SetActive(false);
+		car.SetActive(true);
+		Steps.Axis("Horizontal=0");
+		Engine.RunSeconds(3f);
+		Assert.Equal(1f, Player.GetComponent<PhysicsVehicle>().forceMultiplier);
+		Assert.True(Player.rigidbody.velocity.magnitude > 5f);
+	}
+
+	[Fact]
 	public void ACarTurnedAroundIsTurnedBackWithinTheRoadsRangeAndAStallPutsItBack()
 	{
 		Play.Fresh();
@@ -144,6 +172,19 @@ public class DrivingTests
 		Drive("Track_03_road_Mobile");
 		Steps.Axis("Vertical=0.5");
 		Assert.False(Won());
+	}
+
+	[Fact]
+	public void TheLapTimerCountsSecondsPastTheMinuteAndLeavesOutAPause()
+	{
+		Drive("Track_03_road_Mobile");
+		TimerLaps timer = Object.FindObjectOfType<TimerLaps>();
+		Engine.RunSeconds(62f);
+		timer.Pause();
+		Engine.RunSeconds(5f);
+		timer.Resume();
+		Engine.RunSeconds(1f);
+		Assert.StartsWith("0:1:3.", GUI.labels[0]);
 	}
 
 	[Fact]
