@@ -17,7 +17,7 @@ public class PoliceChaseAudio : MonoBehaviour
     public float WarningTimer = 20.0f;
     /// <summary>
     /// Stays false until the drive intro begins, so Update touches no pitch, volume or timer before
-    /// the engine loops are playing.
+    /// the engine loops are playing, and goes false again as the outro begins.
     /// </summary>
     private bool m_update;
 
@@ -120,6 +120,7 @@ public class PoliceChaseAudio : MonoBehaviour
 
     void PlayOutro()
     {
+        m_update = false;
         // StopAll silences every channel, including the engine and warning loops, before the outro
         // plays.
         SingletonBehaviour<AudioManager>.instance.StopAll();
@@ -142,8 +143,8 @@ public class PoliceChaseAudio : MonoBehaviour
 
         SingletonBehaviour<AudioManager>.instance.Play(gameObject, "Sirene", "Sfx_sirene_loop_2", 0.1f, true);
         // Pitches are set straight away so the first frame has no jump. At 10 units/s, low = 0.5
-        // and high = 0.5; above 20 units/s low goes negative.
-        m_audioSourceLow.pitch = 1.0f - m_rigidbody.velocity.magnitude / 20.0f;
+        // and high = 0.5; from 20 units/s low stays at 0.
+        m_audioSourceLow.pitch = Mathf.Max(0.0f, 1.0f - m_rigidbody.velocity.magnitude / 20.0f);
         m_audioSourceHi.pitch = m_rigidbody.velocity.magnitude / 20.0f;
     }
 
@@ -154,7 +155,7 @@ public class PoliceChaseAudio : MonoBehaviour
             float pitch = m_rigidbody.velocity.magnitude / 20.0f;
             // Lerp by deltaTime eases the pitch toward the target instead of snapping to it; at 60
             // fps it covers about 1/60 of the gap each frame.
-            m_audioSourceLow.pitch = Mathf.Lerp(m_audioSourceLow.pitch, 1.0f - pitch, Time.deltaTime);
+            m_audioSourceLow.pitch = Mathf.Lerp(m_audioSourceLow.pitch, Mathf.Max(0.0f, 1.0f - pitch), Time.deltaTime);
             m_audioSourceHi.pitch = Mathf.Lerp(m_audioSourceHi.pitch, pitch, Time.deltaTime);
 
             // Drift intensity is scaled by 10, so 0.05 gives volume 0.5 and 0.1 or more gives full

@@ -116,6 +116,8 @@ public class SoundTests
 		Assert.Null(Channel("Audio", "Sirene"));
 		Assert.False(Channel("Audio", "TimerWarnning").isPlaying);
 		Assert.Equal("Sfx_Police_chase_outro_sequence_audio", Playing(Channel("Audio", "Cinematics")));
+		Engine.Frame();
+		Assert.False(Channel("Audio", "TimerWarnning").isPlaying);
 	}
 
 	[Fact]
