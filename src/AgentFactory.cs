@@ -41,9 +41,9 @@ public class AgentFactory : SingletonBehaviour<AgentFactory>
 				if(spawnCustomMinifigs)
 				{
 					// Custom minifigs are named by spawn index, e.g. custom_minifig_0,
-					// custom_minifig_1.
+					// custom_minifig_1. Without a pedestrian track none is spawned (null).
 					GameObject[] customMinifigs = SpawnCustomPedestrians();
-					for(int i = 0; i < customMinifigs.Length; i++)	
+					for(int i = 0; null != customMinifigs && i < customMinifigs.Length; i++)	
 					{
 						customMinifigs[i].name = "custom_minifig_" + i;
 					}

@@ -100,9 +100,12 @@ public class TrafficIntersection : MonoBehaviour {
 
 			yield return new WaitForSeconds(redGreenTime);
 
-			// There is no timeout here. The green phase ends only once every agent has popped.
-			while(m_agents.Count > 0) {
+			// The green phase ends once every agent has popped, or after five one-second waits,
+			// so steady traffic or one stuck vehicle cannot hold it forever.
+			tick = 0;
+			while(m_agents.Count > 0 && tick < 5) {
 				yield return new WaitForSeconds(1);
+				tick++;
 			}
 
 			DisableAllJoints();
@@ -119,8 +122,9 @@ public class TrafficIntersection : MonoBehaviour {
 					crossTheStreet = true;
 					DisableAllJoints();
 	
-					// Wait for any and every potential agent to stop
-					while(m_agents.Count > 0)
+					// Wait for any and every potential agent to stop, or for five seconds in which
+					// none has come or gone (one stuck: the pedestrians wait for the next cycle)
+					while(m_agents.Count > 0 && Time.time - m_lastAgentTime < 5)
 						yield return 0;
 
 					// Release Kraken!
@@ -248,6 +252,7 @@ public class TrafficIntersection : MonoBehaviour {
 	public void PopAgent(TrafficAgent agent) {
 		agent.forceStop = false;
 		agent.jointIndex = -1;
+		m_pedestrianQueue.Remove(agent);
 
 		// Crossing pedestrians are checked first, so an agent in both lists leaves only the
 		// crossing list.

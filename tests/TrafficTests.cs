@@ -43,6 +43,11 @@ public class TrafficTests
 		return On(agent).gameObject.GetComponentInParents<global::Neighborhood>().neighborhoodId;
 	}
 
+	static bool Green(TrafficIntersection lights)
+	{
+		return lights.directions.Any(d => d.joints.Any(j => j.open.Any(o => o)));
+	}
+
 	static Runner Put(TrafficAgent agent, string track)
 	{
 		Runner runner = agent.GetComponent<Runner>();
@@ -184,6 +189,52 @@ public class TrafficTests
 		Put(car, "W to N");
 		Engine.RunSeconds(20f);
 		Assert.True(car == null);
+
+		// One stuck at each of the next two green lights, the second phase's too.
+		TrafficIntersection lights = Object.FindObjectOfType<TrafficIntersection>();
+		for (int green = 0; green < 2; green++)
+		{
+			while (Green(lights)) Engine.Frame();
+			while (!Green(lights)) Engine.Frame();
+			car = Agents(true).First(a => !On(a).name.Contains(" to "));
+			car.forceStop = true;
+			Put(car, "W to N");
+			for (float t = 0f; car != null && t < 30f; t += Engine.frameStep) Engine.Frame();
+			Assert.True(car == null);
+		}
+	}
+
+	[Fact]
+	public void APedestrianGoneBeforeItCrossesHoldsUpNoLight()
+	{
+		City();
+		TrafficIntersection lights = Object.FindObjectOfType<TrafficIntersection>();
+		TrafficAgent walker = null;
+		while (walker == null)
+		{
+			Engine.Frame();
+			walker = Agents(false).FirstOrDefault(w => w.forceStop);
+		}
+		Object.Destroy(walker.gameObject);
+		int greens = 0;
+		for (float t = 0f; t < 40f; t += Engine.frameStep)
+		{
+			bool was = Green(lights);
+			Engine.Frame();
+			if (Green(lights) && !was) greens++;
+		}
+		Assert.True(greens >= 3, greens + " green lights");
+	}
+
+	[Fact]
+	public void ACityWithoutSidewalksStartsWithNoPedestrians()
+	{
+		Play.Fresh();
+		Engine.LoadLevel("City");
+		foreach (Track sidewalk in Object.FindObjectsOfType<Track>().Where(Sidewalk)) sidewalk.gameObject.SetActive(false);
+		Engine.Run(3);
+		Assert.Empty(Agents(false));
+		Assert.DoesNotContain(Debug.messages, m => m.StartsWith("Error"));
 	}
 
 	[Fact]
