@@ -70,7 +70,7 @@ public class ConstructionAnimation : MonoBehaviour {
 						float t = m_time - (i * delayTime);
 						Transform child = root.GetChild (i);
 						if (t > 0) // is  in play phase
-								if (t < 1f) // is animating
+								if (t < dropTime) // is animating
 										child.localPosition = Vector3.Lerp (src, dst, ease (0, 1, t, dropTime));
 								else // is done
 										child.localPosition = dst;
