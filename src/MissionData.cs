@@ -74,9 +74,10 @@ public class MissionData
     	for (int i = 0; i < minigames.Length; i++) {
     		clone.minigames[i] = minigames[i];
     	}
-    	// Sized to the current BuildingType count, so a shorter stored array is padded with zeros.
+    	// Sized to the current BuildingType count, so a shorter stored array is padded with zeros
+    	// and a longer one loses its extra entries, as in Update.
     	clone.buildings = new int[Enum.GetValues(typeof(BuildingType)).Length];
-    	for (int i = 0; i < buildings.Length; i++) {
+    	for (int i = 0; i < buildings.Length && i < clone.buildings.Length; i++) {
     		clone.buildings[i] = buildings[i];
     	}
 		return clone;

@@ -105,6 +105,10 @@ public class MissionTests
 		Assert.False(again.rewarded);
 		Assert.Equal(missions.GetDefaultMission(first.id).minigames, again.minigames);
 		Assert.Equal(missions.GetDefaultMission(first.id).buildings, again.buildings);
+
+		// A mission kept with one building type more than there are now copies without it.
+		again.buildings = new int[again.buildings.Length + 1];
+		Assert.Equal(again.buildings.Length - 1, again.Clone().buildings.Length);
 	}
 
 	[Fact]
