@@ -85,9 +85,9 @@ public class BuildingLot : Lot
                 Debug.LogError("Failure when trying to instantiate building prefab of type '" + m_typeActive + "', make sure it is added to the JobFactory");
             }
 
-            // If the prefab failed to load, building is null and this line throws after the error
-            // has been logged.
-            BuildingJob[] buildingJobs = building.GetComponentsInChildren<BuildingJob>();
+            // If the prefab failed to load, building is null: the error is logged and the lot has
+            // no job to dispatch.
+            BuildingJob[] buildingJobs = null != building ? building.GetComponentsInChildren<BuildingJob>() : new BuildingJob[0];
             if (buildingJobs.Length > 0)
             {
                 int index = UnityEngine.Random.Range(0, buildingJobs.Length);
@@ -275,7 +275,7 @@ public class BuildingLot : Lot
                 ShowEmptyItems();
             }
 
-            BuildingJob[] buildingJobs = building.GetComponentsInChildren<BuildingJob>();
+            BuildingJob[] buildingJobs = null != building ? building.GetComponentsInChildren<BuildingJob>() : new BuildingJob[0];
             if (buildingJobs.Length > 0)
             {
                 int index = UnityEngine.Random.Range(0, buildingJobs.Length);

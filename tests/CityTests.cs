@@ -79,6 +79,18 @@ public class CityTests
 	}
 
 	[Fact]
+	public void ABuildingWhoseModelFailsIsStillSavedAndTheLotBuildsAgain()
+	{
+		User user = Start(100);
+		BuildingController.instance.buildingPrefabs[(int)BuildingType.School] = null;
+		Build("1) School");
+		Assert.Equal(BuildingType.School, user.GetBuildingType("NA01_1"));
+		Steps.Click(Menu + "/Unselect");
+		Build("0) Remove");
+		Assert.Equal(BuildingType.NUM_TYPES, user.GetBuildingType("NA01_1"));
+	}
+
+	[Fact]
 	public void AnItemIsBoughtForASpotAndComesBackOnTheNextStart()
 	{
 		User user = Start(200);
