@@ -76,11 +76,13 @@ public class EaseBetweenAngle : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Snaps straight back to the rest pose without easing.
+	/// Snaps straight back to the rest pose without easing; the next click opens it from there.
 	/// </summary>
 	public void Cancel() {
 		StopAllCoroutines();
 		angle = minAngle;
+		time = 0;
+		open = false;
 		transform.localRotation = initRotation;
 	}
 
@@ -102,9 +104,15 @@ public class EaseBetweenAngle : MonoBehaviour {
         float localAngle = Mathf.Clamp(deltaAngle  * -sign + hitAngle, minAngle, maxAngle);
         angle = Mathf.Lerp(angle, localAngle, sensitivity * Time.deltaTime);
         angle = Mathf.Clamp(angle, minAngle, maxAngle);
-        // Keeps time in step with the dragged angle; with duration 1, angle 75 and maxAngle 150,
-        // time becomes 0.5.
-        time = (duration * angle) / maxAngle;
+        // Keeps time in step with the dragged angle: the time at which the ease reaches it, found
+        // by halving, as every ease rises from minAngle to maxAngle (minAngle itself gives 0); with
+        // a linear ease, duration 1, angle 75, minAngle 0 and maxAngle 150, time becomes 0.5.
+        float low = 0, high = duration;
+        for (int i = 0; i < 20; i++) {
+            float mid = (low + high) / 2;
+            if (ease(minAngle, maxAngle - minAngle, mid, duration) < angle) low = mid; else high = mid;
+        }
+        time = low;
 
 	}
     IEnumerator Open() {

@@ -20,7 +20,12 @@ public class SceneryTests
 		Assert.InRange(door.transform.localEulerAngles.y, 10f, 80f);
 		Engine.RunSeconds(0.6f);
 		Assert.Equal(90f, door.transform.localEulerAngles.y, 2);
-		Assert.Equal(60f, Get<EaseBetweenAngle>("Scenery/FireTruck/Ladder").CurrentAngle);
+		EaseBetweenAngle ladder = Get<EaseBetweenAngle>("Scenery/FireTruck/Ladder");
+		Assert.Equal(60f, ladder.CurrentAngle);
+		ladder.Cancel();
+		Steps.Click("Scenery/FireTruck/Ladder");
+		Engine.RunSeconds(0.3f);
+		Assert.InRange(ladder.CurrentAngle, 5f, 30f);
 		Steps.Click("Scenery/Door");
 		Engine.RunSeconds(1.1f);
 		Assert.Equal(0f, door.position);
@@ -83,6 +88,15 @@ public class SceneryTests
 		Assert.Equal(scrolled, ladder.CurrentAngle, 1);
 		Steps.Swipe("Truck/Ladder,0,-100");
 		Assert.True(ladder.CurrentAngle > scrolled + 2f);
+
+		// Eased in, a ladder let go after a drag stays where it was dragged and a click opens it on from there.
+		ladder.ease = Interpolate.Ease(Interpolate.EaseType.EaseInQuad);
+		Steps.Swipe("Truck/Ladder,0,-100");
+		float dragged = ladder.CurrentAngle;
+		Engine.RunSeconds(1f);
+		Assert.Equal(dragged, ladder.CurrentAngle, 0);
+		Steps.Click("Truck/Ladder");
+		Assert.InRange(ladder.CurrentAngle, dragged, dragged + 3f);
 	}
 
 	[Fact]
