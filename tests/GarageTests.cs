@@ -13,15 +13,21 @@ public class GarageTests
 
 	static Transform Front(Garage garage) { return Array.Find(garage.target, t => t.GetComponent<DragObject>().enabled); }
 
-	[Fact]
-	public void TheGarageOpensOnTheSavedVehicleAndItsIconsAndArrowsSelect()
+	/// <summary>Opens the garage on a saved category and vehicle.</summary>
+	static Garage OpenOn(VehicleType category, string vehicle)
 	{
 		Play.Fresh();
 		Play.Load("City");
-		User.instance.garage.category = VehicleType.Fire;
-		User.instance.garage.vehicle = "prefab_fireTruck";
+		User.instance.garage.category = category;
+		User.instance.garage.vehicle = vehicle;
 		Play.Load("Garage");
-		Garage garage = Showroom();
+		return Showroom();
+	}
+
+	[Fact]
+	public void TheGarageOpensOnTheSavedVehicleAndItsIconsAndArrowsSelect()
+	{
+		Garage garage = OpenOn(VehicleType.Fire, "prefab_fireTruck");
 		Assert.Equal("prefab_fireTruck", garage.currentVehicle);
 		Assert.Equal(Color.black, Shown(garage).renderer.sharedMaterial.color);
 		Assert.Equal(5, UnityEngine.Object.FindObjectsOfType<CategoryIcon>().Length);
@@ -62,12 +68,7 @@ public class GarageTests
 	[Fact]
 	public void AVehicleOfAnotherCategoryShowsNoneWithTheSpotsSpreadAndTheNextSelectionShowsIt()
 	{
-		Play.Fresh();
-		Play.Load("City");
-		User.instance.garage.category = VehicleType.Police;
-		User.instance.garage.vehicle = "prefab_fireTruck";
-		Play.Load("Garage");
-		Garage garage = Showroom();
+		Garage garage = OpenOn(VehicleType.Police, "prefab_fireTruck");
 		Assert.Equal(-10f, Front(garage).position.x, 3);
 		Steps.Vehicle("prefab_policeTruck");
 		Assert.Equal("prefab_policeTruck", garage.currentVehicle);
