@@ -142,7 +142,7 @@ public class BuildingLot : Lot
         UIBuildingMenu.SetTarget(gameObject);
         
         ConstructionAnimation anim = m_modelContainer.GetComponentInChildren<ConstructionAnimation>();
-        if ((bool)(anim))
+        if (anim)
         {
             anim.timeScale = ANIM_NORM_SPEED;
         }
@@ -165,7 +165,7 @@ public class BuildingLot : Lot
         }
 
         ConstructionAnimation anim = m_modelContainer.GetComponentInChildren<ConstructionAnimation>();
-        if ((bool)(anim))
+        if (anim)
         {
             anim.timeScale = ANIM_FAST_SPEED;
         }
@@ -183,7 +183,7 @@ public class BuildingLot : Lot
         // string-started coroutines can be stopped this way.
         StopCoroutine("Construct");
         ConstructionAnimation anim = m_modelContainer.GetComponentInChildren<ConstructionAnimation>();
-        if ((bool)(anim))
+        if (anim)
         {
             anim.Stop();
         }
@@ -201,7 +201,7 @@ public class BuildingLot : Lot
 
         ConstructionAnimation constructionAnimation = null;
         BuildingTag tag = m_modelContainer.GetComponentInChildren<BuildingTag>();
-        if ((bool)(tag))
+        if (tag)
         {
             if (tag.type != buildingType)
             {
@@ -216,7 +216,7 @@ public class BuildingLot : Lot
                     {
                         tag.purchased = true;
                     }
-                    if ((bool)(constructionAnimation))
+                    if (constructionAnimation)
                     {
                         constructionAnimation.SkipToEnd();
                     }
@@ -224,7 +224,7 @@ public class BuildingLot : Lot
 
 
                 constructionAnimation = m_modelContainer.GetComponentInChildren<ConstructionAnimation>();
-                if ((bool)(constructionAnimation))
+                if (constructionAnimation)
                 {
                     Messenger<CityAudio.Audio, string>.Broadcast("Audio", CityAudio.Audio.RewindBrick, null, MessengerMode.DONT_REQUIRE_LISTENER);	
                     // Plays at normal speed while the player is watching the lot, otherwise 10x so
@@ -246,7 +246,7 @@ public class BuildingLot : Lot
             tag = m_modelContainer.GetComponentInChildren<BuildingTag>();
 
             constructionAnimation = m_modelContainer.GetComponentInChildren<ConstructionAnimation>();
-            if ( (bool)(constructionAnimation) )
+            if (constructionAnimation)
             {
 				Messenger<CityAudio.Audio, string>.Broadcast("Audio", CityAudio.Audio.Contruction, null, MessengerMode.DONT_REQUIRE_LISTENER);
                 constructionAnimation.timeScale = m_selected ? ANIM_NORM_SPEED : ANIM_FAST_SPEED;
@@ -446,7 +446,7 @@ public class BuildingLot : Lot
         }
 
         TopDownBoundingArea boundingArea = FindObjectOfType(typeof(TopDownBoundingArea)) as TopDownBoundingArea;
-        if ((bool)(boundingArea))
+        if (boundingArea)
         {
             boundingArea.enabled = false;
         }
@@ -459,7 +459,7 @@ public class BuildingLot : Lot
 
 
         TopDownBoundingArea boundingArea = FindObjectOfType(typeof(TopDownBoundingArea)) as TopDownBoundingArea;
-        if ((bool)(boundingArea))
+        if (boundingArea)
         {
             // Fast smoothing only for the re-enable moment; it is set back to 0 at the end of this
             // method.
@@ -477,7 +477,7 @@ public class BuildingLot : Lot
         // was focused.
         StartCoroutine("UnfocusAfterSeconds", 0.35f);
 
-        if ((bool)(boundingArea))
+        if (boundingArea)
         {
             boundingArea.smooth = 0f;
         }

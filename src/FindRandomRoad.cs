@@ -16,7 +16,7 @@ public class FindRandomRoad : MonoBehaviour {
 			foreach (Track track in s_tracks) {
 				// Requires every track to have a grandparent transform.
 				bool isSidewalk = track.transform.parent.parent.name.Contains("Pedestrian");
-				bool hasTrafficStreet = (bool)track.GetComponent<TrafficStreet>();
+				bool hasTrafficStreet = track.GetComponent<TrafficStreet>();
 				if (!isSidewalk && hasTrafficStreet && track.gameObject.activeSelf && !track.deadEnd) {
 					valid.Add(track);
 				}

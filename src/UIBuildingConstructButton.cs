@@ -20,7 +20,7 @@ public class UIBuildingConstructButton : MonoBehaviour
         if (null != t)
         {
             m_label = t.gameObject.GetComponentInChildren<UILabel>();
-            if ((bool)(m_label))
+            if (m_label)
             {
                 m_label.text = SingletonBehaviour<BuildingController>.instance.GetPrice(buildingType).ToString() + "$";
             }
@@ -28,7 +28,7 @@ public class UIBuildingConstructButton : MonoBehaviour
 
         // A panel inside the grid would draw separately from the menu, so it is removed.
         UIPanel panel = gameObject.GetComponent<UIPanel>();
-        if ((bool)(panel))
+        if (panel)
         {
             Destroy(panel);
         }
@@ -49,7 +49,7 @@ public class UIBuildingConstructButton : MonoBehaviour
 	}
     public void SetLocked(bool locked)
     {
-        if ((bool)(m_label))
+        if (m_label)
         {
             // Red marks an unaffordable price; otherwise the label follows the icon sprite's
             // colour.
@@ -62,7 +62,7 @@ public class UIBuildingConstructButton : MonoBehaviour
     /// </summary>
     public void IsLocked()
     {
-        if ((bool)(m_label))
+        if (m_label)
         {
             m_label.color = (SingletonBehaviour<User>.instance.GetStuds() - SingletonBehaviour<BuildingController>.instance.GetPrice(buildingType)) < 0 ? Color.red : sprite.color; 
         }

@@ -64,7 +64,7 @@ public class UIBuildingMenu : UILotMenu
     public static void SetTarget(GameObject target)
     {
 
-        if ((bool)(s_instance))
+        if (s_instance)
         {
             s_instance.FilterIcons();
             Messenger<CityAudio.Audio, string>.Broadcast("Audio", CityAudio.Audio.SelectBuilding, null, MessengerMode.DONT_REQUIRE_LISTENER);	
@@ -103,7 +103,7 @@ public class UIBuildingMenu : UILotMenu
 
     public static void SetSolo(BuildingType type)
     {
-        if ((bool)(s_instance))
+        if (s_instance)
         {
             UIBuildingConstructButton[] uiConstructButtons = s_instance.GetComponentsInChildren<UIBuildingConstructButton>();
             foreach (UIBuildingConstructButton uiConstructButton in uiConstructButtons)
@@ -124,7 +124,7 @@ public class UIBuildingMenu : UILotMenu
 
     public static void SetEnable()
     {
-        if ((bool)(s_instance))
+        if (s_instance)
         {
             UIBuildingConstructButton[] uiConstructButtons = s_instance.GetComponentsInChildren<UIBuildingConstructButton>();
             foreach (UIBuildingConstructButton uiConstructButton in uiConstructButtons)
@@ -148,7 +148,7 @@ public class UIBuildingMenu : UILotMenu
     }
     public static void SetDisabled()
     {
-        if ((bool)(s_instance))
+        if (s_instance)
         {
             UIBuildingConstructButton[] uiConstructButtons = s_instance.GetComponentsInChildren<UIBuildingConstructButton>();
             foreach (UIBuildingConstructButton uiConstructButton in uiConstructButtons)
@@ -164,7 +164,7 @@ public class UIBuildingMenu : UILotMenu
     /// </summary>
     public static void SetSolo(BuildingType[] types)
     {
-        if ((bool)(s_instance))
+        if (s_instance)
         {
             UIBuildingConstructButton[] uiConstructButtons = s_instance.GetComponentsInChildren<UIBuildingConstructButton>();
             foreach (UIBuildingConstructButton uiConstructButton in uiConstructButtons)
@@ -221,7 +221,7 @@ public class UIBuildingMenu : UILotMenu
     }
     public static UIBuildingConstructButton GetButton(BuildingType type)
     {
-        if ((bool)(s_instance))
+        if (s_instance)
         {
             UIBuildingConstructButton[] uiConstructButtons = s_instance.GetComponentsInChildren<UIBuildingConstructButton>();
             foreach (UIBuildingConstructButton uiConstructButton in uiConstructButtons)

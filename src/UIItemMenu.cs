@@ -48,7 +48,7 @@ public class UIItemMenu : UILotMenu
 	/// </summary>
 	public static void SetTarget(GameObject target)
 	{
-		if ((bool)(s_instance))
+		if (s_instance)
 		{
 			s_instance.m_target = target;
 			s_instance.confirm.target = target;
@@ -69,7 +69,7 @@ public class UIItemMenu : UILotMenu
 	/// </summary>
 	public static void SetSolo(string[] names)
 	{
-		if ((bool)(s_instance))
+		if (s_instance)
 		{
 			List<string> solo = new List<string>(names);
 			foreach (KeyValuePair<string, GameObject> pair in s_instance.m_icons)

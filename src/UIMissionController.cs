@@ -139,7 +139,7 @@ public class UIMissionController : MonoBehaviour
         data.neighborhoodId = spawner.neighborhoodId;
 
         // With no spawn point set, the icon floats 20 units above the neighborhood.
-        Vector3 spawnerPosition = (bool)spawner.spawnPoint ? spawner.spawnPoint.position : spawner.transform.position + new Vector3(0f, 20f, 0f);
+        Vector3 spawnerPosition = spawner.spawnPoint ? spawner.spawnPoint.position : spawner.transform.position + new Vector3(0f, 20f, 0f);
         GameObject go = Instantiate(prefabIcon, spawnerPosition, Quaternion.identity) as GameObject;
         go.transform.parent = spawner.transform;
         // The icon stores the neighborhood id, not the mission id, and GetMission looks it up by
