@@ -154,8 +154,7 @@ public class AgentFactory : SingletonBehaviour<AgentFactory>
 										if (renderers [j].name.ToLower ().Contains ("shadow")) {
 												continue;
 										}
-										Bounds renderBounds = renderers [j].bounds;
-										bounds.Encapsulate (renderBounds);
+										bounds.Encapsulate (renderers [j].bounds);
 									}
 									TrafficAgent trafficAgent = obj.GetComponent<TrafficAgent> ();
 									// Length is the z size of those bounds. Stop distance is three

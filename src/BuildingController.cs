@@ -130,9 +130,7 @@ public class BuildingController : SingletonBehaviour<BuildingController>
 	/// </summary>
 	public bool RefundBuilding(BuildingType type)
 	{
-		int price = GetPrice(type);
-		
-		SingletonBehaviour<User>.instance.AddStuds(price);
+		SingletonBehaviour<User>.instance.AddStuds(GetPrice(type));
 		
 		return true;
 	}

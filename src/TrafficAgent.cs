@@ -172,9 +172,7 @@ public class TrafficAgent : MonoBehaviour {
 	}
 	
 	float GetDistanceToNextStopper () {
-		float agent_distance = GetDistanceToNextAgent();
-		float close_road_distance = GetDistanceToNextClosedRoad();
-		return Mathf.Min(agent_distance, close_road_distance);
+		return Mathf.Min(GetDistanceToNextAgent(), GetDistanceToNextClosedRoad());
 	}
 	
 	float GetDistanceToNextAgent () {

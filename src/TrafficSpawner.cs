@@ -107,8 +107,7 @@ public class TrafficSpawner : MonoBehaviour {
 								if (renderers [i].name.ToLower().Contains("shadow")) {
 										continue;
 								}
-								Bounds renderBounds = renderers[i].bounds;
-								bounds.Encapsulate(renderBounds);
+								bounds.Encapsulate(renderers[i].bounds);
 						}
 				
 						// The track length is split evenly between vehicles, e.g. length 100 with
