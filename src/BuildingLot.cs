@@ -15,7 +15,7 @@ public class BuildingLot : Lot
 	private AudioSource m_audio = null;
     public event BuildingLotChangedDelegate onChange;
 
-    private bool m_onConstuction = false;
+    private bool m_onConstruction = false;
 
     public float targetZoom = 0.8f;
     public float targetAngle = 15f;
@@ -42,7 +42,7 @@ public class BuildingLot : Lot
     }
     public bool IsOnConstruction
     {
-        get { return m_onConstuction; }
+        get { return m_onConstruction; }
     }
     protected override void Awake()
     {
@@ -115,7 +115,7 @@ public class BuildingLot : Lot
     /// </summary>
     private void ConstructBuilding(BuildingType type)
     {
-        if (m_typeActive != type && !m_onConstuction)
+        if (m_typeActive != type && !m_onConstruction)
         {
             if (SingletonBehaviour<BuildingController>.instance.PurchaseBuilding(type))
             {
@@ -196,7 +196,7 @@ public class BuildingLot : Lot
     /// </summary>
     IEnumerator Construct(BuildingType buildingType)
     {
-        m_onConstuction = true;
+        m_onConstruction = true;
         m_typeSelected = buildingType;
 
         ConstructionAnimation constructionAnimation = null;
@@ -310,7 +310,7 @@ public class BuildingLot : Lot
             SingletonBehaviour<MissionController>.instance.UpdateBuildingsForNeighborhood();
         }
 
-        m_onConstuction = false;
+        m_onConstruction = false;
     }
 
     public void SetSelectedBuilding(BuildingType type)
@@ -327,7 +327,7 @@ public class BuildingLot : Lot
             return;
         }
 
-        if (!m_onConstuction)
+        if (!m_onConstruction)
         {   
             if (type != BuildingType.NUM_TYPES)
             {

@@ -258,7 +258,7 @@ public class MissionController : IndestructibleSingletonBehaviour<MissionControl
 	
 	public MissionData DispatchRandom()
 	{
-		MissionData mission = GetRandomAvailiableMission();
+		MissionData mission = GetRandomAvailableMission();
 		Dispatch(mission);
 		
 		return mission;
@@ -300,7 +300,7 @@ public class MissionController : IndestructibleSingletonBehaviour<MissionControl
 		SingletonBehaviour<User>.instance.Save();
 	}
 	
-	private MissionData GetRandomAvailiableMission()
+	private MissionData GetRandomAvailableMission()
 	{
 		if (available.Count == 0)
 		{

@@ -199,14 +199,14 @@ public class UIMission : MonoBehaviour {
 	}
 	
 	
-	public void CreateStuds(int amout)
+	public void CreateStuds(int amount)
 	{
 		GameObject go = Instantiate(prefabStud, target3DModel.position, Quaternion.identity) as GameObject;
         go.transform.parent = target3DModel;
         go.transform.localPosition = Vector3.zero;
         go.transform.localRotation = Quaternion.identity;
         go.transform.localScale = Vector3.one;
-        go.GetComponentInChildren<UILabel>().text = amout.ToString(); 
+        go.GetComponentInChildren<UILabel>().text = amount.ToString(); 
 	}
 	
     public void SetData(MissionData data, MissionData original)

@@ -128,9 +128,9 @@ public class TrafficAgent : MonoBehaviour {
 			}
 			
 			if(null != fromTrack) {
-				TrafficIntersection fromIsection = fromTrack.transform.parent.parent.parent.GetComponentInChildren<TrafficIntersection>();
+				TrafficIntersection fromIntersection = fromTrack.transform.parent.parent.parent.GetComponentInChildren<TrafficIntersection>();
 				// The agent registers only when the previous track found no intersection.
-				if(null != m_intersection && null != fromIsection) {
+				if(null != m_intersection && null != fromIntersection) {
 					m_intersection = null;	
 				}
 			}

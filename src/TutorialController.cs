@@ -413,11 +413,11 @@ public class TutorialController : SingletonBehaviour<TutorialController>
 				
 		// Disable right and left arrows on UIBuildingMenu and UIItemMenu after they open up.
 		//Get the building menu and disable the right and left arrows.
-		UIBuildingMenu buildingMemu = FindObjectOfType(typeof(UIBuildingMenu)) as UIBuildingMenu;
-		if(buildingMemu)
+		UIBuildingMenu buildingMenu = FindObjectOfType(typeof(UIBuildingMenu)) as UIBuildingMenu;
+		if(buildingMenu)
 		{
-			Transform buttonRight = buildingMemu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Right)");
-			Transform buttonLeft = buildingMemu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Left)");
+			Transform buttonRight = buildingMenu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Right)");
+			Transform buttonLeft = buildingMenu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Left)");
 			if(buttonRight)
 			{
 				buttonRight.gameObject.GetComponent<BoxCollider>().enabled = false;
@@ -431,11 +431,11 @@ public class TutorialController : SingletonBehaviour<TutorialController>
 		}
 		
 		//Get the item menu and disable the arrows on that as well.
-		UIItemMenu itemMemu = FindObjectOfType(typeof(UIItemMenu)) as UIItemMenu;
-		if(itemMemu)
+		UIItemMenu itemMenu = FindObjectOfType(typeof(UIItemMenu)) as UIItemMenu;
+		if(itemMenu)
 		{
-			Transform buttonRight = itemMemu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Right)");
-			Transform buttonLeft = itemMemu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Left)");
+			Transform buttonRight = itemMenu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Right)");
+			Transform buttonLeft = itemMenu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Left)");
 			if(buttonRight)
 			{
 				buttonRight.gameObject.GetComponent<BoxCollider>().enabled = false;
@@ -722,11 +722,11 @@ public class TutorialController : SingletonBehaviour<TutorialController>
 		
 		// Disable right and left arrows on UIBuildingMenu and UIItemMenu after they open up.
 		//Get the building menu and disable the right and left arrows.
-		UIBuildingMenu buildingMemu = FindObjectOfType(typeof(UIBuildingMenu)) as UIBuildingMenu;
-		if(buildingMemu)
+		UIBuildingMenu buildingMenu = FindObjectOfType(typeof(UIBuildingMenu)) as UIBuildingMenu;
+		if(buildingMenu)
 		{
-			Transform buttonRight = buildingMemu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Right)");
-			Transform buttonLeft = buildingMemu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Left)");
+			Transform buttonRight = buildingMenu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Right)");
+			Transform buttonLeft = buildingMenu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Left)");
 			if(buttonRight)
 			{
 				buttonRight.gameObject.GetComponent<BoxCollider>().enabled = false;
@@ -740,11 +740,11 @@ public class TutorialController : SingletonBehaviour<TutorialController>
 		}
 		
 		//Get the item menu and disable the arrows on that as well.
-		UIItemMenu itemMemu = FindObjectOfType(typeof(UIItemMenu)) as UIItemMenu;
-		if(itemMemu)
+		UIItemMenu itemMenu = FindObjectOfType(typeof(UIItemMenu)) as UIItemMenu;
+		if(itemMenu)
 		{
-			Transform buttonRight = itemMemu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Right)");
-			Transform buttonLeft = itemMemu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Left)");
+			Transform buttonRight = itemMenu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Right)");
+			Transform buttonLeft = itemMenu.transform.Find("Animation/UIPanel (Foreground)/Foreground/UIButton (Left)");
 			if(buttonRight)
 			{
 				buttonRight.gameObject.GetComponent<BoxCollider>().enabled = false;
