@@ -195,7 +195,7 @@ public class BuildingController : SingletonBehaviour<BuildingController>
 				xmlRoot.IsNullable = true;
 				
 				XmlSerializer serializer = new XmlSerializer(typeof(Buildings), xmlRoot);
-				Buildings neighborhoods = (Buildings)serializer.Deserialize( stream );
+				Buildings buildings = (Buildings)serializer.Deserialize( stream );
 				
 				Dictionary<BuildingType, BuildingData> dictionary = new Dictionary<BuildingType, BuildingData>();
 				
@@ -203,10 +203,10 @@ public class BuildingController : SingletonBehaviour<BuildingController>
 				// throw.
 				m_order = new List<BuildingType>();
 				
-				foreach(BuildingData  neighborhood in neighborhoods.buildings)
+				foreach(BuildingData  building in buildings.buildings)
 				{
-					BuildingType type = EnumExtensions.GetEnumFromString<BuildingType>(neighborhood.name);
-					dictionary.Add(type, neighborhood);
+					BuildingType type = EnumExtensions.GetEnumFromString<BuildingType>(building.name);
+					dictionary.Add(type, building);
 					m_order.Add( type );
 				}
 				

@@ -8,7 +8,7 @@ public class MissionSpawn : MonoBehaviour
     /// <summary>
     /// The array is sized by JobType count and indexed by ToIndex.
     /// </summary>
-    private int[] buildingType = new int[System.Enum.GetValues(typeof(JobType)).Length];
+    private int[] buildingCounts = new int[System.Enum.GetValues(typeof(JobType)).Length];
     public Transform spawnPoint;
 
     public string neighborhoodId { get { return neighborhood.neighborhoodId; } }
@@ -21,16 +21,16 @@ public class MissionSpawn : MonoBehaviour
 
     void AddBuilding(JobType type)
     {
-        buildingType[type.ToIndex()] += 1;
+        buildingCounts[type.ToIndex()] += 1;
     }
 
     void RemoveBuilding(JobType type)
     {
-        buildingType[type.ToIndex()] -= 1;
+        buildingCounts[type.ToIndex()] -= 1;
     }
 
     public int GetNumberBuildings(int index)
     {
-        return buildingType[index];
+        return buildingCounts[index];
     }
 }
