@@ -27,9 +27,9 @@ public static class CityTraffic
 	public static void Build(GameObject city)
 	{
 		Transform na01 = city.transform.Find("NA01"), nc01 = city.transform.Find("NC01");
-		GameObject a = na01.Find("Active").gameObject, c = nc01.Find("Active").gameObject;
+		GameObject na01Active = na01.Find("Active").gameObject, nc01Active = nc01.Find("Active").gameObject;
 
-		Road west = NewRoad(a, "RoadWest"), north = NewRoad(a, "RoadNorth"), crossing = NewRoad(a, "Crossing"), east = NewRoad(c, "RoadEast");
+		Road west = NewRoad(na01Active, "RoadWest"), north = NewRoad(na01Active, "RoadNorth"), crossing = NewRoad(na01Active, "Crossing"), east = NewRoad(nc01Active, "RoadEast");
 		TrackJoint westEndE = Joint(west, "Right", "WestEndE", -90, -42), wOut = Joint(west, "Left", "W-out", -6, -38), westEndW = Joint(west, "Left", "WestEndW", -90, -38);
 		TrackJoint nOut = Joint(north, "Right", "N-out", 2, -34), northEndN = Joint(north, "Right", "NorthEndN", 2, 0), northEndS = Joint(north, "Left", "NorthEndS", -2, 0);
 		TrackJoint wIn = Joint(crossing, "Lanes", "W-in", -6, -42), eIn = Joint(crossing, "Lanes", "E-in", 6, -38), nIn = Joint(crossing, "Lanes", "N-in", -2, -34);
@@ -74,9 +74,9 @@ public static class CityTraffic
 		GameObject circuits = Node(null, "Circuits", Vector3.zero);
 		Circuit(circuits, "Sky", "Airway", Vehicle.Type.Fly, new Vector3(0, 30, -40), 70f);
 		Circuit(circuits, "Sea", "Waterway", Vehicle.Type.Water, new Vector3(0, 0, -110), 40f);
-		Parked(a, "ParkedCar", P(-60, -50), Vehicle.Type.Land);
+		Parked(na01Active, "ParkedCar", P(-60, -50), Vehicle.Type.Land);
 		Parked(circuits.transform.Find("Sea").gameObject, "ParkedBoat", P(50, -110), Vehicle.Type.Water);
-		Others(a);
+		Others(na01Active);
 		Controllers();
 	}
 
@@ -101,9 +101,9 @@ public static class CityTraffic
 	/// <summary>A joint in the road's group of that name (made on first use).</summary>
 	static TrackJoint Joint(Road road, string group, string name, float x, float z)
 	{
-		Transform g = road.transform.Find(group);
-		if (g == null) g = Node(road.gameObject, group, Vector3.zero).transform;
-		return Node(g.gameObject, name, P(x, z)).AddComponent<TrackJoint>();
+		Transform groupNode = road.transform.Find(group);
+		if (groupNode == null) groupNode = Node(road.gameObject, group, Vector3.zero).transform;
+		return Node(groupNode.gameObject, name, P(x, z)).AddComponent<TrackJoint>();
 	}
 
 	/// <summary>The track leaving from by exit (0 left, 1 straight, 2 right) through via to the joint to; the joint faces its first track.</summary>

@@ -24,11 +24,11 @@ public class InitLaunchMinigame : MonoBehaviour {
 	/// Shifts the grid left by 0.3 per extra visible item so one, two or three items stay centred,
 	/// keeping the z depth; higher levels leave the position unchanged.
 	/// </summary>
-	void UpdateGrid(int _difflevel)
+	void UpdateGrid(int difficultyLevel)
 	{
-		if (_difflevel == 0) miniGamePopup.transform.Find("Grid").transform.localPosition = new Vector3(0, 	0, 													   miniGamePopup.transform.Find("Grid").transform.localPosition.z);
-		else if (_difflevel == 1) miniGamePopup.transform.Find("Grid").transform.localPosition = new Vector3(-0.3f, 0, 									       miniGamePopup.transform.Find("Grid").transform.localPosition.z);
-		else if (_difflevel == 2) miniGamePopup.transform.Find("Grid").transform.localPosition = new Vector3(-0.6f, 0, 									       miniGamePopup.transform.Find("Grid").transform.localPosition.z);
+		if (difficultyLevel == 0) miniGamePopup.transform.Find("Grid").transform.localPosition = new Vector3(0, 	0, 													   miniGamePopup.transform.Find("Grid").transform.localPosition.z);
+		else if (difficultyLevel == 1) miniGamePopup.transform.Find("Grid").transform.localPosition = new Vector3(-0.3f, 0, 									       miniGamePopup.transform.Find("Grid").transform.localPosition.z);
+		else if (difficultyLevel == 2) miniGamePopup.transform.Find("Grid").transform.localPosition = new Vector3(-0.6f, 0, 									       miniGamePopup.transform.Find("Grid").transform.localPosition.z);
 			
 		// Forces the NGUI grid to lay out again after items were switched on in SetJobType.
 		miniGamePopup.transform.Find("Grid").GetComponent<UIGrid>().repositionNow = true;		

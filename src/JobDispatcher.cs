@@ -163,9 +163,9 @@ public class JobDispatcher : MonoBehaviour
         List<Job> rankedOpenList = new List<Job>();
         for (int i = 0; i < m_openList.Count; ++i)
         {
-            int t = (int)type;
-            int a = (int)m_openList[i].availableJobs;
-            if ((a & t) == t)
+            int wanted = (int)type;
+            int offered = (int)m_openList[i].availableJobs;
+            if ((offered & wanted) == wanted)
             {
                 rankedOpenList.Add(m_openList[i]);
             }

@@ -318,40 +318,40 @@ public class MissionController : IndestructibleSingletonBehaviour<MissionControl
 		// minigames and buildings are all unlocked, or null if none qualifies.
 		for (int index = 0; index < available.Count; index++)
 		{
-			bool avb = true;
-			MissionData md = available[indexes[index]];
+			bool allUnlocked = true;
+			MissionData mission = available[indexes[index]];
 		
 			//test if minigame exist or if the minigame is unlock
-			for (int m = 0; m < md.minigames.Length && avb; m++)
+			for (int m = 0; m < mission.minigames.Length && allUnlocked; m++)
 			{
-				if (md.minigames[m] > 0)
+				if (mission.minigames[m] > 0)
 				{
 					// Minigame slot m maps to JobType flag 1<<m. For example, slot 2 maps to flag
 					// value 4.
-					JobType jt = (JobType)(1 << m);
-					if (!SingletonBehaviour<NeighborhoodController>.instance.IsJobTypeAvailable(jt))
+					JobType jobType = (JobType)(1 << m);
+					if (!SingletonBehaviour<NeighborhoodController>.instance.IsJobTypeAvailable(jobType))
 					{
-						avb = false;
+						allUnlocked = false;
 					}
 				}
 			}
 			
 			//test if building exist or if the building is unlock
-			for (int b = 0; b < System.Enum.GetValues(typeof(BuildingType)).Length && avb; b++ )
+			for (int b = 0; b < System.Enum.GetValues(typeof(BuildingType)).Length && allUnlocked; b++ )
 			{
-				if (md.buildings[b] > 0)
+				if (mission.buildings[b] > 0)
 				{
-					BuildingType bt = (BuildingType)b;
-					if (!SingletonBehaviour<BuildingController>.instance.IsBuildingAvailable(bt))
+					BuildingType buildingType = (BuildingType)b;
+					if (!SingletonBehaviour<BuildingController>.instance.IsBuildingAvailable(buildingType))
 					{
-						avb = false;
+						allUnlocked = false;
 					}
 				}
 			}
 			
-			if (avb)
+			if (allUnlocked)
 			{
-				return md;
+				return mission;
 			}
 		}	
 		

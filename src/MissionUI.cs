@@ -185,16 +185,16 @@ public class UIMission : MonoBehaviour {
 	
     public void CreateMinifig(string id)
     {
-	    GameObject _go = SingletonBehaviour<MinifigFactory>.instance.Create(id);
-        if (null != _go)
+	    GameObject go = SingletonBehaviour<MinifigFactory>.instance.Create(id);
+        if (null != go)
         {
-            _go.transform.parent = target3DModel;
-            _go.transform.localPosition = Vector3.zero;
-            _go.transform.localRotation = Quaternion.Euler(0, 180, 0);
+            go.transform.parent = target3DModel;
+            go.transform.localPosition = Vector3.zero;
+            go.transform.localRotation = Quaternion.Euler(0, 180, 0);
             // The scale of 100 brings the model up to GUI units.
-            _go.transform.localScale = Vector3.one * 100;
+            go.transform.localScale = Vector3.one * 100;
 
-            _go.SetLayerRecursively(LayerMask.NameToLayer("3D GUI Object"));
+            go.SetLayerRecursively(LayerMask.NameToLayer("3D GUI Object"));
         }
 	}
 	

@@ -52,8 +52,8 @@ public class NeighborhoodController : SingletonBehaviour<NeighborhoodController>
 		{
 			if (neighborhood.unlocked)
 			{
-				JobDispatcher jd = neighborhood.GetComponent<JobDispatcher>();
-				if (jd && jd.GetCountForType(type) > 0)
+				JobDispatcher dispatcher = neighborhood.GetComponent<JobDispatcher>();
+				if (dispatcher && dispatcher.GetCountForType(type) > 0)
 				{
 					return true;
 				}
@@ -93,9 +93,9 @@ public class NeighborhoodController : SingletonBehaviour<NeighborhoodController>
 				XmlRootAttribute root = new XmlRootAttribute();
 				root.ElementName = "NeigborhoodCost";
 				root.IsNullable = true;
-				XmlSerializer xs = new XmlSerializer(typeof(Neighborhoods), root );
+				XmlSerializer serializer = new XmlSerializer(typeof(Neighborhoods), root );
 				
-				Neighborhoods payment = ((Neighborhoods)xs.Deserialize(reader));
+				Neighborhoods payment = ((Neighborhoods)serializer.Deserialize(reader));
 				Dictionary<string,int> prices = new Dictionary<string,int>();
 				// A file with no Neighborhood elements leaves the array null and this loop throws;
 				// a duplicate id also throws.

@@ -43,10 +43,10 @@ public class UIMissionController : MonoBehaviour
 	//mission with progress: those that have a neighborhood first, so that no other takes it
     void SpawnActiveMissions()
     {
-        List<MissionData> mission = SingletonBehaviour<MissionController>.instance.GetActiveMissions();
-        foreach (MissionData md in mission.OrderBy(m => string.IsNullOrEmpty(m.neighborhoodId)))
+        List<MissionData> missions = SingletonBehaviour<MissionController>.instance.GetActiveMissions();
+        foreach (MissionData mission in missions.OrderBy(m => string.IsNullOrEmpty(m.neighborhoodId)))
         {
-            CreateMissionIcon(md);           
+            CreateMissionIcon(mission);           
         }
     }
 	
@@ -61,9 +61,9 @@ public class UIMissionController : MonoBehaviour
     // A mission completed away from the city (in a minigame) is rewarded when the city loads.
     void HandleUserDidLoad(UserData data)
     {
-        foreach (MissionData md in data.completed)
+        foreach (MissionData mission in data.completed)
         {
-            Reward(md);
+            Reward(mission);
         }
     }
 
@@ -154,16 +154,16 @@ public class UIMissionController : MonoBehaviour
     void OnCreateMissionMenu(string id)
     {
         GameObject go = Instantiate(prefabUI, Vector3.zero, Quaternion.identity) as GameObject;
-        MissionData d = GetMission(id);
+        MissionData mission = GetMission(id);
         // Assumes a mission is registered for that neighborhood.
-        go.GetComponent<UIMission>().SetData(d, SingletonBehaviour<MissionController>.instance.GetDefaultMission(d.id));
+        go.GetComponent<UIMission>().SetData(mission, SingletonBehaviour<MissionController>.instance.GetDefaultMission(mission.id));
     }
 	
      //get a random spawn
     private MissionSpawn GetRandomSpawn(MissionData data)
     {
         //list of spawn
-        List<MissionSpawn> test = new List<MissionSpawn>();
+        List<MissionSpawn> candidates = new List<MissionSpawn>();
 
 		//test neighborhood unlock
         for (int i = 0; i < m_open.Count; ++i)
@@ -177,17 +177,17 @@ public class UIMissionController : MonoBehaviour
                     {
                         // A spawn is added once per building kind required, so spawns gain weight
                         // as more kinds are needed. A mission needing no buildings gets no spawn.
-                        test.Add(m_open[i]);
+                        candidates.Add(m_open[i]);
                     }
                 }
             }
         }
 		
 		//random
-        if (test.Count > 0)
+        if (candidates.Count > 0)
         {
-            test.Shuffle();
-            return test[0];
+            candidates.Shuffle();
+            return candidates[0];
         }
         return null;
     }
