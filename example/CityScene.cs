@@ -1,4 +1,4 @@
-// What the City holds (add yours under these, from your own file with one call in Build):
+// What the City holds (the other parts add theirs from their own files, one call each in Build):
 //   City                                  root of the neighborhoods (not kept between scenes)
 //     NA01   Neighborhood (unlocked), JobDispatcher (empty jobType/numberMissions)
 //       Active                            activeRoot: Lots/NA01_1, Lots/NA01_2 (BuildingLot), Tower (tag Building)

@@ -289,7 +289,7 @@ public class BuildingLot : Lot
             Messenger<CityAudio.Audio, string>.Broadcast("Audio", CityAudio.Audio.Contruction, "Stop", MessengerMode.DONT_REQUIRE_LISTENER);
            
             CreateEmptyLot();
-            // Rewritten for the case where the tag was missing and the lot goes empty.
+            // No building (the Remove icon): the lot goes empty.
             buildingType = BuildingType.NUM_TYPES;
         }
         m_typeActive = buildingType;
