@@ -42,7 +42,7 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 		// Lookup ignores case; an unknown name logs a warning and returns null.
 		clipName = clipName.ToLower();
 		if (m_audioClip.ContainsKey(clipName))
-			return (AudioClip)m_audioClip[clipName];
+			return m_audioClip[clipName];
 		Debug.LogWarning("Didn't found a AudioClip named: " + clipName);
 		return null;
 	}

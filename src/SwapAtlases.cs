@@ -23,7 +23,7 @@ public class SwapAtlases : MonoBehaviour
 		// Resource path is "GUI/<res>/Atlas_<name> - <res>", e.g. "GUI/HD/Atlas_HUD - HD"; a
 		// missing prefab makes obj null and the next line throws.
 		GameObject obj = Resources.Load("GUI/"+_resolution+"/Atlas_"+textureName+" - "+_resolution) as GameObject;
-		atlas.replacement = (UIAtlas)obj.GetComponent<UIAtlas>();
+		atlas.replacement = obj.GetComponent<UIAtlas>();
 	}
 	
 	public void SetAtlases()
@@ -49,8 +49,8 @@ public class SwapAtlases : MonoBehaviour
 		// Fonts follow the same folder and suffix as the atlases, so both must exist for each
 		// resolution.
 		GameObject obj2 = Resources.Load("GUI/"+_resolution+"/FontNumeric - "+_resolution, typeof(GameObject)) as GameObject;
-		font_Numeric.replacement = (UIFont)obj2.GetComponent<UIFont>();
+		font_Numeric.replacement = obj2.GetComponent<UIFont>();
 		GameObject obj3 = Resources.Load("GUI/"+_resolution+"/FontHeader - "+_resolution, typeof(GameObject)) as GameObject;
-		font_Header.replacement = (UIFont)obj3.GetComponent<UIFont>();
+		font_Header.replacement = obj3.GetComponent<UIFont>();
     }
 }

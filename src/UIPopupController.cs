@@ -92,11 +92,11 @@ public class UIPopupController : MonoBehaviour {
         UIPopupButtonGroup winGroup = s_instance.resultsWinMenu.GetComponentInChildren<UIPopupButtonGroup>();
         UIPopupButtonGroup loseGroup = s_instance.resultsLoseMenu.GetComponentInChildren<UIPopupButtonGroup>();
         // A menu with no button group is skipped.
-        if ((bool)pauseGroup)
+        if (pauseGroup)
             pauseGroup.Hide(type);
-        if ((bool)winGroup)
+        if (winGroup)
             winGroup.Hide(type);
-        if ((bool)loseGroup)
+        if (loseGroup)
             loseGroup.Hide(type);
         // restore player visibility
         s_instance.pauseMenu.SetActive(activePause);

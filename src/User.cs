@@ -98,7 +98,7 @@ public class User : IndestructibleSingletonBehaviour<User> {
 		System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(UserData)); 
 		System.IO.StringWriter sw = new System.IO.StringWriter(); 
 		System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(sw); 
-		serializer.Serialize(writer, (object)m_data); 
+		serializer.Serialize(writer, m_data); 
 		
 		string xml = sw.ToString();
 		LegoAPI.instance.SetState(xml);
