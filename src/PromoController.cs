@@ -12,7 +12,7 @@ public class PromoController : SingletonBehaviour<PromoController> {
         Dictionary<string, PromoData> d = new Dictionary<string, PromoData>();
         d.Add("K9UNIT", new PromoData(PromoType.Vehicle, "prefab_60048_policeDogTransport"));
         d.Add("OLDSTYLE", new PromoData(PromoType.Vehicle, "prefab_60048_burglarsHotrod"));
-        d.Add("DEPOSIT", new PromoData(PromoType.Building, 0));
+        d.Add("DEPOSIT", new PromoData(PromoType.Building, (int)BuildingType.Bank));
         d.Add("GOTTAGO", new PromoData(PromoType.Prop, "prefab_portaloo"));
         d.Add("SPEEDY", new PromoData(PromoType.Minifig, "raceCarDriver"));
         d.Add("LEGO CITY", new PromoData(PromoType.Studs, 500));
@@ -29,9 +29,9 @@ public class PromoController : SingletonBehaviour<PromoController> {
         d.Add("DELIVERY", new PromoData(PromoType.Parts, 20, VehicleType.Airport.ToString()));
         // For Special codes value is matched against PromoSpecial by IsSpecialPromoActive, and
         // data names the job to launch.
-        d.Add("REVERSE", new PromoData(PromoType.Special, 0, JobType.Raid.ToString()));
-        d.Add("RESCUE", new PromoData(PromoType.Special, 1, JobType.CoastGuard.ToString()));
-        d.Add("CHIEF", new PromoData(PromoType.Special, 2, JobType.Fire.ToString()));
+        d.Add("REVERSE", new PromoData(PromoType.Special, (int)PromoSpecial.Raid, JobType.Raid.ToString()));
+        d.Add("RESCUE", new PromoData(PromoType.Special, (int)PromoSpecial.CoastGuard, JobType.CoastGuard.ToString()));
+        d.Add("CHIEF", new PromoData(PromoType.Special, (int)PromoSpecial.Fire, JobType.Fire.ToString()));
         _promos = d;
     }
 
