@@ -87,7 +87,7 @@ public class User : IndestructibleSingletonBehaviour<User> {
 	/// </summary>
 	public static string GetPathForUserFile(string id, UserSaveFormat format) {
 		if(format == UserSaveFormat.Prefs) return id;
-		else return Path.Combine(Path.Combine(Application.dataPath,"Data"),id + format.GetExtentsion());
+		else return Path.Combine(Path.Combine(Application.dataPath,"Data"),id + format.GetExtension());
 	}
 	
 	/// <summary>

@@ -8,7 +8,7 @@ public static class UserSaveFormatExtensions
 	/// <summary>
 	/// Prefs storage has no file, hence the empty extension; unknown formats default to ".xml".
 	/// </summary>
-	public static string GetExtentsion(this UserSaveFormat format)
+	public static string GetExtension(this UserSaveFormat format)
 	{
 		switch (format)
 		{
