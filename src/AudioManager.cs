@@ -66,10 +66,10 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 			m_audio.Add(target, new Dictionary<string, AudioSource>());
 		}
 
-		AudioSource _s = target.AddComponent<AudioSource>();
+		AudioSource _source = target.AddComponent<AudioSource>();
 		
-		m_audio[target].Add(name, _s);
-		return _s;
+		m_audio[target].Add(name, _source);
+		return _source;
 	}
 	
 	/// <summary>
@@ -84,12 +84,12 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 
 		if (m_audio.ContainsKey(target) && m_audio[target].ContainsKey(name))
 		{
-			AudioClip _c = GetAudioClip(clipName);
+			AudioClip _clip = GetAudioClip(clipName);
 
-			if (_c == null)
+			if (_clip == null)
 				return false;
 
-			m_audio[target][name].clip = _c;
+			m_audio[target][name].clip = _clip;
 			m_audio[target][name].playOnAwake = playOnAwake;
 			m_audio[target][name].rolloffMode = rolloffMode;
 			m_audio[target][name].volume = Mathf.Clamp01(volume);
@@ -119,12 +119,12 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 
 		if (m_audio.ContainsKey(target) && m_audio[target].ContainsKey(name))
 		{
-			AudioClip _c = GetAudioClip(clipName);
+			AudioClip _clip = GetAudioClip(clipName);
 
-			if (_c == null)
+			if (_clip == null)
 				return false;
 
-			m_audio[target][name].clip = _c;
+			m_audio[target][name].clip = _clip;
 			m_audio[target][name].playOnAwake = false;
 			m_audio[target][name].rolloffMode = rolloffMode;
 			m_audio[target][name].volume = Mathf.Clamp01(volume);
@@ -175,9 +175,9 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 
 		if (m_audio.ContainsKey(target) && m_audio[target].ContainsKey(name))
 		{
-			AudioClip _c = GetAudioClip(clipName);
+			AudioClip _clip = GetAudioClip(clipName);
 		
-			if (_c == null)
+			if (_clip == null)
 				return false;
 
 			m_audio[target][name].rolloffMode = rolloffMode;
@@ -187,7 +187,7 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 			m_audio[target][name].maxDistance = maxDistance;
 			m_audio[target][name].priority = Mathf.Clamp(priority, 0, 256);
 			m_audio[target][name].ignoreListenerPause = ignoreListenerPause;
-			m_audio[target][name].PlayOneShot(_c, volumeScale);
+			m_audio[target][name].PlayOneShot(_clip, volumeScale);
 
 			return true;
 		}
@@ -353,12 +353,12 @@ public class AudioManager : SingletonBehaviour<AudioManager>
 		return null;
 	}
 
-	public void Mute(bool e)
+	public void Mute(bool mute)
 	{
 		// Listener pause silences every source except those set to ignore it, and the choice is
 		// saved to User. While the game is paused, all sources are paused again.
-		AudioListener.pause = e;
-		SingletonBehaviour<User>.instance.mute = e;
+		AudioListener.pause = mute;
+		SingletonBehaviour<User>.instance.mute = mute;
 		if (IsPause)
 		{
 			Pause();

@@ -261,13 +261,13 @@ public class LiteVersionController : SingletonBehaviour<LiteVersionController> {
 			{
 				n.lockedRoot.SetActive(true);
 				
-				UINeighborhood _uiroot = n.gameObject.GetComponentInChildren<UINeighborhood>();
-				if(_uiroot)
+				UINeighborhood _uiNeighborhood = n.gameObject.GetComponentInChildren<UINeighborhood>();
+				if(_uiNeighborhood)
 				{
-					Transform _button = _uiroot.transform.FindChild("UILocked/Unlockable/Animation/Button");							
-					Transform _line = _uiroot.transform.FindChild("UILocked/Unlockable/Animation/Line");			
-					Transform _cost = _uiroot.transform.FindChild("UILocked/Unlockable/Animation/Cost");					
-					Transform _lite = _uiroot.transform.FindChild("UILocked/Unlockable/Animation/LiteVersion");	
+					Transform _button = _uiNeighborhood.transform.FindChild("UILocked/Unlockable/Animation/Button");							
+					Transform _line = _uiNeighborhood.transform.FindChild("UILocked/Unlockable/Animation/Line");			
+					Transform _cost = _uiNeighborhood.transform.FindChild("UILocked/Unlockable/Animation/Cost");					
+					Transform _lite = _uiNeighborhood.transform.FindChild("UILocked/Unlockable/Animation/LiteVersion");	
 					
 					if(_button)	{ _button.gameObject.SetActive(false); }
 					if(_line) {	_line.gameObject.SetActive(false); }

@@ -40,12 +40,12 @@ public class SceneManager : IndestructibleSingletonBehaviour<SceneManager>
 		StartCoroutine(LoadLevelRoutine(level, bundle, loadingScreen));
 	}
 
-	public void ShowLoading(bool e)
+	public void ShowLoading(bool show)
 	{
 		GameObject _root = GameObject.FindGameObjectWithTag("UI");
 		if(_root != null)
 		{
-			_root.SetActive(e);
+			_root.SetActive(show);
 		}
 	}
 	

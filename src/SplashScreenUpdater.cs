@@ -5,7 +5,7 @@ public class SplashScreenUpdater : MonoBehaviour {
 	public Texture2D _texture_2048;
 	public Texture2D _texture_960;
 	public Texture2D _texture_1136;
-	Texture _UIComponent;
+	Texture _texture;
 
 
 	public bool isCity;
@@ -17,34 +17,34 @@ public class SplashScreenUpdater : MonoBehaviour {
 		// scale.
 		switch (Screen.width) {
 		case 1024:
-			_UIComponent = _texture_1024;
+			_texture = _texture_1024;
 			if (isCity) {
 				transform.localScale = new Vector3(1228, 921, 1);
 			}
 			break;
 		case 2048:
-			_UIComponent = _texture_2048;
+			_texture = _texture_2048;
 
 			if (isCity) {
 				transform.localScale = new Vector3(2457, 1843, 1);
 			}
 			break;
 		case 960:
-			_UIComponent = _texture_960;
+			_texture = _texture_960;
 			
 			if (isCity) {
 				transform.localScale = new Vector3(1152, 768, 1);
 			}
 			break;
 		case 1136:
-			_UIComponent = _texture_1136;
+			_texture = _texture_1136;
 			
 			if (isCity) {
 				transform.localScale = new Vector3(1363, 768, 1);
 			}
 			break;
 		default:
-			_UIComponent = _texture_1136;
+			_texture = _texture_1136;
 			
 			if (isCity) {
 				transform.localScale = new Vector3(1363, 768, 1);
@@ -52,7 +52,7 @@ public class SplashScreenUpdater : MonoBehaviour {
 			break;
 		}
 
-		GetComponent<UITexture> ().mainTexture = _UIComponent;
+		GetComponent<UITexture> ().mainTexture = _texture;
 
 		// Non-city screens ignore the table scales and stretch to the full screen size in pixels.
 		if (!isCity) {

@@ -48,9 +48,9 @@ public class SwapAtlases : MonoBehaviour
 		
 		// Fonts follow the same folder and suffix as the atlases, so both must exist for each
 		// resolution.
-		GameObject obj2 = Resources.Load("GUI/"+_resolution+"/FontNumeric - "+_resolution, typeof(GameObject)) as GameObject;
-		font_Numeric.replacement = obj2.GetComponent<UIFont>();
-		GameObject obj3 = Resources.Load("GUI/"+_resolution+"/FontHeader - "+_resolution, typeof(GameObject)) as GameObject;
-		font_Header.replacement = obj3.GetComponent<UIFont>();
+		GameObject numericPrefab = Resources.Load("GUI/"+_resolution+"/FontNumeric - "+_resolution, typeof(GameObject)) as GameObject;
+		font_Numeric.replacement = numericPrefab.GetComponent<UIFont>();
+		GameObject headerPrefab = Resources.Load("GUI/"+_resolution+"/FontHeader - "+_resolution, typeof(GameObject)) as GameObject;
+		font_Header.replacement = headerPrefab.GetComponent<UIFont>();
     }
 }

@@ -1,14 +1,14 @@
 using UnityEngine;
 
 public class UIInteraction : MonoBehaviour {
-    private UIInteraction obj;
-    private Collider collider;
+    private UIInteraction interaction;
+    private Collider hovered;
     public float distance = 20f;
 
     void Awake() {
         // Picks any UIInteraction in the scene, possibly another one, whose first child acts as
         // the hover highlight.
-        obj = (UIInteraction)FindObjectOfType(typeof(UIInteraction));
+        interaction = (UIInteraction)FindObjectOfType(typeof(UIInteraction));
     }
 
     void Update() {
@@ -20,20 +20,20 @@ public class UIInteraction : MonoBehaviour {
         // hit.
         if (Physics.Raycast(ray, out hit, 20f, layerMask)) {
             // The highlight moves only when the hovered collider changes, not every frame.
-            if (collider != hit.collider) {
+            if (hovered != hit.collider) {
                 transform.position = hit.collider.transform.position;
-                obj.gameObject.transform.GetChild(0).gameObject.SetActive(true);
-                collider = hit.collider;
+                interaction.gameObject.transform.GetChild(0).gameObject.SetActive(true);
+                hovered = hit.collider;
             }
         } else {
-            collider = null;
-            obj.gameObject.transform.GetChild(0).gameObject.SetActive(false);
+            hovered = null;
+            interaction.gameObject.transform.GetChild(0).gameObject.SetActive(false);
         }
     }
 
     void OnClick() {
 		// Sends the collider under the cursor; with nothing hovered there is nothing to send.
-		if (collider != null)
-			Messenger<GameObject>.Broadcast("Interaction", collider.gameObject, MessengerMode.DONT_REQUIRE_LISTENER);
+		if (hovered != null)
+			Messenger<GameObject>.Broadcast("Interaction", hovered.gameObject, MessengerMode.DONT_REQUIRE_LISTENER);
 	}
 }

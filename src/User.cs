@@ -171,10 +171,10 @@ public class User : IndestructibleSingletonBehaviour<User> {
 		
 		switch(format) {
 			case UserSaveFormat.Prefs:
-			string json = PlayerPrefs.GetString(loadId, string.Empty);
+			string xml = PlayerPrefs.GetString(loadId, string.Empty);
 			// A missing or empty entry keeps the current m_data rather than resetting it.
-			if(!string.IsNullOrEmpty(json)) {
-				m_data = Serializer.DeserializeStringToObject<UserData>(json);
+			if(!string.IsNullOrEmpty(xml)) {
+				m_data = Serializer.DeserializeStringToObject<UserData>(xml);
 			}
 			break;
 			
@@ -189,8 +189,8 @@ public class User : IndestructibleSingletonBehaviour<User> {
 			
 			case UserSaveFormat.Json:
 			if(File.Exists(path)) {
-				using(StreamReader sw = new StreamReader(path)) {
-					m_data = JsonMapper.ToObject<UserData>(sw);
+				using(StreamReader sr = new StreamReader(path)) {
+					m_data = JsonMapper.ToObject<UserData>(sr);
 				}
 			}
 			break;
@@ -236,8 +236,8 @@ public class User : IndestructibleSingletonBehaviour<User> {
 	}
 	
 	private void DeserializeJson(string path, ref UserData data) {
-		using(StreamReader sw = new StreamReader(path)) {
-			data = JsonMapper.ToObject<UserData>(sw);
+		using(StreamReader sr = new StreamReader(path)) {
+			data = JsonMapper.ToObject<UserData>(sr);
 		}
 	}
 	
