@@ -117,8 +117,7 @@ public class LiteVersionController : SingletonBehaviour<LiteVersionController> {
 		data.liteVehicles.Clear();
 		foreach(KeyValuePair<string, bool> pair in m_vehicles)
 		{
-			LiteVehicle vhc = new LiteVehicle(pair.Key,pair.Value);
-			data.liteVehicles.Add(vhc);
+			data.liteVehicles.Add(new LiteVehicle(pair.Key,pair.Value));
 		}
 	}
 	
@@ -254,8 +253,7 @@ public class LiteVersionController : SingletonBehaviour<LiteVersionController> {
 	/// </summary>
 	private void LockNeighborhoods()
 	{
-		Neighborhood[] all = Neighborhood.GetAll();
-		foreach(Neighborhood n in all)
+		foreach(Neighborhood n in Neighborhood.GetAll())
 		{
 			if(!n.unlocked)
 			{
@@ -296,9 +294,7 @@ public class LiteVersionController : SingletonBehaviour<LiteVersionController> {
 				xmlRoot.IsNullable = true;
 				
 				XmlSerializer serializer = new XmlSerializer(typeof(LiteContent), xmlRoot);
-				LiteContent content = (LiteContent)serializer.Deserialize( stream );	
-				
-				return content;
+				return (LiteContent)serializer.Deserialize( stream );
 			}
 		}
 		return null;

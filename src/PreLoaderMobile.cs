@@ -35,7 +35,6 @@ public class PreLoaderMobile : MonoBehaviour {
 	void ApplyLODSettings()
 	{
 		Debug.Log("Quality level" + QualitySettings.GetQualityLevel());
-		int quality = (QualitySettings.GetQualityLevel() + 2)  * 100;
-		Shader.globalMaximumLOD = quality;
+		Shader.globalMaximumLOD = (QualitySettings.GetQualityLevel() + 2) * 100;
 	}
 }
