@@ -15,7 +15,7 @@ public class AnalyticsManager : IndestructibleSingletonBehaviour<AnalyticsManage
 		/// Logs the event to the GoogleAnalytics instance.
 		/// 
 		/// Parameters for the Dictionary<string, string> args are :
-		/// "category", "action", "value" and optionally "label" (defaults to emtpy string)
+		/// "category", "action", "value" and optionally "label" (defaults to empty string)
 		/// </summary>
 		public void LogEvent (Dictionary<string, string> args)
 		{

@@ -301,7 +301,7 @@ public class User : IndestructibleSingletonBehaviour<User> {
 	public string GetCurrentLevel() { return m_currentLevel; }
 
 	/// <summary>
-	/// Ordinal-culture comparison of the level names; two null names also count as equal.
+	/// Culture-sensitive comparison of the level names; two null names also count as equal.
 	/// </summary>
 	public bool CurrentIsEqualToLastLevel() 
 	{

@@ -34,8 +34,6 @@ namespace UnityEngine
 			Encapsulate(bounds.m_Center + bounds.m_Extents);
 		}
 
-		// Grows the size (not the extents) by amount on every axis.
-
 		public bool Contains(Vector3 point)
 		{
 			Vector3 lo = min, hi = max;

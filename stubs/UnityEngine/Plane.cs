@@ -21,8 +21,6 @@ namespace UnityEngine
 		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
 		public float distance { get { return m_Distance; } set { m_Distance = value; } }
 
-		// True on the side the normal points to.
-
 		// True when the ray meets the plane in front of its origin; enter is 0 for a parallel ray
 		// and negative when the plane is behind.
 		public bool Raycast(Ray ray, out float enter)
