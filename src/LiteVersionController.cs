@@ -117,8 +117,7 @@ public class LiteVersionController : SingletonBehaviour<LiteVersionController> {
 		data.liteVehicles.Clear();
 		foreach(KeyValuePair<string, bool> pair in m_vehicles)
 		{
-			LiteVehicle vhc = new LiteVehicle(pair.Key,pair.Value);
-			data.liteVehicles.Add(vhc);
+			data.liteVehicles.Add(new LiteVehicle(pair.Key,pair.Value));
 		}
 	}
 	
@@ -254,20 +253,19 @@ public class LiteVersionController : SingletonBehaviour<LiteVersionController> {
 	/// </summary>
 	private void LockNeighborhoods()
 	{
-		Neighborhood[] all = Neighborhood.GetAll();
-		foreach(Neighborhood n in all)
+		foreach(Neighborhood n in Neighborhood.GetAll())
 		{
 			if(!n.unlocked)
 			{
 				n.lockedRoot.SetActive(true);
 				
-				UINeighborhood _uiroot = n.gameObject.GetComponentInChildren<UINeighborhood>();
-				if(_uiroot)
+				UINeighborhood _uiNeighborhood = n.gameObject.GetComponentInChildren<UINeighborhood>();
+				if(_uiNeighborhood)
 				{
-					Transform _button = _uiroot.transform.FindChild("UILocked/Unlockable/Animation/Button");							
-					Transform _line = _uiroot.transform.FindChild("UILocked/Unlockable/Animation/Line");			
-					Transform _cost = _uiroot.transform.FindChild("UILocked/Unlockable/Animation/Cost");					
-					Transform _lite = _uiroot.transform.FindChild("UILocked/Unlockable/Animation/LiteVersion");	
+					Transform _button = _uiNeighborhood.transform.FindChild("UILocked/Unlockable/Animation/Button");							
+					Transform _line = _uiNeighborhood.transform.FindChild("UILocked/Unlockable/Animation/Line");			
+					Transform _cost = _uiNeighborhood.transform.FindChild("UILocked/Unlockable/Animation/Cost");					
+					Transform _lite = _uiNeighborhood.transform.FindChild("UILocked/Unlockable/Animation/LiteVersion");	
 					
 					if(_button)	{ _button.gameObject.SetActive(false); }
 					if(_line) {	_line.gameObject.SetActive(false); }
@@ -296,9 +294,7 @@ public class LiteVersionController : SingletonBehaviour<LiteVersionController> {
 				xmlRoot.IsNullable = true;
 				
 				XmlSerializer serializer = new XmlSerializer(typeof(LiteContent), xmlRoot);
-				LiteContent content = (LiteContent)serializer.Deserialize( stream );	
-				
-				return content;
+				return (LiteContent)serializer.Deserialize( stream );
 			}
 		}
 		return null;

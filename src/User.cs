@@ -87,7 +87,7 @@ public class User : IndestructibleSingletonBehaviour<User> {
 	/// </summary>
 	public static string GetPathForUserFile(string id, UserSaveFormat format) {
 		if(format == UserSaveFormat.Prefs) return id;
-		else return Path.Combine(Path.Combine(Application.dataPath,"Data"),id + format.GetExtentsion());
+		else return Path.Combine(Path.Combine(Application.dataPath,"Data"),id + format.GetExtension());
 	}
 	
 	/// <summary>
@@ -98,7 +98,7 @@ public class User : IndestructibleSingletonBehaviour<User> {
 		System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(UserData)); 
 		System.IO.StringWriter sw = new System.IO.StringWriter(); 
 		System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(sw); 
-		serializer.Serialize(writer, (object)m_data); 
+		serializer.Serialize(writer, m_data); 
 		
 		string xml = sw.ToString();
 		LegoAPI.instance.SetState(xml);
@@ -171,10 +171,10 @@ public class User : IndestructibleSingletonBehaviour<User> {
 		
 		switch(format) {
 			case UserSaveFormat.Prefs:
-			string json = PlayerPrefs.GetString(loadId, string.Empty);
+			string xml = PlayerPrefs.GetString(loadId, string.Empty);
 			// A missing or empty entry keeps the current m_data rather than resetting it.
-			if(!string.IsNullOrEmpty(json)) {
-				m_data = Serializer.DeserializeStringToObject<UserData>(json);
+			if(!string.IsNullOrEmpty(xml)) {
+				m_data = Serializer.DeserializeStringToObject<UserData>(xml);
 			}
 			break;
 			
@@ -189,8 +189,8 @@ public class User : IndestructibleSingletonBehaviour<User> {
 			
 			case UserSaveFormat.Json:
 			if(File.Exists(path)) {
-				using(StreamReader sw = new StreamReader(path)) {
-					m_data = JsonMapper.ToObject<UserData>(sw);
+				using(StreamReader sr = new StreamReader(path)) {
+					m_data = JsonMapper.ToObject<UserData>(sr);
 				}
 			}
 			break;
@@ -236,8 +236,8 @@ public class User : IndestructibleSingletonBehaviour<User> {
 	}
 	
 	private void DeserializeJson(string path, ref UserData data) {
-		using(StreamReader sw = new StreamReader(path)) {
-			data = JsonMapper.ToObject<UserData>(sw);
+		using(StreamReader sr = new StreamReader(path)) {
+			data = JsonMapper.ToObject<UserData>(sr);
 		}
 	}
 	
@@ -301,7 +301,7 @@ public class User : IndestructibleSingletonBehaviour<User> {
 	public string GetCurrentLevel() { return m_currentLevel; }
 
 	/// <summary>
-	/// Ordinal-culture comparison of the level names; two null names also count as equal.
+	/// Culture-sensitive comparison of the level names; two null names also count as equal.
 	/// </summary>
 	public bool CurrentIsEqualToLastLevel() 
 	{
