@@ -61,8 +61,7 @@ public static class MinigameLoader
 	            rootAttribute.ElementName = "Categories";
 	            rootAttribute.IsNullable = true;
 	            var deserializer = new XmlSerializer(typeof(MinigamesCategoriesLoader), rootAttribute);
-				var minigames = (MinigamesCategoriesLoader)deserializer.Deserialize(writer);
-				return minigames;
+				return (MinigamesCategoriesLoader)deserializer.Deserialize(writer);
 			}
 		}
 		return null;
@@ -230,7 +229,7 @@ public class MinigameLauncher : IndestructibleSingletonBehaviour<MinigameLaunche
 		
 		var localLootList = minigames[typeName];
 		difficulty = Mathf.Clamp(difficulty, 0, localLootList.Count - 1);
-		var name = (string)localLootList[difficulty].Levels[Random.Range(0, localLootList[difficulty].Levels.Count)];
+		var name = localLootList[difficulty].Levels[Random.Range(0, localLootList[difficulty].Levels.Count)];
 				
 		if(!String.IsNullOrEmpty(name)) {
 			SingletonBehaviour<User>.instance.SetCurrentLevel(name);

@@ -51,7 +51,6 @@ public class TimerLaps : MonoBehaviour
 
 	void OnGUI()
 	{
-		Rect myRect = new Rect(posX, posY, width, heigth);
-		GUI.Label (myRect,hour+":"+min+":"+sec);
+		GUI.Label (new Rect(posX, posY, width, heigth),hour+":"+min+":"+sec);
 	}
 }
