@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class AirplaneAudio : MonoBehaviour
 {
-	private AudioSource m_truningSource;
+	private AudioSource m_turningSource;
 	private AudioSource m_engineSource;
 
 	private Runner m_runner;
@@ -34,7 +34,7 @@ public class AirplaneAudio : MonoBehaviour
 		SingletonBehaviour<AudioManager>.instance.AddAudioSource(gameObject, "Event");
 		// Only Turn and Engine are kept, because Update changes their pitch and volume every
 		// frame.
-		m_truningSource = SingletonBehaviour<AudioManager>.instance.AddAudioSource(gameObject, "Turn");
+		m_turningSource = SingletonBehaviour<AudioManager>.instance.AddAudioSource(gameObject, "Turn");
 		m_engineSource = SingletonBehaviour<AudioManager>.instance.AddAudioSource(gameObject, "Engine");
 
 		// Needs an object tagged Player that carries Runner and Movement, since Update reads both
@@ -90,7 +90,7 @@ public class AirplaneAudio : MonoBehaviour
 		// silent otherwise.
 		var noTurning = Mathf.Abs(m_runner.offset) <= 1 || Mathf.Abs(m_runner.offset) >= 7;
 
-		m_truningSource.volume = noTurning ? 0 : 0.6f;
+		m_turningSource.volume = noTurning ? 0 : 0.6f;
 	}
 
 	void PlayIntro()

@@ -89,12 +89,12 @@ public class GarageCirclePlatform : MonoBehaviour
         Messenger<int>.Broadcast("OnChangeVehicle", 0, MessengerMode.DONT_REQUIRE_LISTENER);
     }
 
-    void ChangePosition(int amout)
+    void ChangePosition(int amount)
     {
         LockedRotation();
         // A step while the ring is turning is ignored, so index stays in step with the rotation.
         if (!onRotation) {
-            index += amout;
+            index += amount;
             if (index < 0) {
                 index = 2;
             }

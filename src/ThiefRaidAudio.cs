@@ -23,7 +23,7 @@ public class ThiefRaidAudio : MonoBehaviour
     /// </summary>
     static int m_count = 4;
 
-    private AudioSource m_truningSource;
+    private AudioSource m_turningSource;
     private AudioSource m_engineSource;
 
     private Runner m_runner;
