@@ -113,16 +113,16 @@ public class GarageCamera : MonoBehaviour
 		m_targetZoom= Mathf.Clamp01(m_targetZoom);
 		upMoving = Mathf.Clamp01 (upMoving);
 		
-		var delta = m_zoom;
+		var previousZoom = m_zoom;
 		m_zoom = Mathf.Lerp(m_zoom, m_targetZoom, smooth * Time.deltaTime);
         
 		// A zoom change of 0.1 with range 50 moves 5 units forward plus 5 times upMoving up.
-		var distance = (m_zoom - delta) * range;
+		var distance = (m_zoom - previousZoom) * range;
 
 		if (rotate) {
 			// Tilt follows zoom: minAngle at 0 and maxAngle at 1.
-			var friction = Mathf.Lerp (minAngle, maxAngle, m_zoom);
-			transform.localRotation =  Quaternion.AngleAxis(180f, Vector3.up) * Quaternion.AngleAxis(friction, Vector3.right);
+			var tilt = Mathf.Lerp (minAngle, maxAngle, m_zoom);
+			transform.localRotation =  Quaternion.AngleAxis(180f, Vector3.up) * Quaternion.AngleAxis(tilt, Vector3.right);
 		}
 
 		transform.Translate(distance * Vector3.forward + distance * Vector3.up * upMoving,space);

@@ -55,13 +55,13 @@ public static class MinigameLoader
     {
         if (null != asset)
         {
-			using (var writer = new StreamReader(new MemoryStream(asset.bytes)))
+			using (var reader = new StreamReader(new MemoryStream(asset.bytes)))
 			{
 	        	var rootAttribute = new XmlRootAttribute();
 	            rootAttribute.ElementName = "Categories";
 	            rootAttribute.IsNullable = true;
 	            var deserializer = new XmlSerializer(typeof(MinigamesCategoriesLoader), rootAttribute);
-				return (MinigamesCategoriesLoader)deserializer.Deserialize(writer);
+				return (MinigamesCategoriesLoader)deserializer.Deserialize(reader);
 			}
 		}
 		return null;
@@ -119,7 +119,7 @@ public class MinigameLauncher : IndestructibleSingletonBehaviour<MinigameLaunche
 		// Keys are the category name attribute, which Launch and GetDifficultyLevel match against
 		// JobType.ToString(); a duplicate name makes Add throw.
 		foreach (MinigameCategoryLoader category in minigamesCategories.Categories) {
-			List<Difficulty> localLootList = new List<Difficulty>();
+			List<Difficulty> difficulties = new List<Difficulty>();
 
             foreach (DifficultyLoader difficulty in category.Difficulties) {
 				
@@ -127,9 +127,9 @@ public class MinigameLauncher : IndestructibleSingletonBehaviour<MinigameLaunche
 				minigameDifficulty.Levels = difficulty.Levels;
 				minigameDifficulty.Goal = difficulty.Goal;
 				minigameDifficulty.Reward = difficulty.Reward;
-				localLootList.Add(minigameDifficulty);
+				difficulties.Add(minigameDifficulty);
             }
-            minigames.Add(category.Category, localLootList);
+            minigames.Add(category.Category, difficulties);
 		}
 	}
 
@@ -227,9 +227,9 @@ public class MinigameLauncher : IndestructibleSingletonBehaviour<MinigameLaunche
 			return false;
 		}
 		
-		var localLootList = minigames[typeName];
-		difficulty = Mathf.Clamp(difficulty, 0, localLootList.Count - 1);
-		var name = localLootList[difficulty].Levels[Random.Range(0, localLootList[difficulty].Levels.Count)];
+		var difficulties = minigames[typeName];
+		difficulty = Mathf.Clamp(difficulty, 0, difficulties.Count - 1);
+		var name = difficulties[difficulty].Levels[Random.Range(0, difficulties[difficulty].Levels.Count)];
 				
 		if(!String.IsNullOrEmpty(name)) {
 			SingletonBehaviour<User>.instance.SetCurrentLevel(name);
@@ -262,16 +262,16 @@ public class MinigameLauncher : IndestructibleSingletonBehaviour<MinigameLaunche
 			return 0;
 		}
 		
-		var localLootList = minigames[typeName];
+		var difficulties = minigames[typeName];
 		
 		int currentWins = wins[type.ToIndex()];
 		int progress = 0;
 		
-		for(int i = 0; i < localLootList.Count; i++) {
-			var d = localLootList[i];
+		for(int i = 0; i < difficulties.Count; i++) {
+			var d = difficulties[i];
 			progress += d.Goal;
 			
-			if(currentWins < progress || i == localLootList.Count-1) {
+			if(currentWins < progress || i == difficulties.Count-1) {
 				return i;
 			}
 		}

@@ -229,8 +229,8 @@ public class PhysicsVehicle : MonoBehaviour {
 	private void UpdateDrag(Vector3 v) {
         // Quadratic drag opposes each local velocity component. For example, 3 m/s sideways with
         // multiplier 2 gives -18 before mass and timestep.
-        Vector3 m_Vel = new Vector3(-v.x * Mathf.Abs(v.x), -v.y * Mathf.Abs(v.y), -v.z * Mathf.Abs(v.z));
-        Vector3 drag = Vector3.Scale(dragMultiplier, m_Vel);
+        Vector3 resistance = new Vector3(-v.x * Mathf.Abs(v.x), -v.y * Mathf.Abs(v.y), -v.z * Mathf.Abs(v.z));
+        Vector3 drag = Vector3.Scale(dragMultiplier, resistance);
 		rigidbody.AddForce(transform.TransformDirection(drag) * rigidbody.mass * Time.fixedDeltaTime);
 		// Also cancels lateral velocity in proportion to mass, independent of dragMultiplier.
 		rigidbody.AddForce(-transform.right * Vector3.Dot(rigidbody.velocity, transform.right) * rigidbody.mass);
@@ -250,8 +250,8 @@ public class PhysicsVehicle : MonoBehaviour {
 		if (grounded) {
 			// Force scales with mass, so acceleration is independent of it. Full throttle at power
 			// 10 and 0.02 s gives 0.2 m/s².
-			float  m_aux = m_throttle * enginePower * rigidbody.mass;
-			rigidbody.AddForce(transform.forward * Time.fixedDeltaTime * m_aux * forceMultiplier);
+			float  force = m_throttle * enginePower * rigidbody.mass;
+			rigidbody.AddForce(transform.forward * Time.fixedDeltaTime * force * forceMultiplier);
 		}
 	}
 	

@@ -42,12 +42,12 @@ public class PhysicsVehicleSkidmarks : PhysicsVehicleComponent {
 				if(skidGroundSpeed > 0f){
 					// Strength grows with slip, the noise factor and load, and load is capped at 1
 					// once hit.force reaches the spring rate.
-					float intensity1 = skidGroundSpeed * 
+					float skidIntensity = skidGroundSpeed * 
 						 intensity * Mathf.Clamp01(hit.force / wheelCollider.suspensionSpring.spring);	
 					
 					// Placed two physics steps ahead along the contact velocity. The returned
 					// index is fed back for the same wheel until it stops skidding.
-					m_skidmarkIndex[i] = m_controller.AddSkidmark(hit.point + (vel * Time.fixedDeltaTime * 2f), vehicle.wheels[i].collider.transform.up, intensity1, m_skidmarkIndex[i]);
+					m_skidmarkIndex[i] = m_controller.AddSkidmark(hit.point + (vel * Time.fixedDeltaTime * 2f), vehicle.wheels[i].collider.transform.up, skidIntensity, m_skidmarkIndex[i]);
 				}
 				else {
 					m_skidmarkIndex[i] = -1;

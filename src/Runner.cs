@@ -38,17 +38,17 @@ public class Runner : MonoBehaviour
 		// A track given before the start (and not jumped to) places the runner afresh.
 		if(m_track && !m_placed)
 		{
-			Track t = m_track;
+			Track first = m_track;
 			m_track = null;
-			JumpToJoint(t);
+			JumpToJoint(first);
 			Move(startDistance);
 		}
 	}
 
-	public void JumpToJoint(Track t)
+	public void JumpToJoint(Track to)
 	{
 		m_placed = true;
-		Jump(t);
+		Jump(to);
 	}
 
 	/// <summary>
@@ -88,19 +88,19 @@ public class Runner : MonoBehaviour
 		}
 	}
 
-	private void Jump(Track t)
+	private void Jump(Track to)
 	{
 		Track from = m_track;
-		m_track = t;
+		m_track = to;
 		index = 0;
 		current = 0f;
-		if(t)
+		if(to)
 		{
 			Place();
 		}
 		if(onJump != null)
 		{
-			onJump(from, t, true);
+			onJump(from, to, true);
 		}
 	}
 

@@ -51,9 +51,9 @@ public class UIGarage : MonoBehaviour {
             // order after both loops.
             for (int x = 0; x < m_customBadge.Length; x++) {
                 if (m_customBadge[i].type < m_customBadge[x].type) {
-                    UICustom ball = m_customBadge[i];
+                    UICustom badge = m_customBadge[i];
                     m_customBadge[i] = m_customBadge[x];
-                    m_customBadge[x] = ball;
+                    m_customBadge[x] = badge;
                 }
             }
         }
@@ -219,17 +219,17 @@ public class UIGarage : MonoBehaviour {
 		UIVehicleIcon ic = obj.GetComponent<UIVehicleIcon>();
 		GameObject meshVehicle = VehicleFactory.instance.Create(name);
 		if(meshVehicle){
-			MeshRenderer[] bounds = meshVehicle.GetComponentsInChildren<MeshRenderer>();
+			MeshRenderer[] renderers = meshVehicle.GetComponentsInChildren<MeshRenderer>();
 			meshVehicle.transform.position = Vector3.zero;
 			meshVehicle.transform.rotation = Quaternion.identity;
 			// Bounds start as a zero box at the origin, so the origin is always inside the box
 			// even if the mesh is offset.
 			Bounds b = new Bounds(Vector3.zero, Vector3.zero);
-			for(int i = 0; i<bounds.Length; i++){
+			for(int i = 0; i<renderers.Length; i++){
                 // Shadow renderers are skipped so a flat shadow does not widen the size used for
                 // scaling.
-                if (bounds[i].name.ToLower().Contains("shadow")) continue;
-				b.Encapsulate(bounds[i].bounds);
+                if (renderers[i].name.ToLower().Contains("shadow")) continue;
+				b.Encapsulate(renderers[i].bounds);
 			}
 
 			// Fits the mesh in a 100-unit wide and 75-unit tall box: a 4x2x8 mesh gives min(100/8,
