@@ -78,7 +78,7 @@ public class VehicleFactory : SingletonBehaviour<VehicleFactory> {
 			for (int i = 0; i < m_shuffleListGeneric.Count; i++) {
 				List<string> vehicles = new List<string>();
 				vehicles.Add(m_shuffleListGeneric[i]);
-				m_shuffleList[0].Add(vehicles);
+				m_shuffleList[(int)Vehicle.Type.Land].Add(vehicles);
 			}
 		}else{
 			m_vehicles = null;
