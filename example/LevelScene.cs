@@ -6,7 +6,7 @@ using UnityEngine;
 /// The minigame levels: every level name of the minigame data (full and lite) and the two tutorial
 /// levels. Each holds its job's round (controller, clock, score, stud counter, intro and outro), the
 /// level-end trigger its job has, the HUD and the popups. The driving actors (the player, vehicles,
-/// roads, studs) are to be added per job in Actors.
+/// roads, studs) are added per job by LevelActors.
 /// </summary>
 public static class LevelScene
 {
