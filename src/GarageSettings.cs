@@ -20,8 +20,8 @@ public class GarageSettings : MonoBehaviour
 	
 	public void	PlatformSettings()
 	{
-		// Negative distance selects 10 spots and passes false to every UISwap; zero or positive
-		// selects 15 spots and passes true.
+		// Negative distance spreads the platforms 10 units from the centre and passes false to every
+		// UISwap; zero or positive spreads them 15 units out and passes true.
 		platform.InitPositionsSpot(
 			distance < 0 ? 10 : 15
 		);
